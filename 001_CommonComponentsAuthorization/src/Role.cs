@@ -1,0 +1,15 @@
+#region
+
+using System;
+
+#endregion
+
+namespace CommonComponents.Authorization
+{
+    /// <summary>
+    /// Permission Object - Role
+    /// </summary>
+    public class Role : Task
+    {
+    }
+}

@@ -1,0 +1,143 @@
+namespace CommonComponents.Dal
+{
+	using System.Data.SqlTypes;
+
+	/// <summary>
+	/// Represents a variable-length stream of characters of size certain size.
+	/// </summary>
+	public sealed class DalString : IDalType, INullable
+	{
+		private string name;
+		private int maxSize;
+		private SqlString raw_value;
+		private bool isInitialized;
+
+		/// <summary>
+		/// Creates a new instance of <see cref="DalString"/> class.
+		/// </summary>
+		/// <param name="maxSize">Max size of the value.</param>
+		/// <param name="name">Name of the value.</param>
+		public DalString(int maxSize, string name)
+		{
+			this.maxSize = maxSize;
+			this.name = name;
+			this.raw_value = SqlString.Null;
+			this.isInitialized = false;
+		}
+
+		/// <summary>
+		/// Gets the name of the value.
+		/// </summary>
+		public string Name
+		{
+			get
+			{
+				return this.name;
+			}
+		}
+
+		/// <summary>
+		/// Gets the max allowed size of the value.
+		/// </summary>
+		public int MaxSize
+		{
+			get
+			{
+				return this.maxSize;
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets value.
+		/// </summary>
+		public SqlString Raw_value
+		{
+			get
+			{
+				return this.raw_value;
+			}
+			set 
+			{
+				this.isInitialized = true;
+				this.raw_value = value;
+			}
+		}
+		/// <summary>
+		/// Reading this throws SqlNullValueException while the raw value is null, which is the
+		/// state right after construction.
+		/// </summary>
+		public string Value
+		{
+			get
+			{
+				return this.raw_value.Value;
+			}
+			set 
+			{
+				this.isInitialized = true;
+				this.raw_value = new SqlString(value);
+			}
+		}
+
+		/// <summary>
+		/// Gets/sets whether the value is default.
+		/// </summary>
+		public bool IsDefault
+		{
+			get
+			{
+				return !this.isInitialized;
+			}
+			set
+			{
+				// Both directions clear the stored text, so IsDefault = false yields an
+				// initialized SQL null, not the previous string.
+				this.raw_value = SqlString.Null;
+				this.isInitialized = !value;
+			}
+		}
+
+		/// <summary>
+		/// Gets/sets whether the value is null.
+		/// </summary>
+		public bool IsNull
+		{
+			get
+			{
+				return this.raw_value.IsNull;
+			}
+			set
+			{
+				// Any assignment, even false, marks the value initialized and null; only IsDefault
+				// or a null BindValue makes it default again.
+				this.isInitialized = true;
+				this.raw_value = SqlString.Null;
+			}
+		}
+
+		/// <summary>
+		/// Gets/sets the SqlDbType value. Empty if <see cref="IsDefault"/> flag is true.
+		/// </summary>
+		public object BindValue
+		{
+			get
+			{
+				if (!this.IsDefault)
+				{
+					return this.raw_value;
+				}
+				return null;
+			}
+			set
+			{
+				// A null object only makes the value default and keeps the old raw value; anything
+				// else must be a SqlString or the cast throws.
+				this.isInitialized = value != null;
+				if (this.isInitialized)
+				{
+					this.raw_value = (SqlString)value;
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,23 @@
+namespace CommonComponents.EventNotifications
+{
+    /// <summary>
+    /// Статус пользовательской обработки уведомления.
+    /// </summary>
+    public enum NotificationUserProcessingStatus
+    {
+        /// <summary>
+        /// Не обработано.
+        /// </summary>
+        NotProcessed = 0,
+
+        /// <summary>
+        /// Обработано.
+        /// </summary>
+        Processed = 1,
+
+        /// <summary>
+        /// Удалено.
+        /// </summary>
+        Deleted = 2,
+    }
+}

@@ -1,0 +1,13 @@
+namespace CommonComponents.EventNotifications
+{
+    /// <summary>
+    /// Способ адресации получателя.
+    /// </summary>
+    public enum RecipientAddressing
+    {
+        /// <summary>
+        /// По идентификатору безопасности учетной записи Windows.
+        /// </summary>
+        WindowsIdentitySecurityId = 0,
+    }
+}

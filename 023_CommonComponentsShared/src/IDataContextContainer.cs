@@ -1,0 +1,7 @@
+namespace CommonComponents.Shared
+{
+	public interface IDataContextContainer
+	{
+		IDataContext InternalContext { get; }
+	}
+}

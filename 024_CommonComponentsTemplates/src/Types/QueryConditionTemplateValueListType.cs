@@ -1,0 +1,45 @@
+namespace CommonComponents.Templates.Types {
+    using System.Xml.Serialization;
+    using CommonComponents.Shared;
+    
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "2.0.50727.4927")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://CommonComponents/Templates/QueryTemplate.xsd")]
+    public class QueryConditionTemplateValueListType : QueryConditionTemplateValueType {
+        
+         protected internal ITypedDataContextItem<string> fieldname;
+
+        protected internal ITypedDataContextItem<string> fieldmode;
+
+        public QueryConditionTemplateValueListType() {
+            this.fieldname = this.internalEntities.Add<string>("QueryConditionTemplateValueListType.name");
+            this.fieldmode = this.internalEntities.Add<string>("QueryConditionTemplateValueListType.mode");
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public virtual string name {
+            get {
+                return this.fieldname.ContextItemValue;
+            }
+            set {
+                this.fieldname.ContextItemValue = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public virtual string mode {
+            get {
+                return this.fieldmode.ContextItemValue;
+            }
+            set {
+                this.fieldmode.ContextItemValue = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,25 @@
+namespace CommonComponents.Uc.Infrastructure.Interface.Contexts
+{
+    /// <summary>
+    /// Origin of close event
+    /// </summary>
+    public enum WindowCloseOriginator
+    {
+        /// <summary>
+        /// Unknown
+        /// </summary>
+        Unknown = -1,
+        /// <summary>
+        /// Unified Client
+        /// </summary>
+        UcInfrastructure    = 0,
+        /// <summary>
+        /// User
+        /// </summary>
+        User                = 1,
+        /// <summary>
+        /// Application
+        /// </summary>
+        Application         = 2
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace GARVANEX.Common.Hosting
+{
+    /// <summary>
+    /// Marks a method for InitializeHostStrategy to call when the host deinitializes.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method, AllowMultiple = false, Inherited = false)]
+    public class DeinitializeHostAttribute : Attribute
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace GARVANEX.EventNotifications
+{
+    interface INotificationMonitoringSettingsProvider
+    {
+        NotificationMonitoringSettings GetSettings();
+    }
+}

@@ -1,0 +1,4 @@
+using CommonComponents.ThesAccess;
+
+namespace GARVANEX.ThesAccess.Controls {
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace CommonComponents.ThesAccess
+{
+	[Serializable]
+	public enum SortOrderDirection
+	{
+		/// <summary>
+		/// None means no direction was chosen, the value of a default SortOrder.
+		/// </summary>
+		None = 0,
+		Asc = 1,
+		Desc = 2
+	}
+}
