@@ -6,6 +6,7 @@ namespace CommonComponents.Shared
 	public enum ApplyDirection
 	{
 		Forward,
-		Reverse
+		Reverse,
+		Backward = Reverse
 	}
 }
