@@ -359,6 +359,15 @@ namespace CommonComponents.Shared
 
         /// <summary>
         /// Initializes a new instance of the <see cref="DataContext"/> class
+        /// with a name and a parent context that is not hidden.
+        /// </summary>
+        public DataContext(string name, IDataContext parentContext)
+            : this(name, parentContext, false)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="DataContext"/> class
         /// that contains specified <see cref="string"/> as a name and 
         /// parent context is specified as parameter.
         /// </summary>

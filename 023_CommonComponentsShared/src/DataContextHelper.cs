@@ -71,6 +71,27 @@ namespace CommonComponents.Shared
             return Add<TItem>(name);
         }
 
+        /// <summary>
+        /// Adds an item of a type known only at run time; a null value gives the type's default.
+        /// </summary>
+        public IDataContextItem Add(string name, Type itemType, object value, bool readOnly)
+        {
+            IDataContextItem item = (IDataContextItem)Activator.CreateInstance(
+                typeof(TypedDataContextItem<>).MakeGenericType(itemType), name, value, readOnly);
+            Add(item);
+            return item;
+        }
+
+        public IDataContextItem Acquire(string name, Type itemType)
+        {
+            IDataContextItem item;
+            if (context.TryGetItem(name, out item))
+                return item;
+            item = DataContextItemFactory.CreateItem(name, itemType);
+            Add(item);
+            return item;
+        }
+
         public ITypedDataContextItem<TItem> GetTypedItem<TItem>(string name)
         {
             return (ITypedDataContextItem<TItem>)context.GetItem(name);
