@@ -19,7 +19,7 @@ namespace CommonComponents.Shared
             return Build(Type.GetType(typeName, true));
         }
 
-        public static IStrategy Build(Type strategyType)
+        private static IStrategy Build(Type strategyType)
         {
             const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
             // The key "" stands for the handlers without an event name.

@@ -6,7 +6,7 @@ namespace CommonComponents.Shared
     /// Keeps one object for the lifetime of the container that holds the policy.
     /// </summary>
     [Serializable]
-    public sealed class SingletonLifetimePolicy : ILifetimePolicy, IReadablePolicy
+    public sealed class SingletonLifetimePolicy : ILifetimePolicy
     {
         private object value;
 

@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Resources;
 
 namespace CommonComponents.Shared.Properties
@@ -11,11 +10,9 @@ namespace CommonComponents.Shared.Properties
         private static readonly ResourceManager resourceManager =
             new ResourceManager("CommonComponents.Shared.Properties.Resources", typeof(Resources).Assembly);
 
-        internal static CultureInfo Culture { get; set; }
-
         private static string Get(string name)
         {
-            return resourceManager.GetString(name, Culture);
+            return resourceManager.GetString(name);
         }
 
         /// <summary>{0}: type name, {1}: context name.</summary>
