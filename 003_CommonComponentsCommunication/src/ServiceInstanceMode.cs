@@ -13,6 +13,11 @@ namespace CommonComponents.Communication {
 		/// <summary>
 		///     Все вызовы обслуживает один экземпляр службы.
 		/// </summary>
-		Single = 1
+		Single = 1,
+
+		/// <summary>
+		///     То же, что <see cref="Single" />.
+		/// </summary>
+		Singleton = Single
 	}
 }
