@@ -1,0 +1,151 @@
+using System;
+using System.IO;
+using CommonComponents.Communication;
+using CommonComponents.Communication.Strategies;
+using CommonComponents.GenericHost;
+using CommonComponents.GenericHost.Strategies;
+using GARVANEX.Common.Communication;
+using Xunit;
+
+namespace UnitTests
+{
+	public interface IEchoService
+	{
+		string Echo(string text, out int length);
+
+		void Fail();
+
+		[FaultDetail(typeof(EchoFault))]
+		void Refuse(string reason);
+	}
+
+	[Serializable]
+	public class EchoFault
+	{
+		public string Reason;
+	}
+
+	/// <summary>Published by the child host "ServiceHost" (Communication/Service.config) through its attributes.</summary>
+	[CommunicationService(ServiceInstanceMode.PerCall)]
+	[CommunicationContract(typeof(IEchoService))]
+	public class EchoService : IEchoService
+	{
+		public string Echo(string text, out int length) { length = text.Length; return text + "!"; }
+
+		public void Fail() { throw new InvalidOperationException("echo failed"); }
+
+		public void Refuse(string reason) { throw new CommunicationFaultException<EchoFault>(new EchoFault { Reason = reason }); }
+	}
+
+	/// <summary>The coordinator host and a client host, each in its domain, talking over remoting on 127.0.0.1.</summary>
+	public sealed class CommunicationHosts : IDisposable
+	{
+		public readonly IHostEngineService Coordinator, Client;
+
+		public CommunicationHosts()
+		{
+			Coordinator = Start("Coordinator", typeof(RegisterAllCLServicesStrategy), typeof(AddCoordinatorServicesStrategy), typeof(TryToOpenChannelHostsStrategy));
+			Client = Start("Client", typeof(RegisterClientCLServicesStrategy), null, null);
+		}
+
+		public AppDomain ClientDomain { get { return Client.EngineSetup.HostDomain; } }
+
+		static IHostEngineService Start(string name, Type register, Type coordinator, Type channels)
+		{
+			string dir = Path.GetDirectoryName(typeof(CommunicationHosts).Assembly.Location);
+			var setup = new HostEngineSetup();
+			setup.ConfigureHost(name, typeof(ApplicationHost));
+			setup.ConfigureDomain(new AppDomainSetup { ApplicationBase = dir, ConfigurationFile = Path.Combine(dir, "Communication/" + name + ".config") });
+			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.BuildUpChain, new[]
+				{ typeof(CreateServiceCollectionStrategy), typeof(CreateApplicationHostStrategy), typeof(CommonComponents.GenericHost.Strategies.Internal.CreateLoggingServiceStrategy) });
+			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.InitializeChain, Array.FindAll(new[]
+				{ typeof(CreateConfigurationSourceServiceStrategy), register, coordinator, typeof(ApplyStrategyConfigurationStrategy) }, t => t != null));
+			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.ActivateChain, Array.FindAll(new[] { channels }, t => t != null));
+			return HostEngineActivator.ActivateHostEngine(setup);
+		}
+
+		public void Dispose()
+		{
+			foreach (IHostEngineService engine in new[] { Client, Coordinator })
+			{
+				AppDomain domain = engine.EngineSetup.HostDomain;
+				HostEngineActivator.DeactivateHostEngine(engine, false);
+				AppDomain.Unload(domain);
+			}
+		}
+	}
+
+	/// <summary>Each call runs in the client host's domain, as the client's own code would.</summary>
+	public class CommunicationTests : IClassFixture<CommunicationHosts>
+	{
+		readonly AppDomain client;
+
+		public CommunicationTests(CommunicationHosts hosts) { client = hosts.ClientDomain; }
+
+		static void Result(object value) { AppDomain.CurrentDomain.SetData("result", value); }
+
+		static void EchoThroughRemoteContext()
+		{
+			using (var agent = new CommunicationAgent<IEchoService>("Remote"))
+			{
+				int length;
+				string text = agent.Proxy.Echo("hello", out length);
+				Result(text + length);
+			}
+		}
+
+		[Fact]
+		public void RemoteContextProxyCallsServiceInChildServerHost()
+		{
+			client.DoCallBack(EchoThroughRemoteContext);
+			Assert.Equal("hello!5", client.GetData("result"));
+		}
+
+		static void FailThroughRemoteContext()
+		{
+			using (var agent = new CommunicationAgent<IEchoService>("Remote"))
+			{
+				try { agent.Proxy.Fail(); }
+				catch (CommunicationFaultException fault) { Result(fault.GetType().Name + (fault.Message.Contains("echo failed") ? " with the server's text" : "")); }
+			}
+		}
+
+		[Fact]
+		public void ServiceExceptionReachesClientAsCommunicationFault()
+		{
+			client.DoCallBack(FailThroughRemoteContext);
+			Assert.Equal("CommunicationFaultException", client.GetData("result"));
+		}
+
+		static void RefuseThroughRemoteContext()
+		{
+			using (var agent = new CommunicationAgent<IEchoService>("Remote"))
+			{
+				try { agent.Proxy.Refuse("no"); }
+				catch (CommunicationFaultException<EchoFault> fault) { Result(fault.Detail.Reason); }
+			}
+		}
+
+		[Fact]
+		public void DeclaredFaultDetailReachesClient()
+		{
+			client.DoCallBack(RefuseThroughRemoteContext);
+			Assert.Equal("no", client.GetData("result"));
+		}
+
+		static void AskCoordinatorThroughLocalContext()
+		{
+			using (var agent = new CommunicationAgent<IContextCoordinator>("Local"))
+			{
+				Result(agent.Proxy.GetAvailableHostContext("Remote")[0].InstanceName);
+			}
+		}
+
+		[Fact]
+		public void LocalContextTakesItsChannelsFromTheClientConfig()
+		{
+			client.DoCallBack(AskCoordinatorThroughLocalContext);
+			Assert.Equal("ServiceHost", client.GetData("result"));
+		}
+	}
+}
