@@ -1,0 +1,133 @@
+// Stand-in for the Infragistics.Win.Misc controls UltraButton, UltraLabel, UltraPanel, UltraGroupBox,
+// UltraExpandableGroupBox(+Panel): the WinForms Button, Label, Panel and GroupBox with an Appearance.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Infragistics.Win.Misc
+{
+    public enum GroupBoxBorderStyle { Default, Etched, Header, UltraFlat }
+    public enum GroupBoxExpansionIndicator { Default, None, Near, Far }
+    public enum GroupBoxHeaderPosition { Default, TopInsideBorder, TopOnBorder }
+    public enum GroupBoxViewStyle { Default, Office2003, Office2007, XP }
+
+    public class UltraButton : Button
+    {
+        private Appearance appearance;
+
+        public Appearance Appearance
+        {
+            get { return appearance ?? (appearance = new Appearance()); }
+            set
+            {
+                appearance = value;
+                value.ApplyTo(this);
+                Image = value.Image as Image;
+            }
+        }
+    }
+
+    public class UltraLabel : Label
+    {
+        private Appearance appearance;
+
+        public Appearance Appearance
+        {
+            get { return appearance ?? (appearance = new Appearance()); }
+            set
+            {
+                appearance = value;
+                value.ApplyTo(this);
+                Image = value.Image as Image;
+            }
+        }
+    }
+
+    // Children go into ClientArea, a panel that fills this one.
+    public class UltraPanel : Panel
+    {
+        private readonly Panel clientArea = new Panel { Dock = DockStyle.Fill };
+
+        public UltraPanel()
+        {
+            Controls.Add(clientArea);
+        }
+
+        public Panel ClientArea { get { return clientArea; } }
+
+        public Appearance Appearance
+        {
+            set
+            {
+                value.ApplyTo(this);
+                BackgroundImage = value.ImageBackground;
+            }
+        }
+    }
+
+    public class UltraGroupBox : GroupBox, ISupportInitialize
+    {
+        public new GroupBoxBorderStyle BorderStyle { get; set; }
+
+        public Appearance Appearance
+        {
+            set { value.ApplyTo(this); }
+        }
+
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
+    }
+
+    // A group box that folds to its caption when Expanded is false; a click on the caption toggles it.
+    public class UltraExpandableGroupBox : UltraGroupBox
+    {
+        private bool expanded = true;
+        private Size expandedSize;
+
+        public event EventHandler ExpandedStateChanged;
+
+        public bool Expanded
+        {
+            get { return expanded; }
+            set
+            {
+                if (expanded == value) return;
+                if (!value) expandedSize = Size;
+                expanded = value;
+                Height = value ? expandedSize.Height : Font.Height + 6;
+                foreach (Control child in Controls) child.Visible = value;
+                if (ExpandedStateChanged != null) ExpandedStateChanged(this, EventArgs.Empty);
+            }
+        }
+
+        public Size ExpandedSize
+        {
+            get { return expanded ? Size : expandedSize; }
+            set
+            {
+                expandedSize = value;
+                if (expanded) Size = value;
+            }
+        }
+
+        public GroupBoxExpansionIndicator ExpansionIndicator { get; set; }
+        public GroupBoxHeaderPosition HeaderPosition { get; set; }
+        public GroupBoxViewStyle ViewStyle { get; set; }
+        public bool UseAppStyling { get; set; }
+
+        protected override void OnMouseClick(MouseEventArgs e)
+        {
+            base.OnMouseClick(e);
+            if (e.Y < Font.Height + 6) Expanded = !Expanded;
+        }
+    }
+
+    public class UltraExpandableGroupBoxPanel : Panel
+    {
+        public UltraExpandableGroupBoxPanel()
+        {
+            Dock = DockStyle.Fill;
+        }
+    }
+}
