@@ -96,6 +96,7 @@ namespace Infragistics.Win.UltraWinStatusBar
                 ToolStripControlHost host = new ToolStripControlHost(value) { Name = Key, AutoSize = false, Width = Item.Width, Available = Item.Available };
                 ToolStrip strip = Item.Owner;
                 if (strip != null) strip.Items.Insert(strip.Items.IndexOf(Item), host);
+                if (strip != null) strip.Items.Remove(Item);
                 Item.Dispose();
                 Item = host;
             }
