@@ -8,8 +8,8 @@ namespace Infragistics.Win
     public enum DefaultableBoolean { Default, True, False }
     public enum EditorWithComboValueSource { Default, CheckedItems, SelectedItem }
     public enum EmbeddableElementDisplayStyle { Default, Standard, Office2007 }
-    public enum GradientAlignment { Default, Element, Container, Form }
-    public enum GradientStyle { Default, None, Horizontal, Vertical }
+    public enum GradientAlignment { Default, Element, Form, Container, Client }
+    public enum GradientStyle { Default, None, Vertical, Horizontal }
     public enum HAlign { Default, Left, Center, Right }
     public enum VAlign { Default, Top, Middle, Bottom }
     public enum HeaderStyle { Default, Standard, WindowsXPCommand }
