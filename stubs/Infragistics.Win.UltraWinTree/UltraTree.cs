@@ -71,10 +71,12 @@ namespace Infragistics.Win.UltraWinTree
         }
 
         public Appearance HotTrackingNodeAppearance { get; set; }
+        public Appearance ActiveNodeAppearance { get; set; }
         public CellClickAction CellClickAction { get; set; }
         public DefaultableBoolean HotTracking { get; set; }
         public UIElementBorderStyle BorderStyleNode { get; set; }
         public int NodeSpacingBefore { get; set; }
+        public int NodeSpacingAfter { get; set; }
         public SelectType SelectionType { get; set; }
 
         internal bool HasNodeAppearance { get { return nodeAppearance != null; } }
@@ -117,10 +119,12 @@ namespace Infragistics.Win.UltraWinTree
                 treeOverride.SelectedNodeAppearance = value.SelectedNodeAppearance;
                 treeOverride.ExpandedNodeAppearance = value.ExpandedNodeAppearance;
                 treeOverride.HotTrackingNodeAppearance = value.HotTrackingNodeAppearance;
+                treeOverride.ActiveNodeAppearance = value.ActiveNodeAppearance;
                 treeOverride.CellClickAction = value.CellClickAction;
                 treeOverride.HotTracking = value.HotTracking;
                 treeOverride.BorderStyleNode = value.BorderStyleNode;
                 treeOverride.NodeSpacingBefore = value.NodeSpacingBefore;
+                treeOverride.NodeSpacingAfter = value.NodeSpacingAfter;
                 treeOverride.SelectionType = value.SelectionType;
             }
         }
@@ -158,7 +162,7 @@ namespace Infragistics.Win.UltraWinTree
         public DefaultableBoolean DrawsFocusRect { get; set; }
         public int ImagePadding { get; set; }
         public ScrollBounds ScrollBounds { get; set; }
-        public bool IncludeCollapsedDescendantsOnRangeSelection { get; set; }
+        public DefaultableBoolean IncludeCollapsedDescendantsOnRangeSelection { get; set; }
 
         public UltraTreeNode GetNodeFromPoint(Point point)
         {

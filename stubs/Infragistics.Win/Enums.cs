@@ -18,7 +18,7 @@ namespace Infragistics.Win
     public enum TextTrimming { Default, None, EllipsisCharacter }
     public enum UIElementBorderStyle { Default, None, Dotted, RaisedSoft, Rounded1, Solid, VisualStudio2005Toolbox, WindowsVista }
     public enum UIElementButtonStyle { Default, FlatBorderless, VisualStudio2005Toolbox }
-    public enum ValueListDisplayStyle { Default, DisplayText, Picture }
+    public enum ValueListDisplayStyle { Default, DisplayText, Picture, DisplayTextAndPicture }
 }
 
 namespace Infragistics.Win.UltraWinTabs
@@ -26,6 +26,14 @@ namespace Infragistics.Win.UltraWinTabs
     public enum TabSizing { Default, Fixed, AutoSize }
 }
 
-// Imported namespaces that hold nothing the code uses.
-namespace Infragistics.Win.Design { }
-namespace Infragistics.Win.UltraWinToolTip { }
+// Imported namespaces that hold nothing the code uses; a namespace exists in an assembly only
+// through a type in it.
+namespace Infragistics.Win.Design
+{
+    internal static class NamespaceMarker { }
+}
+
+namespace Infragistics.Win.UltraWinToolTip
+{
+    internal static class NamespaceMarker { }
+}
