@@ -68,7 +68,7 @@ namespace Infragistics.Win.Misc
 
     public class UltraGroupBox : GroupBox, ISupportInitialize
     {
-        public new GroupBoxBorderStyle BorderStyle { get; set; }
+        public GroupBoxBorderStyle BorderStyle { get; set; }
 
         public Appearance Appearance
         {
