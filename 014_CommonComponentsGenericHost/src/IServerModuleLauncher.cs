@@ -4,7 +4,7 @@ namespace CommonComponents.GenericHost
 	/// <summary>
 	/// Описывает поведение загрузчика модулей.
 	/// </summary>
-	public interface IServerModuleLauncher
+	public interface IServerModuleLauncher : IServerModule
 	{
 		/// <summary>
 		/// Starts the launcher; no order or repeat rules are set by this contract.

@@ -9,6 +9,10 @@ namespace CommonComponents.GenericHost
         Activated,
         ApplicationHostReady,
         ApplicationHostUnloaded,
-        DeActivated
+        DeActivated,
+        New = NotActivated,
+        Initialized = ApplicationHostReady,
+        Deinitialized = ApplicationHostUnloaded,
+        Unloaded = DeActivated
     }
 }

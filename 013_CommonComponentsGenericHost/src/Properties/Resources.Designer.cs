@@ -9,7 +9,7 @@ namespace CommonComponents.GenericHost.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Resources {
+    internal partial class Resources {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
@@ -71,6 +71,30 @@ namespace CommonComponents.GenericHost.Properties {
         internal static string ServiceAlreadyRegistredMessage {
             get {
                 return ResourceManager.GetString("ServiceAlreadyRegistredMessage", resourceCulture);
+            }
+        }
+        
+        internal static string Message_HostEngineServiceCreateFailedException {
+            get {
+                return ResourceManager.GetString("Message_HostEngineServiceCreateFailedException", resourceCulture);
+            }
+        }
+        
+        internal static string Message_HostEngineServiceDestroyFailedException {
+            get {
+                return ResourceManager.GetString("Message_HostEngineServiceDestroyFailedException", resourceCulture);
+            }
+        }
+        
+        internal static string Message_LogWriterBadTypeException {
+            get {
+                return ResourceManager.GetString("Message_LogWriterBadTypeException", resourceCulture);
+            }
+        }
+        
+        internal static string Message_ParentLoggerServiceNotFoundException {
+            get {
+                return ResourceManager.GetString("Message_ParentLoggerServiceNotFoundException", resourceCulture);
             }
         }
     }

@@ -36,7 +36,7 @@ namespace CommonComponents.GenericHost.Strategies
             srvCollection.AddNew<ProviderService, IProviderService>();
             // The collection is published as a singleton, so later strategies resolving
             // IServiceCollection all get this same instance.
-            ILifetimePolicy policies = context.Policies.Acquire<ILifetimePolicy>();
+            var policies = context.Policies.Acquire<ILifetimePolicy>();
             policies.Add(typeof (IServiceCollection), new SingletonLifetimePolicy(srvCollection));
         }
     }

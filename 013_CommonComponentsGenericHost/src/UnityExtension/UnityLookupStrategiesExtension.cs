@@ -3,6 +3,7 @@ using Microsoft.Practices.Unity;
 using Microsoft.Practices.ObjectBuilder2;
 using Microsoft.Practices.Unity.ObjectBuilder;
 using CommonComponents.Shared;
+using IStrategyChain = Microsoft.Practices.ObjectBuilder2.IStrategyChain;
 
 namespace CommonComponents.GenericHost.UnityExtension
 {

@@ -159,6 +159,20 @@ namespace CommonComponents.GenericHost.Utility.Instrumentation.Adapters
 			return new KeyValuePair<string, string>(extendedPropertyName, value != null ? value.ToString() : null);
 		}
 
+		/// <summary>
+		/// Records the exception, its inner chain and, when given, the exception that wraps it.
+		/// </summary>
+		public LogExceptionInfo Format(Exception ex, Exception wrappedEx, bool handled)
+		{
+			return new LogExceptionInfo
+			{
+				Type = ex.GetType().ToString(), Message = ex.Message, StackTrace = ex.StackTrace, HelpLink = ex.HelpLink,
+				Handling = handled ? HandlingResults.HandledAndContinued : wrappedEx != null ? HandlingResults.HandledAndWrapped : HandlingResults.Unhandled,
+				InnerException = ex.InnerException != null ? Format(ex.InnerException, null, false) : null,
+				WrapperInfo = wrappedEx != null ? Format(wrappedEx, null, handled) : null,
+			};
+		}
+
 		#endregion
 	}
 }
