@@ -34,7 +34,7 @@ namespace CommonComponents.GenericHost.Strategies
                 // An unresolvable contract type throws, so a typo in configuration stops
                 // initialization instead of silently skipping the provider.
                 Type contractType = Type.GetType( providerSettings.ContractType, throwOnError: true );
-                var providerCollection = providersStorage.GetCollection( contractType, throwOnNull: true );
+                var providerCollection = providersStorage.GetCollection( contractType, create: true );
 
                 foreach( ProviderInstanceSettings instanceSettings in providerSettings.Operations )
                 {
