@@ -223,10 +223,16 @@ namespace Microsoft.Practices.ObjectBuilder2
         }
     }
 
+    [Serializable]
     public class BuildFailedException : Exception
     {
         public BuildFailedException(object buildKey, Exception innerException)
             : base(string.Format("The build of {0} failed: {1}", buildKey, innerException.Message), innerException)
+        {
+        }
+
+        protected BuildFailedException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
         {
         }
     }

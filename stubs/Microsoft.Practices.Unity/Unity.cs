@@ -87,10 +87,16 @@ namespace Microsoft.Practices.Unity
         protected abstract void Initialize();
     }
 
+    [Serializable]
     public class ResolutionFailedException : Exception
     {
         public ResolutionFailedException(Type typeRequested, string nameRequested, Exception innerException)
             : base(string.Format("Resolution of {0} (name {1}) failed.", typeRequested, nameRequested ?? "null"), innerException)
+        {
+        }
+
+        protected ResolutionFailedException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
         {
         }
     }
