@@ -17,7 +17,7 @@ namespace Microsoft.Practices.CompositeUI
         private WorkItem parent;
         private string id = Guid.NewGuid().ToString();
         private Builder builder;
-        private readonly HashSet<object> built = new HashSet<object>(ReferenceComparer.Instance);
+        private readonly ConditionalWeakTable<object, object> built = new ConditionalWeakTable<object, object>();
         private readonly Dictionary<KeyValuePair<Type, string>, object> namedCollections = new Dictionary<KeyValuePair<Type, string>, object>();
         private readonly ServiceCollection services;
         private readonly ProviderCollection providers;
@@ -172,8 +172,9 @@ namespace Microsoft.Practices.CompositeUI
         /// <summary>Runs the builder's chain once per object and WorkItem.</summary>
         internal object BuildUp(object item, string itemId)
         {
-            if (item == null || !built.Add(item))
+            if (item == null || IsBuilt(item))
                 return item;
+            built.Add(item, null);
             Locator locator = new Locator();
             locator.Add(new DependencyResolutionLocatorKey(typeof(WorkItem), null), this);
             return Builder.BuildUp(locator, item.GetType(), item, itemId);
@@ -181,22 +182,8 @@ namespace Microsoft.Practices.CompositeUI
 
         internal bool IsBuilt(object item)
         {
-            return built.Contains(item);
-        }
-
-        private sealed class ReferenceComparer : IEqualityComparer<object>
-        {
-            public static readonly ReferenceComparer Instance = new ReferenceComparer();
-
-            public new bool Equals(object x, object y)
-            {
-                return ReferenceEquals(x, y);
-            }
-
-            public int GetHashCode(object obj)
-            {
-                return RuntimeHelpers.GetHashCode(obj);
-            }
+            object unused;
+            return built.TryGetValue(item, out unused);
         }
 
         #endregion
