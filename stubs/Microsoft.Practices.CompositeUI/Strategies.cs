@@ -124,7 +124,7 @@ namespace Microsoft.Practices.CompositeUI
             if (control != null)
             {
                 AddChildren(workItem, control);
-                for (Type type = existing.GetType(); type != null; type = type.BaseType)
+                for (Type type = existing.GetType(); type.Assembly != typeof(Control).Assembly; type = type.BaseType)
                     foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
                     {
                         IWorkspace component = field.GetValue(existing) as IWorkspace;
