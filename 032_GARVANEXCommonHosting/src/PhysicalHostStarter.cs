@@ -383,7 +383,7 @@ namespace GARVANEX.Common.Hosting
 
                             typeof(AddApplicationHostRunServiceStrategy),
                             typeof(CreateConfigurationSourceServiceStrategy),
-                            typeof(Strategies.ClientHostsManagementStrategy),
+                            typeof(ClientHostsManagementStrategy),
                             typeof(ApplyStrategyConfigurationStrategy),
 
                             typeof(ApplyProvidersConfigurationStrategy),

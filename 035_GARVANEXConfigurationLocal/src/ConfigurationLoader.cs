@@ -26,6 +26,7 @@ using Directory = System.IO.Directory;
 using DirectoryInfo = System.IO.DirectoryInfo;
 using FileInfo = System.IO.FileInfo;
 using FileStream = System.IO.FileStream;
+using ConfigurationManager = System.Configuration.ConfigurationManager;
 using CommonComponents.Instrumentation;
 using CommonComponents.Hosting;
 

@@ -89,6 +89,11 @@ namespace GARVANEX.Configuration.Local
 				IsStatic = isStatic;
 				FullFileName = fullFileName;
 			}
+
+			public override bool Validate(out Exception ex)
+			{
+				throw new NotImplementedException();
+			}
 		}
 
 		#region IProfileService Members
