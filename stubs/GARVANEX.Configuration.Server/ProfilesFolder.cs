@@ -5,6 +5,7 @@ using System;
 using System.Configuration;
 using System.IO;
 using System.Security.Cryptography;
+using CommonComponents.Communication;
 
 namespace GARVANEX.Configuration.Server
 {
@@ -16,7 +17,8 @@ namespace GARVANEX.Configuration.Server
 			string fileName = Path.Combine(folder, profileName);
 			if (!File.Exists(fileName))
 			{
-				throw new InvalidOperationException(string.Format("Профиль \"{0}\" не найден на сервере конфигурации.", profileName));
+				// A communication fault carries its message to the client.
+				throw new CommunicationFaultException(string.Format("Профиль \"{0}\" не найден на сервере конфигурации.", profileName), null);
 			}
 			return fileName;
 		}
