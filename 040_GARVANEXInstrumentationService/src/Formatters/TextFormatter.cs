@@ -1,3 +1,4 @@
+using Microsoft.Practices.EnterpriseLibrary.Common.Configuration;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using Microsoft.Practices.EnterpriseLibrary.Logging.Configuration;
 using Microsoft.Practices.EnterpriseLibrary.Logging.Formatters;
@@ -7,6 +8,7 @@ namespace GARVANEX.Instrumentation.Service.Formatters
   /// <summary>
   /// Форматтер для записи в Trace Listener
   /// </summary>
+   [ConfigurationElementType(typeof(Configuration.TextFormatterData))]
    class TextFormatter : Microsoft.Practices.EnterpriseLibrary.Logging.Formatters.TextFormatter
    {
     /// <summary>
