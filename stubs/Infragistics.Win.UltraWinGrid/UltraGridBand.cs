@@ -62,7 +62,7 @@ namespace Infragistics.Win.UltraWinGrid
         public string Caption
         {
             get { return caption ?? Column.Key; }
-            set { caption = value; Column.Changed(); }
+            set { caption = value; if (Column.Header == this) Column.Changed(); }
         }
     }
 
