@@ -1,5 +1,6 @@
 // Stand-in for Infragistics.Excel.Workbook: worksheets of typed cells, saved as an Excel 2003 XML
-// spreadsheet (SpreadsheetML), which Excel and LibreOffice open and which needs no Office to write.
+// spreadsheet (SpreadsheetML), which Excel and LibreOffice open and which needs no Office to write;
+// a bool is written as 1 or 0 shown as TRUE or FALSE, since LibreOffice drops the Boolean cell type.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -31,6 +32,7 @@ namespace Infragistics.Excel
                 w.WriteStartElement("Styles", Ns);
                 WriteStyle(w, "bold", true, null);
                 WriteStyle(w, "date", false, "General Date");
+                WriteStyle(w, "bool", false, "\"TRUE\";\"TRUE\";\"FALSE\"");
                 w.WriteEndElement();
                 List<Worksheet> sheets = worksheets.Count > 0 ? worksheets : new List<Worksheet> { new Worksheet("Sheet1") };
                 foreach (Worksheet sheet in sheets) sheet.Write(w);
@@ -107,11 +109,12 @@ namespace Infragistics.Excel
                 w.WriteAttributeString("Index", Ns, (column + 1).ToString(CultureInfo.InvariantCulture));
                 if (bold) w.WriteAttributeString("StyleID", Ns, "bold");
                 else if (value is DateTime) w.WriteAttributeString("StyleID", Ns, "date");
+                else if (value is bool) w.WriteAttributeString("StyleID", Ns, "bool");
                 if (value != null && !(value is DBNull))
                 {
                     string type, text;
                     if (value is DateTime) { type = "DateTime"; text = ((DateTime)value).ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture); }
-                    else if (value is bool) { type = "Boolean"; text = (bool)value ? "1" : "0"; }
+                    else if (value is bool) { type = "Number"; text = (bool)value ? "1" : "0"; }
                     else if (value is byte || value is short || value is int || value is long || value is float || value is double || value is decimal
                         || value is sbyte || value is ushort || value is uint || value is ulong)
                     { type = "Number"; text = Convert.ToString(value, CultureInfo.InvariantCulture); }

@@ -136,8 +136,10 @@ namespace Infragistics.Win.UltraWinListView
             base.OnDrawItem(e);
             UltraListViewItem item = e.Item as UltraListViewItem;
             bool selected = e.Item.Selected;
-            e.Graphics.FillRectangle(selected ? SystemBrushes.Highlight : new SolidBrush(BackColor), e.Bounds);
-            Rectangle line = new Rectangle(e.Bounds.X + 4, e.Bounds.Y + 2, e.Bounds.Width - 8, Font.Height);
+            Rectangle bounds = base.View != System.Windows.Forms.View.Tile ? e.Bounds
+                : new Rectangle(e.Bounds.Location, new Size(Math.Max(e.Bounds.Width, TileSize.Width), Math.Max(e.Bounds.Height, TileSize.Height)));
+            using (Brush back = new SolidBrush(selected ? SystemColors.Highlight : BackColor)) e.Graphics.FillRectangle(back, bounds);
+            Rectangle line = new Rectangle(bounds.X + 4, bounds.Y + 2, bounds.Width - 8, Font.Height);
             Appearance itemLook = item != null ? item.Appearance : null;
             DrawLine(e.Graphics, e.Item.Text, line, selected, itemLook, mainColumn.ItemAppearance);
             List<UltraListViewSubItemColumn> columns = subItemColumns.Items.OrderBy(c => c.VisiblePositionInTilesView).ToList();
@@ -148,7 +150,7 @@ namespace Infragistics.Win.UltraWinListView
                 Appearance columnLook = i - 1 < columns.Count ? columns[i - 1].SubItemAppearance : null;
                 DrawLine(e.Graphics, e.Item.SubItems[i].Text, line, selected, null, columnLook);
             }
-            if (e.Item.Focused) ControlPaint.DrawFocusRectangle(e.Graphics, e.Bounds);
+            if (e.Item.Focused) ControlPaint.DrawFocusRectangle(e.Graphics, bounds);
         }
 
         private void DrawLine(Graphics g, string text, Rectangle bounds, bool selected, Appearance own, Appearance column)
