@@ -1,7 +1,8 @@
 // Stand-in for the Infragistics CAB kit's IGFormShellApplication<TWorkItem, TShell>
-// (Infragistics.Practices.CompositeUI.WinForms): CAB's FormShellApplication life cycle. Its ProvideInkSupport
-// property (of type Infragistics.Win.ShowInkButton) comes when the Infragistics.Win stand-in is there.
+// (Infragistics.Practices.CompositeUI.WinForms): CAB's FormShellApplication life cycle, and the ink button
+// setting that subclasses give through ProvideInkSupport (no ink input here, so nothing reads it).
 using System.Windows.Forms;
+using Infragistics.Win;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.WinForms;
 
@@ -11,5 +12,9 @@ namespace Infragistics.Practices.CompositeUI.WinForms
         where TWorkItem : WorkItem, new()
         where TShell : Form
     {
+        protected virtual ShowInkButton ProvideInkSupport
+        {
+            get { return ShowInkButton.Default; }
+        }
     }
 }

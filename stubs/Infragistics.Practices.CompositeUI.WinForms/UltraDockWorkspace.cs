@@ -1,48 +1,39 @@
 // Stand-in for the Infragistics CAB kit's UltraDockWorkspace (Infragistics.Practices.CompositeUI.WinForms):
-// shows each smart part in a pane of HostControl, set up from its UltraDockSmartPartInfo, through the hooks
-// OnConvertFrom, OnShow and OnApplySmartPartInfo that subclasses override. For now it is a component over a
-// plain TabControl (one tab page a pane); the region "placeholder" stands for the UltraDockManager it derives
-// from and goes when it is re-based on the UltraWinDock stand-in (then also CreatePane, PaneFromKey,
-// OnBeforePaneButtonClick, OnBeforeShowFlyout, OnPaneActivate and the pane groups of PreferredGroup).
+// an UltraDockManager that shows each smart part in a DockableControlPane (made by CreatePane from its
+// UltraDockSmartPartInfo: title, description, image) in the tab group keyed by PreferredGroup (made when
+// missing), through the hooks OnConvertFrom, OnShow and OnApplySmartPartInfo that subclasses override.
+// The dock stand-in only has tab groups, so DefaultPaneStyle is kept but changes nothing.
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Infragistics.Win.UltraWinDock;
 using Microsoft.Practices.CompositeUI.SmartParts;
 
 namespace Infragistics.Practices.CompositeUI.WinForms
 {
-    public class UltraDockWorkspace : Component, IWorkspace, ISupportInitialize
+    public class UltraDockWorkspace : UltraDockManager, IWorkspace
     {
-        private readonly Dictionary<Control, TabPage> panes = new Dictionary<Control, TabPage>();
-        private readonly List<object> smartParts = new List<object>();
-        private TabControl tabs;
+        private readonly Dictionary<Control, DockableControlPane> panes = new Dictionary<Control, DockableControlPane>();
 
-        public UltraDockWorkspace(IContainer container)
-        {
-            if (container != null)
-                container.Add(this);
-        }
-
-        #region placeholder for UltraDockManager
-
-        public Control HostControl { get; set; }
-
-        void ISupportInitialize.BeginInit()
+        public UltraDockWorkspace(IContainer container) : base(container)
         {
         }
-
-        void ISupportInitialize.EndInit()
-        {
-        }
-
-        #endregion
 
         public string WorkspaceName { get; set; }
 
+        // A pane closed from its tab (Parent gone) no longer holds its smart part.
         public ReadOnlyCollection<object> SmartParts
         {
-            get { return smartParts.AsReadOnly(); }
+            get
+            {
+                List<object> shown = new List<object>();
+                foreach (KeyValuePair<Control, DockableControlPane> pair in panes)
+                    if (pair.Value.Parent != null)
+                        shown.Add(pair.Key);
+                return shown.AsReadOnly();
+            }
         }
 
         public void Show(object smartPart)
@@ -56,36 +47,33 @@ namespace Infragistics.Practices.CompositeUI.WinForms
             ISmartPartInfoProvider provider = smartPart as ISmartPartInfoProvider;
             ISmartPartInfo given = smartPartInfo ?? (provider == null ? null : provider.GetSmartPartInfo(typeof(UltraDockSmartPartInfo)));
             UltraDockSmartPartInfo info = given as UltraDockSmartPartInfo ?? OnConvertFrom(given);
-            if (panes.ContainsKey(control))
+            DockableControlPane pane;
+            if (panes.TryGetValue(control, out pane) && pane.Parent != null)
             {
                 OnApplySmartPartInfo(control, info);
                 Activate(control);
             }
             else
+            {
+                panes.Remove(control);
                 OnShow(control, info);
+            }
         }
 
         public void Activate(object smartPart)
         {
-            TabPage page;
-            if (panes.TryGetValue((Control)smartPart, out page))
-            {
-                tabs.SelectedTab = page;
-                ((Control)smartPart).Focus();
-            }
+            DockableControlPane pane;
+            if (panes.TryGetValue((Control)smartPart, out pane))
+                pane.Activate();
         }
 
         public void Close(object smartPart)
         {
-            Control control = (Control)smartPart;
-            TabPage page;
-            if (!panes.TryGetValue(control, out page))
+            DockableControlPane pane;
+            if (!panes.TryGetValue((Control)smartPart, out pane))
                 return;
-            panes.Remove(control);
-            smartParts.Remove(smartPart);
-            page.Controls.Remove(control);
-            tabs.TabPages.Remove(page);
-            page.Dispose();
+            panes.Remove((Control)smartPart);
+            pane.Close();
         }
 
         /// <summary>The pane settings for an info that is not an UltraDockSmartPartInfo (or none): its title and description.</summary>
@@ -100,32 +88,30 @@ namespace Infragistics.Practices.CompositeUI.WinForms
             return info;
         }
 
-        /// <summary>Puts the smart part into a new pane of HostControl and activates it.</summary>
+        /// <summary>Puts the smart part into a new pane of its preferred group and activates it.</summary>
         protected virtual void OnShow(Control smartPart, UltraDockSmartPartInfo smartPartInfo)
         {
-            if (tabs == null)
-            {
-                if (HostControl == null)
-                    throw new System.InvalidOperationException("The workspace " + WorkspaceName + " has no HostControl.");
-                tabs = new TabControl { Dock = DockStyle.Fill, ShowToolTips = true };
-                HostControl.Controls.Add(tabs);
-                tabs.BringToFront();
-            }
-            TabPage page = new TabPage();
-            smartPart.Dock = DockStyle.Fill;
-            page.Controls.Add(smartPart);
-            panes.Add(smartPart, page);
-            smartParts.Add(smartPart);
-            OnApplySmartPartInfo(smartPart, smartPartInfo);
-            tabs.TabPages.Add(page);
-            Activate(smartPart);
+            if (HostControl == null)
+                throw new InvalidOperationException("The workspace " + WorkspaceName + " has no HostControl.");
+            DockableControlPane pane = CreatePane(smartPart, smartPartInfo);
+            panes.Add(smartPart, pane);
+            AddPane(pane, smartPartInfo.PreferredGroup);
+        }
+
+        protected virtual DockableControlPane CreatePane(Control smartPart, UltraDockSmartPartInfo smartPartInfo)
+        {
+            DockableControlPane pane = new DockableControlPane(Guid.NewGuid().ToString(), smartPartInfo.Title, smartPart);
+            pane.ToolTipCaption = smartPartInfo.Description;
+            pane.Image = smartPartInfo.Image;
+            return pane;
         }
 
         protected virtual void OnApplySmartPartInfo(Control smartPart, UltraDockSmartPartInfo smartPartInfo)
         {
-            TabPage page = panes[smartPart];
-            page.Text = smartPartInfo.Title;
-            page.ToolTipText = smartPartInfo.Description;
+            DockableControlPane pane = panes[smartPart];
+            pane.Text = smartPartInfo.Title;
+            pane.ToolTipCaption = smartPartInfo.Description;
+            pane.Image = smartPartInfo.Image;
         }
     }
 }

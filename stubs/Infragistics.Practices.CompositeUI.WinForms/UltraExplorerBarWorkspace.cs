@@ -1,32 +1,20 @@
 // Stand-in for the Infragistics CAB kit's UltraExplorerBarWorkspace (Infragistics.Practices.CompositeUI.WinForms):
-// each smart part a group with a header (title and image of its UltraExplorerBarSmartPartInfo) at the bottom,
-// the active group's smart part filling the rest, as in a navigation pane. For now it is a plain control; the
-// region "placeholder" stands for the UltraExplorerBar it derives from and goes when it is re-based on the
-// UltraWinExplorerBar stand-in (which brings the groups, GroupSettings, GroupAdded and the navigation-pane members).
+// an UltraExplorerBar that shows each smart part in a group of its own (title and image of its
+// UltraExplorerBarSmartPartInfo on the group header), filling the group's Container; activating a smart
+// part selects its group.
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Windows.Forms;
+using Infragistics.Win.UltraWinExplorerBar;
 using Microsoft.Practices.CompositeUI.SmartParts;
 
 namespace Infragistics.Practices.CompositeUI.WinForms
 {
-    public class UltraExplorerBarWorkspace : Control, IWorkspace, ISupportInitialize
+    public class UltraExplorerBarWorkspace : UltraExplorerBar, IWorkspace
     {
-        private readonly Dictionary<Control, Button> headers = new Dictionary<Control, Button>();
+        private readonly Dictionary<Control, UltraExplorerBarGroup> groups = new Dictionary<Control, UltraExplorerBarGroup>();
         private readonly List<object> smartParts = new List<object>();
-
-        #region placeholder for UltraExplorerBar
-
-        void ISupportInitialize.BeginInit()
-        {
-        }
-
-        void ISupportInitialize.EndInit()
-        {
-        }
-
-        #endregion
 
         public ReadOnlyCollection<object> SmartParts
         {
@@ -43,49 +31,42 @@ namespace Infragistics.Practices.CompositeUI.WinForms
             Control control = (Control)smartPart;
             ISmartPartInfoProvider provider = smartPart as ISmartPartInfoProvider;
             ISmartPartInfo given = smartPartInfo ?? (provider == null ? null : provider.GetSmartPartInfo(typeof(UltraExplorerBarSmartPartInfo)));
-            Button header;
-            if (!headers.TryGetValue(control, out header))
+            UltraExplorerBarSmartPartInfo info = given as UltraExplorerBarSmartPartInfo;
+            UltraExplorerBarGroup group;
+            if (!groups.TryGetValue(control, out group))
             {
-                header = new Button { Dock = DockStyle.Bottom, Height = 28, TextImageRelation = TextImageRelation.ImageBeforeText };
-                header.Click += delegate { Activate(control); };
-                headers.Add(control, header);
-                smartParts.Add(smartPart);
+                group = Groups.Add(Guid.NewGuid().ToString(), given == null ? control.Name : given.Title);
                 control.Dock = DockStyle.Fill;
-                Controls.Add(header);
-                Controls.Add(control);
+                group.Container.Controls.Add(control);
+                groups.Add(control, group);
+                smartParts.Add(smartPart);
             }
-            if (given != null)
-            {
-                header.Text = given.Title;
-                UltraExplorerBarSmartPartInfo info = given as UltraExplorerBarSmartPartInfo;
-                header.Image = info == null ? null : info.Image;
-            }
-            Activate(control);
+            else if (given != null)
+                group.Text = given.Title;
+            if (info != null)
+                group.Image = info.Image;
+            Activate(smartPart);
         }
 
-        /// <summary>Shows the smart part's group; the others' smart parts are hidden behind their headers.</summary>
         public void Activate(object smartPart)
         {
-            if (!headers.ContainsKey((Control)smartPart))
+            UltraExplorerBarGroup group;
+            if (!groups.TryGetValue((Control)smartPart, out group))
                 return;
-            foreach (Control control in headers.Keys)
-                control.Visible = control == smartPart;
-            ((Control)smartPart).BringToFront();
+            SelectedGroup = group;
+            ((Control)smartPart).Focus();
         }
 
         public void Close(object smartPart)
         {
             Control control = (Control)smartPart;
-            Button header;
-            if (!headers.TryGetValue(control, out header))
+            UltraExplorerBarGroup group;
+            if (!groups.TryGetValue(control, out group))
                 return;
-            headers.Remove(control);
+            groups.Remove(control);
             smartParts.Remove(smartPart);
-            Controls.Remove(control);
-            Controls.Remove(header);
-            header.Dispose();
-            if (smartParts.Count > 0)
-                Activate(smartParts[0]);
+            group.Container.Controls.Remove(control);
+            Groups.Remove(group);
         }
     }
 }

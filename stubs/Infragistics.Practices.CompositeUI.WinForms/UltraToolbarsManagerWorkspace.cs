@@ -1,39 +1,23 @@
 // Stand-in for the Infragistics CAB kit's UltraToolbarsManagerWorkspace (Infragistics.Practices.CompositeUI.WinForms):
-// a component that shows its smart parts along the top of DockWithinContainer. For now it is a plain component;
-// the region "placeholder" stands for the UltraToolbarsManager it derives from and goes when it is re-based on
-// the UltraWinToolbars stand-in (which brings Ribbon, ToolbarSettings, MiniToolbar and the toolbar settings,
-// and may then host the smart parts in tools).
+// an UltraToolbarsManager (ribbon, toolbars and tools drawn by its dock areas) that shows the smart parts it
+// is given docked to the top edge of DockWithinContainer.
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Infragistics.Win.UltraWinToolbars;
 using Microsoft.Practices.CompositeUI.SmartParts;
 
 namespace Infragistics.Practices.CompositeUI.WinForms
 {
-    public class UltraToolbarsManagerWorkspace : Component, IWorkspace, ISupportInitialize
+    public class UltraToolbarsManagerWorkspace : UltraToolbarsManager, IWorkspace
     {
         private readonly List<object> smartParts = new List<object>();
 
-        public UltraToolbarsManagerWorkspace(IContainer container)
-        {
-            if (container != null)
-                container.Add(this);
-        }
-
-        #region placeholder for UltraToolbarsManager
-
-        public Control DockWithinContainer { get; set; }
-
-        void ISupportInitialize.BeginInit()
+        public UltraToolbarsManagerWorkspace(IContainer container) : base(container)
         {
         }
-
-        void ISupportInitialize.EndInit()
-        {
-        }
-
-        #endregion
 
         public string WorkspaceName { get; set; }
 
@@ -53,7 +37,7 @@ namespace Infragistics.Practices.CompositeUI.WinForms
             if (!smartParts.Contains(smartPart))
             {
                 if (DockWithinContainer == null)
-                    throw new System.InvalidOperationException("The workspace " + WorkspaceName + " has no DockWithinContainer.");
+                    throw new InvalidOperationException("The workspace " + WorkspaceName + " has no DockWithinContainer.");
                 smartParts.Add(smartPart);
                 control.Dock = DockStyle.Top;
                 DockWithinContainer.Controls.Add(control);

@@ -1,5 +1,5 @@
 // Stand-in for Infragistics.Win.UltraWinDock: UltraDockManager docks control panes into tab groups
-// (a TabControl per DockAreaPane, filling the HostControl). A right click on a tab asks for the pane
+// (a TabControl per DockAreaPane, filling the HostControl; a pane's Image shows on its tab). A right click on a tab asks for the pane
 // menu, a middle click or the menu's Close asks to close the pane (OnBeforePaneButtonClick, which may
 // cancel); selecting a tab activates its pane (OnPaneActivate). Panes stay pinned, so the unpinned tab
 // areas and the auto-hide control are plain controls tied to their Owner.
@@ -78,6 +78,7 @@ namespace Infragistics.Win.UltraWinDock
     {
         private readonly PaneSettings settings = new PaneSettings();
         internal readonly TabPage Page = new TabPage();
+        private Image image;
 
         public DockableControlPane(string key, string text, Control control)
         {
@@ -94,6 +95,26 @@ namespace Infragistics.Win.UltraWinDock
         public Size FlyoutSize { get; set; }
         public string Text { get { return Page.Text; } set { Page.Text = value; } }
         public string ToolTipCaption { get { return Page.ToolTipText; } set { Page.ToolTipText = value; } }
+
+        // Shown on the pane's tab.
+        public Image Image
+        {
+            get { return image; }
+            set
+            {
+                image = value;
+                ShowImage();
+            }
+        }
+
+        internal void ShowImage()
+        {
+            if (Parent == null) return;
+            ImageList images = Parent.Tabs.ImageList ?? (Parent.Tabs.ImageList = new ImageList());
+            images.Images.RemoveByKey(Key);
+            if (image != null) images.Images.Add(Key, image);
+            Page.ImageKey = image == null ? string.Empty : Key;
+        }
 
         public void Activate()
         {
@@ -186,6 +207,7 @@ namespace Infragistics.Win.UltraWinDock
             pane.Parent = area;
             area.Panes.Add(pane);
             area.Tabs.TabPages.Add(pane.Page);
+            pane.ShowImage();
             if (AfterDockChange != null) AfterDockChange(this, new PaneEventArgs(pane));
             pane.Activate();
             return area;

@@ -1,7 +1,7 @@
 // Stand-in for Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar in its navigation pane style: a
 // panel with the selected group's caption and a collapse button on top, the group's Container in the
-// middle and one header button per group (up to NavigationMaxGroupHeaders, all when negative) at the
-// bottom. Collapsing shrinks the pane to a strip; expanding gives it back PreferredWidth.
+// middle and one header button (its text and image) per group (up to NavigationMaxGroupHeaders, all when
+// negative) at the bottom. Collapsing shrinks the pane to a strip; expanding gives it back PreferredWidth.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -54,6 +54,7 @@ namespace Infragistics.Win.UltraWinExplorerBar
 
         public string Key { get; private set; }
         public string Text { get; set; }
+        public System.Drawing.Image Image { get; set; }
         public GroupSettings Settings { get { return settings; } }
 
         // Holds what the group shows.
@@ -173,7 +174,7 @@ namespace Infragistics.Win.UltraWinExplorerBar
             for (int i = shown - 1; i >= 0; i--)
             {
                 UltraExplorerBarGroup group = groups[i];
-                Button header = new Button { Dock = DockStyle.Top, Height = 26, Text = group.Text, FlatStyle = FlatStyle.Flat, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
+                Button header = new Button { Dock = DockStyle.Top, Height = 26, Text = group.Text, Image = group.Image, TextImageRelation = TextImageRelation.ImageBeforeText, FlatStyle = FlatStyle.Flat, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
                 if (group == selectedGroup) header.BackColor = System.Drawing.SystemColors.Highlight;
                 header.Click += delegate { SelectedGroup = group; };
                 headers.Controls.Add(header);
