@@ -1,8 +1,9 @@
 // Stand-in for Infragistics.Win.UltraWinDock: UltraDockManager docks control panes into tab groups
-// (a TabControl per DockAreaPane, filling the HostControl; a pane's Image shows on its tab). A right click on a tab asks for the pane
-// menu, a middle click or the menu's Close asks to close the pane (OnBeforePaneButtonClick, which may
-// cancel); selecting a tab activates its pane (OnPaneActivate). Panes stay pinned, so the unpinned tab
-// areas and the auto-hide control are plain controls tied to their Owner.
+// (a TabControl per DockAreaPane, filling the HostControl; a pane's Image shows on its tab). A right
+// click on a tab asks for the pane menu, a middle click or the menu's Close asks to close the pane
+// (OnBeforePaneButtonClick, which may cancel); selecting a tab activates its pane (OnPaneActivate).
+// Panes stay pinned, so the unpinned tab areas and the auto-hide control are plain controls tied to
+// their Owner.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
