@@ -53,7 +53,7 @@ namespace UnitTests
 		}
 	}
 
-	public class ConfigurationServerTests : IClassFixture<ConfigurationServerHosts>
+	public partial class ConfigurationServerTests : IClassFixture<ConfigurationServerHosts>
 	{
 		readonly AppDomain client;
 
