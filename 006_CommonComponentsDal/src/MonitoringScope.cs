@@ -103,6 +103,14 @@ namespace CommonComponents.Dal
         }
 
         /// <summary>
+        /// Конструктор класса с одним входным значением.
+        /// </summary>
+        public MonitoringScope(LogEntryTemplate template, string title, string key, string value)
+            : this(template, title, new Dictionary<string, string> { { key, value } })
+        {
+        }
+
+        /// <summary>
         /// Конструктор класса.
         /// </summary>
         /// <param name="title">Заголовок операции.</param>
