@@ -53,6 +53,7 @@ namespace UnitTests
 		}
 	}
 
+	[Collection("Console host ports")]
 	public class ConfigurationServerTests : IClassFixture<ConfigurationServerHosts>
 	{
 		readonly AppDomain client;
