@@ -53,12 +53,8 @@ namespace UnitTests
 		}
 	}
 
-<<<<<<< HEAD
-	public partial class ConfigurationServerTests : IClassFixture<ConfigurationServerHosts>
-=======
 	[Collection("Console host ports")]
-	public class ConfigurationServerTests : IClassFixture<ConfigurationServerHosts>
->>>>>>> issue15
+	public partial class ConfigurationServerTests : IClassFixture<ConfigurationServerHosts>
 	{
 		readonly AppDomain client;
 
