@@ -20,6 +20,22 @@ namespace CommonComponents.ThesAccess
 		In = 6,
 		Like = 7,
 		IsNull = 8,
-		IsNotNull = 9
+		IsNotNull = 9,
+		NotEqualsTo = 10,
+		// Names that 041 and 042 use for the same conditions.
+		Equals = Equal,
+		GreaterThan = More,
+		LessThan = Less,
+		GreaterThanEqualTo = MoreOrEqual,
+		MoreOrEqualTo = MoreOrEqual,
+		LessThanEqualTo = LessOrEqual,
+		LessOrEqualTo = LessOrEqual,
+		CollectionIn = In,
+		ContainedIn = In,
+		InValues = In,
+		Null = IsNull,
+		NullVal = IsNull,
+		NotNull = IsNotNull,
+		NotNullVal = IsNotNull
 	}
 }

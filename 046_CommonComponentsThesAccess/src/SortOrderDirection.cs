@@ -10,6 +10,11 @@ namespace CommonComponents.ThesAccess
 		/// </summary>
 		None = 0,
 		Asc = 1,
-		Desc = 2
+		Desc = 2,
+		// Names that 041 and 042 use for the same directions.
+		Ascending = Asc,
+		ASC = Asc,
+		Descending = Desc,
+		DESC = Desc
 	}
 }

@@ -149,6 +149,14 @@ namespace GARVANEX.ThesAccess.Providers
         }
         #endregion
 
+        /// <summary>
+        /// Право доступа к классификатору; по умолчанию доступ разрешен.
+        /// </summary>
+        public virtual bool CheckPermission(object context, string classifierName)
+        {
+            return true;
+        }
+
         #endregion
 
         #region /* Вспомогательные методы */
