@@ -3,6 +3,7 @@ namespace GARVANEX.ThesAccess.Controls
 	using CommonComponents.ThesAccess;
 	using Infragistics.Win;
 	using Infragistics.Win.UltraWinGrid;
+	using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 	using Resources = GARVANEX.ThesAccess.Controls.Properties.Resources;
 	using System;
 	using System.ComponentModel;

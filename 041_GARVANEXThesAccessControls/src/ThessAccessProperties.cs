@@ -170,7 +170,7 @@ namespace GARVANEX.ThesAccess.Controls {
         foreach (IFilter fltr in _filters) {
           // Each filter is converted before it goes into the request, while each sort is rebuilt
           // as a SortOrder from its name and direction.
-          request.AddFilter(Utils.ConvertToSerializableFilter(fltr));
+          request.AddFilter(GARVANEX.ThesAccess.Utils.ConvertToSerializableFilter(fltr));
         }
       }
       if (this.Sorts != null) {
