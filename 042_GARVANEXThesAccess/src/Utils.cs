@@ -743,6 +743,7 @@ namespace GARVANEX.ThesAccess
                 case "uint":
                     return "System.UInt32";
                 case "long":
+                case "Int64":
                     return "System.Int64";
                 case "ulong":
                 case "UInt64":

@@ -18,7 +18,7 @@ namespace Infragistics.Win.UltraWinGrid
         public ValueListDisplayStyle ValueListDisplayStyle { get; set; }
     }
 
-    public class UltraCombo : ComboBox, IGridView
+    public class UltraCombo : ComboBox, IGridView, System.ComponentModel.ISupportInitialize
     {
         private readonly UltraGridLayout layout;
         private readonly CheckedListSettings checkedListSettings = new CheckedListSettings();
@@ -30,6 +30,9 @@ namespace Infragistics.Win.UltraWinGrid
         {
             layout = new UltraGridLayout(this);
         }
+
+        void System.ComponentModel.ISupportInitialize.BeginInit() { }
+        void System.ComponentModel.ISupportInitialize.EndInit() { }
 
         public UltraGridLayout DisplayLayout { get { return layout; } }
         public CheckedListSettings CheckedListSettings { get { return checkedListSettings; } }
