@@ -1,5 +1,6 @@
 using System;
 using CommonComponents.GenericHost;
+using CommonComponents.Shared;
 
 namespace CommonComponents.Templates
 {

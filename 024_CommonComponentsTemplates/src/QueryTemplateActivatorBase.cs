@@ -33,6 +33,11 @@ namespace CommonComponents.Templates
 			return enumerator;
 		}
 
+		public override ITemplateActivator GetTemplateActivator(string templateTypeName)
+		{
+			throw new System.NotSupportedException();
+		}
+
 		// Summary:
 		//     Выполняет проверку шаблона.
 		public override void ValidateTemplate(

@@ -285,8 +285,7 @@ namespace CommonComponents.Templates
 			ITemplateResolver resolver = null;
 			if (!this.templateResolvers.TryGetValue(address.Host, out resolver))
 			{
-				// The message is formatted with the scheme, although the lookup is by host.
-				throw new InvalidOperationException(String.Format(Properties.Resources.TMPL_UnknownResolver, address.Scheme));
+				throw new InvalidOperationException(String.Format(Properties.Resources.TMPL_UnknownResolver, address.Scheme, address.Host));
 			}
 
 			return resolver.ResolveReader(address);
@@ -302,7 +301,7 @@ namespace CommonComponents.Templates
 			ITemplateResolver resolver = null;
 			if (!this.templateResolvers.TryGetValue(address.Host, out resolver))
 			{
-				throw new InvalidOperationException(String.Format(Properties.Resources.TMPL_UnknownResolver, address.Scheme));
+				throw new InvalidOperationException(String.Format(Properties.Resources.TMPL_UnknownResolver, address.Scheme, address.Host));
 			}
 			
 			// The resolver parses the Uri itself, so each host can define its own address layout.

@@ -11,6 +11,7 @@ namespace CommonComponents.Templates
         UnknownTemplateName = -3,
         CouldNotLoadType = -4,
         TypeCastError = -5,
-        Success = 0
+        Success = 0,
+        Ok = Success
     }
 }

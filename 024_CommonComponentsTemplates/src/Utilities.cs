@@ -60,7 +60,7 @@ namespace CommonComponents.Templates
                     // An explicit converter is looked up first as a registered alias, then as a
                     // CLR type name, and must derive from AbstractConverter.
                     if (typesResolver.TryResolveTypeContainer("AnyTemplate", "ConverterType", converterTypeNameString, out convertorTypeContainer) !=
-                        ETryResolveResult.Succesed)
+                        TypeResolvingResult.Success)
                     {
                         Type converterType = Type.GetType(converterTypeNameString, false);
 

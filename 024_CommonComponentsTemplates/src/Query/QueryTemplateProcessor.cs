@@ -576,7 +576,7 @@ namespace CommonComponents.Templates.Query
             {
                 throw new ArgumentException("queryTemplateAddress", "queryTemplateAddress is not Query Template Address.");
             }
-            if (resultTemplateAddress != null && !TemplateAddress.IsContainerType(resultTemplateAddress, "ResultTemplateContainerType"))
+            if (resultTemplateAddress != null && !TemplateAddress.IsContainerType(resultTemplateAddress, "ResultTemplatesContainerType"))
             {
                 throw new ArgumentException("resultTemplateAddress", "resultTemplateAddress is not Result Template Address.");
             }

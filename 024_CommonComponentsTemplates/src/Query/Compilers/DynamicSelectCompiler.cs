@@ -248,7 +248,7 @@ namespace CommonComponents.Templates.Query.Compilers
                                         if (executingState.QueryTemplateState.TemplateDepot.TypesResolver.TryResolveTypeContainer(
                                                 "QueryTemplate", "ConditionOperand",
                                                 argument.GetType().Name, out compilerType) !=
-                                            ETryResolveResult.Succesed)
+                                            TypeResolvingResult.Success)
                                         {
                                             localValidationTransaction.AddErrorMessage(
                                                 "Операция: [{0}] не поддерживает в качестве операнда тип: [{1}]. ",

@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+using CommonComponents.Shared;
+using CommonComponents.Templates.Types;
+
+namespace CommonComponents.Templates
+{
+	/// <summary>
+	/// Returns every navigator template of the container; an absent list gives an empty one.
+	/// </summary>
+	public class NavigatorTemplateActivatorBase : TemplateContainerActivatorBase<NavigatorTemplateContainerType>
+	{
+		protected override IEnumerable<TemplateType> GetTemplates(PolicyContainer policyContainer, TemplateValidationTransaction validationTransaction, ITemplateEngine engine, TemplateAddress address, TemplateContainerType templateContainer)
+		{
+			var templates = new List<TemplateType>();
+			if (((NavigatorTemplateContainerType)templateContainer).NavigatorTemplate != null)
+				templates.AddRange(((NavigatorTemplateContainerType)templateContainer).NavigatorTemplate);
+
+			return templates;
+		}
+
+		public override ITemplateActivator GetTemplateActivator(string templateTypeName)
+		{
+			throw new NotSupportedException();
+		}
+
+		public override void ValidateTemplate(PolicyContainer policyContainer, TemplateValidationTransaction validationTransaction, ITemplateEngine engine, ITemplateContainerDepot templateContainerDepot)
+		{
+		}
+	}
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+using CommonComponents.Shared;
+using CommonComponents.Templates.Types;
+
+namespace CommonComponents.Templates
+{
+	/// <summary>
+	/// Returns every presentation template of the container; an absent list gives an empty one.
+	/// </summary>
+	public class PresentationTemplateActivatorBase : TemplateContainerActivatorBase<PresentationTemplateContainerType>
+	{
+		protected override IEnumerable<TemplateType> GetTemplates(PolicyContainer policyContainer, TemplateValidationTransaction validationTransaction, ITemplateEngine engine, TemplateAddress address, TemplateContainerType templateContainer)
+		{
+			var templates = new List<TemplateType>();
+			if (((PresentationTemplateContainerType)templateContainer).PresentationTemplate != null)
+				templates.AddRange(((PresentationTemplateContainerType)templateContainer).PresentationTemplate);
+
+			return templates;
+		}
+
+		public override ITemplateActivator GetTemplateActivator(string templateTypeName)
+		{
+			throw new NotSupportedException();
+		}
+
+		public override void ValidateTemplate(PolicyContainer policyContainer, TemplateValidationTransaction validationTransaction, ITemplateEngine engine, ITemplateContainerDepot templateContainerDepot)
+		{
+		}
+	}
+}
