@@ -1,13 +1,15 @@
 // Stand-in for the WCF channel host provider (channel type "wcf"): a server channel is a ServiceHost of
-// WcfTransportService with the endpoint of the same name from the service's system.serviceModel configuration.
+// WcfTransportService with the endpoint of the channel's name from the system.serviceModel configuration.
 namespace CommonComponents.Communication.Transport.WcfServer
 {
 	#region using
 
 	using System;
 	using System.Collections.Generic;
+	using System.Configuration;
 	using System.Linq;
 	using System.ServiceModel;
+	using System.ServiceModel.Configuration;
 
 	#endregion
 
@@ -15,15 +17,19 @@ namespace CommonComponents.Communication.Transport.WcfServer
 	{
 		public void Open(TransportChannelInfo channelInfo)
 		{
-			var host = new ServiceHost(typeof(WcfTransportService));
-			foreach (var endpoint in host.Description.Endpoints.Where(e => e.Name != channelInfo.Name).ToList())
-			{
-				host.Description.Endpoints.Remove(endpoint);
-			}
-
-			if (host.Description.Endpoints.Count == 0)
+			// The endpoint is found by its configured name; Mono's ServiceHost does not keep that name, so its
+			// endpoint is found by the address.
+			var services = (ServicesSection)ConfigurationManager.GetSection("system.serviceModel/services");
+			var element = services.Services.Cast<ServiceElement>().SelectMany(s => s.Endpoints.Cast<ServiceEndpointElement>()).FirstOrDefault(e => e.Name == channelInfo.Name);
+			if (element == null)
 			{
 				throw new InvalidOperationException(string.Format("Для канала \"{0}\" не найдена конечная точка службы {1}.", channelInfo.Name, typeof(WcfTransportService)));
+			}
+
+			var host = new ServiceHost(typeof(WcfTransportService));
+			foreach (var endpoint in host.Description.Endpoints.Where(e => e.Address.Uri != element.Address).ToList())
+			{
+				host.Description.Endpoints.Remove(endpoint);
 			}
 
 			host.Open();

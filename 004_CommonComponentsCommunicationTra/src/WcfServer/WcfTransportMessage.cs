@@ -5,6 +5,7 @@ namespace CommonComponents.Communication.Transport.WcfServer
 	using System;
 	using System.IO;
 	using System.Runtime.Serialization;
+	using System.Runtime.Serialization.Formatters.Binary;
 	using System.ServiceModel.Channels;
 
 	#endregion
@@ -38,9 +39,11 @@ namespace CommonComponents.Communication.Transport.WcfServer
 			info.AddValue(EndPointKey, SerializeTransportMessage());
 		}
 
+		// BinaryFormatter, as the remoting transport: Mono's NetDataContractSerializer cannot read back the
+		// object-typed values (the call's arguments) that a transport message carries.
 		private void DeserializeTransportMessage(byte[] buf)
 		{
-			var serializer = new NetDataContractSerializer();
+			var serializer = new BinaryFormatter();
 			using (var memoryStream = new MemoryStream(buf, false))
 			{
 				this.TransportMessage = (TransportMessage)serializer.Deserialize(memoryStream);
@@ -49,7 +52,7 @@ namespace CommonComponents.Communication.Transport.WcfServer
 
 		private byte[] SerializeTransportMessage()
 		{
-			var serializer = new NetDataContractSerializer();
+			var serializer = new BinaryFormatter();
 			byte[] buf;
 
 			using (var memoryStream = new MemoryStream())

@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using System.ServiceProcess;
+using CommonComponents.GenericHost;
+using GARVANEX.Common.Hosting;
+using GARVANEX.Configuration.Local;
+using Xunit;
+
+namespace UnitTests
+{
+	/// <summary>
+	/// The notifications subsystem service, over its host program's App.config, started and stopped through
+	/// PhysicalHostStarter in its own domain against the server host of the fixture.
+	/// </summary>
+	public partial class ConfigurationServerTests
+	{
+		static void StartAndStopSubsystemService()
+		{
+			var starter = new PhysicalHostStarter(PhysicalHostType.SubsystemService);
+			starter.Start(new string[0], new ServiceBase());
+			string roleProfile = Host.Services.Get<ILocalConfigurationLoader>().GetRoleProfileConfiguration().FilePath;
+			starter.Stop();
+			AppDomain.CurrentDomain.SetData("result", Path.GetFileName(roleProfile) + " " + (Host.HostEngineService == null));
+		}
+
+		[Fact]
+		public void ServiceHostStartsWithRoleProfileFromServerAndStops()
+		{
+			AppDomain domain = AppDomain.CreateDomain("EventNotificationsService", null, new AppDomainSetup { ApplicationBase = dir, ConfigurationFile = Path.Combine(dir, "EventNotificationsHost.config") });
+			try
+			{
+				domain.DoCallBack(StartAndStopSubsystemService);
+				Assert.Equal("EventNotifications.config True", domain.GetData("result"));
+			}
+			finally
+			{
+				AppDomain.Unload(domain);
+			}
+		}
+	}
+}
