@@ -18,9 +18,9 @@ namespace UnitTests
 		{
 			var starter = new PhysicalHostStarter(PhysicalHostType.SubsystemService);
 			starter.Start(new string[0], new ServiceBase());
-			string roleProfile = Host.Services.Get<ILocalConfigurationLoader>().GetRoleProfileConfiguration().FilePath;
+			string started = Path.GetFileName(Host.Services.Get<ILocalConfigurationLoader>().GetRoleProfileConfiguration().FilePath) + " " + Host.HostEngineService.CurrentStage;
 			starter.Stop();
-			AppDomain.CurrentDomain.SetData("result", Path.GetFileName(roleProfile) + " " + (Host.HostEngineService == null));
+			AppDomain.CurrentDomain.SetData("result", started + " " + Host.HostEngineService.CurrentStage);
 		}
 
 		[Fact]
@@ -30,7 +30,7 @@ namespace UnitTests
 			try
 			{
 				domain.DoCallBack(StartAndStopSubsystemService);
-				Assert.Equal("EventNotifications.config True", domain.GetData("result"));
+				Assert.Equal("EventNotifications.config " + HostEngineServiceStage.ApplicationHostReady + " " + HostEngineServiceStage.DeActivated, domain.GetData("result"));
 			}
 			finally
 			{
