@@ -1,4 +1,3 @@
-using System;
 using System.ServiceProcess;
 using GARVANEX.Common.Hosting;
 
@@ -19,12 +18,17 @@ namespace GARVANEX.Hosting.EventNotifications.HostService
             new PhysicalHostStarter(PhysicalHostType.SubsystemService).Start(args, this);
         }
 
+        private bool _stopped;
+
         protected override void OnStop()
         {
-            PhysicalHostStarter.Instance.Stop();
-            // Under mono-service a stop asked from inside (ServiceBase.Stop) runs OnStop but leaves the process,
-            // and a later SIGTERM would call OnStop again: the first stop ends the process.
-            Environment.Exit(0);
+            // Under mono-service a stop asked from inside (ServiceBase.Stop) runs OnStop and leaves the process,
+            // whose SIGTERM runs OnStop again: the host is stopped once.
+            if (!_stopped)
+            {
+                _stopped = true;
+                PhysicalHostStarter.Instance.Stop();
+            }
         }
     }
 }
