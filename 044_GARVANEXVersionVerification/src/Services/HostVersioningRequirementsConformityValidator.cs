@@ -59,7 +59,7 @@ namespace GARVANEX.VersionVerification.Services
                 // overall result.
                 if (subsystemInfo.ComponentsInfo != null)
                 {
-                    foreach (var componentInfo in subsystemInfo.ComponentsInfo)
+                    foreach (VersioningAwareSubsystemComponentInfo componentInfo in subsystemInfo.ComponentsInfo)
                     {
                         var requirementsForComponent =
                             RetrieveComponentFromCollection(subsystemInfo.Name,
