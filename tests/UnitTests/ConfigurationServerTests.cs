@@ -53,7 +53,12 @@ namespace UnitTests
 		}
 	}
 
+<<<<<<< HEAD
 	public partial class ConfigurationServerTests : IClassFixture<ConfigurationServerHosts>
+=======
+	[Collection("Console host ports")]
+	public class ConfigurationServerTests : IClassFixture<ConfigurationServerHosts>
+>>>>>>> issue15
 	{
 		readonly AppDomain client;
 
