@@ -158,6 +158,8 @@ namespace GARVANEX.Common.Hosting
                 LogEntry logEntry = Logger.AddMethodNameToEntry(new LogEntry((short)1, "Проверка версий компонентов приложения.", Messages.HostVerificationIntervalTooSmallDefaultedToFiveMinutes)
                 {
                     Level = InstrumentationLevel.Normal,
+                    // A first-level entry needs an event id: the next free one of the version verification block.
+                    EventId = CommonComponentsLoggingEventsBase.VersionVerificationIds.Shift(10),
                     Severity = TraceEventType.Warning
                 });
                 loggerService.Write(logEntry);

@@ -6,7 +6,7 @@ namespace GARVANEX.Configuration.Sections
     /// Each "profile" child element is parsed into a ProfileElement; entries are keyed by the
     /// profile name.
     /// </summary>
-    [ConfigurationCollection(typeof(ProfileElement))]
+    [ConfigurationCollection(typeof(ProfileElement), AddItemName = "profile")]
     public class ProfileElementCollection : ConfigurationElementCollection
     {
         private static ConfigurationPropertyCollection _properties = new ConfigurationPropertyCollection();
