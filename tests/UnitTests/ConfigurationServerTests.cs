@@ -100,7 +100,7 @@ namespace UnitTests
 		[Fact]
 		public void ClientGetsRoleProfileAndItsHostProfilesWithHashesFromServerHost()
 		{
-			Assert.Equal(Describe("UnifiedClient.config") + "; " + Describe("UcShell.config"), Call("UnifiedClient"));
+			Assert.Equal(Describe("UnifiedClient.config") + "; " + Describe("UcShell.config") + "; " + Describe("Versioning.config"), Call("UnifiedClient"));
 		}
 
 		[Fact]
