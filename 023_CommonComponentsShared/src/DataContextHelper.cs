@@ -74,6 +74,11 @@ namespace CommonComponents.Shared
         /// <summary>
         /// Adds an item of a type known only at run time; a null value gives the type's default.
         /// </summary>
+        public IDataContextItem Add(string name, Type itemType, object value)
+        {
+            return Add(name, itemType, value, false);
+        }
+
         public IDataContextItem Add(string name, Type itemType, object value, bool readOnly)
         {
             IDataContextItem item = (IDataContextItem)Activator.CreateInstance(
@@ -84,8 +89,13 @@ namespace CommonComponents.Shared
 
         public IDataContextItem Acquire(string name, Type itemType)
         {
+            return Acquire(name, false, itemType);
+        }
+
+        public IDataContextItem Acquire(string name, bool localOnly, Type itemType)
+        {
             IDataContextItem item;
-            if (context.TryGetItem(name, out item))
+            if (context.TryGetItem(name, localOnly, out item))
                 return item;
             item = DataContextItemFactory.CreateItem(name, itemType);
             Add(item);

@@ -13,6 +13,11 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Commands
         /// Command
         /// </summary>
         CabCommand,
+        // Other names the callers use; an alias has the value of the member it names.
+        Any = CabCommand,
+        Local = CabCommand,
+        Publisher = CabCommand,
+        User = CabCommand
     }
 
     /// <summary>

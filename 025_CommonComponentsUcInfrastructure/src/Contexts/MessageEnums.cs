@@ -20,7 +20,11 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Contexts
         /// <summary>
         /// Question to user
         /// </summary>
-        Question = 4
+        Question = 4,
+        // Other names the callers use; an alias has the value of the member it names.
+        Information = Info,
+        Warning = Exclamation,
+        UserError = Error
     }
 
     /// <summary>
@@ -39,6 +43,15 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Contexts
         /// <summary>
         /// Using a message box and internal separate detail window if possible
         /// </summary>
-        ShowDetails = 2 //for exceptions
+        ShowDetails = 2, //for exceptions
+        // Other names the callers use; an alias has the value of the member it names.
+        Modal = ShowMessage,
+        Dialog = ShowMessage,
+        MessageForm = ShowMessage,
+        ModalWindow = ShowMessage,
+        NonModal = ShowAlert,
+        Alert = ShowAlert,
+        AlertWindow = ShowAlert,
+        Detailed = ShowDetails
     }
 }

@@ -13,7 +13,7 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Contexts
     /// Контекст элемента UI.
     /// </summary>
     [Serializable]
-    public class PresentationContext : IDataContext, ISmartPartInfo
+    public class PresentationContext : IDataContext, ISmartPartInfo, IDisposable
     {
         
         /// <summary>

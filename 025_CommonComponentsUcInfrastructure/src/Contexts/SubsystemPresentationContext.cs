@@ -59,7 +59,7 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Contexts
 
 			// WindowListTitle alone starts as null, unlike UcTitle which starts empty, so null
 			// here means the value was never set.
-			this.windowListTitleItem = new ValidatableDataContextItem<string>("WindowListTitle", null);
+			this.windowListTitleItem = new ValidatableDataContextItem<string>("WindowListTitle", (string)null);
 			// The default is an empty read-only list, never null, and the GuardIsNotNull validator
 			// rejects a later null assignment with ArgumentNullException named after the item.
 			this.aboutInfoCollectionItem = new ValidatableDataContextItem<ReadOnlyCollection<AboutItemInfo>>("AboutInfoCollection", new ReadOnlyCollection<AboutItemInfo>(new System.Collections.Generic.List<AboutItemInfo>()), v => this.GuardIsNotNull(v), null);

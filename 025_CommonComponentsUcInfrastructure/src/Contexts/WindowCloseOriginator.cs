@@ -20,6 +20,11 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Contexts
         /// <summary>
         /// Application
         /// </summary>
-        Application         = 2
+        Application         = 2,
+        // Other names the callers use; an alias has the value of the member it names.
+        None = Unknown,
+        UnifiedClient = UcInfrastructure,
+        WindowManager = UcInfrastructure,
+        Framework = UcInfrastructure
     }
 }

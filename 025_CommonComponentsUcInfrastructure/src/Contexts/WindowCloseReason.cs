@@ -24,6 +24,14 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Contexts
         /// <summary>
         /// Terminate the unified client application.
         /// </summary>
-        TerminateApplication    = 3
+        TerminateApplication    = 3,
+        // Other names the callers use; an alias has the value of the member it names.
+        None = Unknown,
+        ParentClose = CloseOneOfParentWindow,
+        FormCloseMethod = CloseThisWindow,
+        ProcessClose = CloseThisWindow,
+        UserInterface = CloseThisWindow,
+        CatastrophicFailure = TerminateApplication,
+        ContainerClose = TerminateApplication
     }
 }

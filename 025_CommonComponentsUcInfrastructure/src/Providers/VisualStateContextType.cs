@@ -17,6 +17,12 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Providers
         /// <summary>
         /// Context of unified client
         /// </summary>
-        UnifiedClient = 3
+        UnifiedClient = 3,
+        // Other names the callers use; an alias has the value of the member it names.
+        ActiveWindowContext = Window,
+        Control = Window,
+        SubsystemContext = Subsystem,
+        UnifiedClientContext = UnifiedClient,
+        Workspace = UnifiedClient
     }
 }

@@ -32,7 +32,24 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Providers
         /// <summary>
         /// Save update environment
         /// </summary>
-        SaveActiveState = 7
+        SaveActiveState = 7,
+        // Other names the callers use; an alias has the value of the member it names.
+        PriorityChanged = RePrioritizeContexts,
+        SubsystemContextChanged = ChageActiveSubsytem,
+        PrivateSubsystem = ChageActiveSubsytem,
+        ActiveWindowContextChanged = ChageActiveWindow,
+        ActiveWindow = ChageActiveWindow,
+        UnifiedClientContextChanged = ChangeUnifiedClientContext,
+        Subsystem = ChangeUnifiedClientContext,
+        ExplicitUpdate = ManualRefresh,
+        PrivateSubsystemManager = ManualRefresh,
+        AutomaticUpdate = AutoRefresh,
+        Initialize = AutoRefresh,
+        UpdateActiveFeature = SaveActiveState,
+        // Names with no counterpart above.
+        Local = 8,
+        AddNewContext = 9,
+        RemoveContext = 10
     }
 
     /// <summary>
@@ -53,6 +70,14 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Providers
         /// <summary>
         /// Step for post-processing the notifications of changes
         /// </summary>
-        AfterChange = 2
+        AfterChange = 2,
+        // Other names the callers use; an alias has the value of the member it names.
+        None = SingleChange,
+        Preparing = BeforeChange,
+        Navigating = BeforeChange,
+        Destroy = BeforeChange,
+        Prepared = AfterChange,
+        Navigated = AfterChange,
+        Create = AfterChange
     }
 }

@@ -21,6 +21,8 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Services
         /// <summary>
         /// the most detailed logging level, will not be displayed on the standard client.
         /// </summary>
-        Debug
+        Debug,
+        // Other names the callers use; an alias has the value of the member it names.
+        Message = User
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using CommonComponents.Shared;
 using CommonComponents.Uc.Cab.Extension;
 using CommonComponents.Uc.Infrastructure.Interface.Contexts;
 

@@ -9,6 +9,9 @@ namespace CommonComponents.Uc.Infrastructure.Interface.UI
         None = 1,
         Standard = 2,
         Segmented = 3,
-        SegmentedStateButton = 4
+        SegmentedStateButton = 4,
+        // Other names the callers use; an alias has the value of the member it names.
+        DropDown = Standard,
+        SplitButton = Segmented
     }
 }

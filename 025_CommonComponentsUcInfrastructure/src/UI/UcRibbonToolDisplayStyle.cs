@@ -10,6 +10,8 @@ namespace CommonComponents.Uc.Infrastructure.Interface.UI
         TextOnlyAlways = 2,
         TextOnlyInMenus = 3,
         ImageAndText = 4,
-        ImageOnlyOnToolbars = 5
+        ImageOnlyOnToolbars = 5,
+        // Other names the callers use; an alias has the value of the member it names.
+        TextOnly = TextOnlyAlways
     }
 }

@@ -10,6 +10,13 @@ namespace CommonComponents.Uc.Infrastructure.Interface.UI
         DarkBlue = 1,
         Green = 2,
         Red = 3,
-        Yellow = 4
+        Yellow = 4,
+        // Other names the callers use; an alias has the value of the member it names.
+        NoImage = NoFrame,
+        NormalBlue = Blue,
+        NormalDarkBlue = DarkBlue,
+        NormalGreen = Green,
+        NormalRed = Red,
+        NormalYellow = Yellow
     }
 }
