@@ -18,6 +18,7 @@ using CommonComponents.Uc.Infrastructure.Interface.Exceptions;
 using CommonComponents.ExceptionHandling;
 using CommonComponents.GenericHost.AppHost.Contract;
 using CommonComponents.GenericHost.Contract;
+using CommonComponents.Uc.Cab.Extension;
 
 namespace CommonComponents.Uc.Infrastructure.Library {
     /// <summary>
@@ -72,9 +73,80 @@ namespace CommonComponents.Uc.Infrastructure.Library {
                       Type.GetType(itemSettings.FactoryType));
             }
         }
+
+        /// <summary>
+        /// Reads the two sections of the shell host's profile and creates the root services, each after those
+        /// its constructor takes; the last step makes the unified client's own (virtual) subsystem, which the
+        /// shell form's options need.
+        /// </summary>
+        protected override void AddServices() {
+            base.AddServices();
+
+            subsystemProvidersSection = (SubsystemProvidersSection)ConfigurationManager.GetSection(SubsystemProvidersSectionName) ?? new SubsystemProvidersSection();
+            windowTitleSection = (WindowTitleSection)ConfigurationManager.GetSection(WindowTitleSectionName) ?? new WindowTitleSection();
+
+            WorkItem root = RootWorkItem;
+            root.Services.Add<IUcExceptionPolicyInternalService>(new UcExceptionPolicyInternalService(root.Services.Get<IExceptionPolicy>()));
+            root.Services.Add<IUcLoggerInternalService>(new UcLoggerInternalService(root.Services.Get<ILoggerService>()));
+            root.Services.Add<IUcResourceManagersService>(new UcResourceManagersService(null));
+            root.Services.AddNew<SubsystemFactoryService, ISubsystemFactoryService>();
+
+            PrivateVirtualSubsystemInstanceInfo unifiedClient = new PrivateVirtualSubsystemInstanceInfo(Guid.NewGuid(),
+                new VirtualSubsystem.InstanceProvider(new SubsystemInstanceInfoContext(
+                    Interface.Constants.PrivateSubsystemsNames.UnifiedClientSubsystem, STR_UnifiedClientShortName, STR_UnifiedClientFullName)));
+            SubsystemManagerService manager = new SubsystemManagerService(root, unifiedClient);
+            root.Services.Add<ISubsystemManagerService>(manager);
+
+            UcFeatureContext featureContext = manager.UnifiedClientInfo.FeatureContext;
+            featureContext.WindowTitleInfo = new ApplicationWindowTitleInfo(windowTitleSection.ApplicationName);
+            foreach (WindowTitleFragmentSettings fragment in windowTitleSection.WindowTitleFragmentSettings)
+                featureContext.WindowTitleInfo.Fragments.Add(new ApplicationWindowTitleFragment { Id = fragment.Id, Context = fragment.Context, Item = fragment.Item, Format = fragment.Format });
+            if (!string.IsNullOrEmpty(subsystemProvidersSection.LogName))
+                featureContext.LogNameFragment = subsystemProvidersSection.LogName;
+            featureContext.MaxLogSize = subsystemProvidersSection.MaxLogSize;
+            featureContext.MaxLogDays = subsystemProvidersSection.MaxLogDays;
+
+            root.Services.AddNew<UcMessageService, IUcMessageService>();
+            IUcVisualStateInternalService visualState = root.Services.AddNew<UcVisualStateInternalService, IUcVisualStateInternalService>();
+            root.Services.AddNew<SubsystemNavigationInternalService, ISubsystemNavigationInternalService>();
+            root.Services.AddNew<VesManagerInternalService, IVesManagerInternalService>();
+            root.Services.AddNew<CnsManagerInternalService, ICnsManagerInternalService>();
+            WindowsManagerInternalService windowsManager = root.Services.AddNew<WindowsManagerInternalService, IWindowsManagerInternalService>();
+            root.Services.Add<IWindowsTreeService>(windowsManager);
+            IUcEventLogInternalService eventLog = root.Services.AddNew<UcEventLogInternalService, IUcEventLogInternalService>();
+            root.Providers.AddNew<Providers.UcMessageEventLogProvider, IUcMessageProvider>();
+            IUcOptionsInternalService options = root.Services.AddNew<UcOptionsInternalService, IUcOptionsInternalService>();
+            root.Services.AddNew<SearchInternalService, ISearchInternalService>();
+            root.Services.AddNew<UcSubsystemIntegrationInternalService, IUcSubsystemIntegrationInternalService>();
+            root.Services.AddNew<UcCommandService, IUcCommandService>();
+            root.Services.AddNew<WorkspaceLocatorService, IWorkspaceLocatorService>();
+            root.Services.AddNew<IsolatedWorkItemControllerService, IIsolatedWorkItemControllerService>();
+
+            // The root's modules come from ProfileCatalog.xml beside this assembly.
+            root.Services.AddNew<PrivateBinProfileCatalogModuleInfoStore, IModuleInfoStore>();
+            root.Services.Remove<IModuleEnumerator>();
+            root.Services.Remove<IModuleLoaderService>();
+            root.Services.AddNew<XmlStreamDependentModuleEnumerator, IModuleEnumerator>();
+            root.Services.AddNew<DependentModuleLoaderService, IModuleLoaderService>();
+            root.Services.AddNew<ActionCatalogService, IActionCatalogService>();
+            root.Services.AddNew<EntityTranslatorService, IEntityTranslatorService>();
+
+            // The virtual subsystem makes up its own id: the root's private services take it from there.
+            Guid id = unifiedClient.PrivateId;
+            root.Services.Add<IUcOptionsPrivateService>(new UcOptionsPrivateService(id, options));
+            root.Services.Add<IUcVisualStatePrivateService>(new UcVisualStatePrivateService(id, visualState));
+            root.Services.Add<IWindowsManagerPrivateService>(new WindowsManagerPrivateService(id, windowsManager));
+            root.Services.Add<IUcEventLogService>(new UcEventLogService(id, eventLog));
+
+            manager.EnvironmentWasPrepared();
+        }
         #endregion
 
         #region other private and protected 
+        /// <summary>The names of the two sections in the shell host's profile.</summary>
+        public const string SubsystemProvidersSectionName = "subsystemProviders";
+        public const string WindowTitleSectionName = "windowTitle";
+
         private CommonComponents.Uc.Configuration.SubsystemProvidersSection subsystemProvidersSection;
         private WindowTitleSection windowTitleSection;
 

@@ -220,7 +220,8 @@ namespace CommonComponents.Uc.Infrastructure.Shell {
 				WindowCloseReason reason = (WindowCloseReason)(-1);
 
 				// Exit calls, Task Manager and Windows shutdown count as catastrophic. Any other
-				// reason, including the user closing the form, maps to None.
+				// reason, including the user closing the form, closes the application (the window
+				// service refuses None).
 				if (e.CloseReason == CloseReason.ApplicationExitCall || 
 					e.CloseReason == CloseReason.TaskManagerClosing ||
 					e.CloseReason == CloseReason.WindowsShutDown) {
@@ -228,14 +229,14 @@ namespace CommonComponents.Uc.Infrastructure.Shell {
 					reason = WindowCloseReason.CatastrophicFailure;
 				}
 				else {
-					reason = WindowCloseReason.None;
+					reason = WindowCloseReason.CloseApplication;
 				}
 
 				if (e.CloseReason == CloseReason.UserClosing) {
 					acc = WindowCloseOriginator.User;
 				}
 				else {
-					acc = WindowCloseOriginator.None;
+					acc = WindowCloseOriginator.Application;
 				}
 
 				if (wndService != null) {

@@ -163,6 +163,16 @@ namespace GARVANEX.Common.Configuration
         /// The debugger steps over this method, so errors raised during the load show up at the
         /// calling public method.
         /// </summary>
+        /// <summary>
+        /// Mono reports a section (group) whose type's assembly is missing by this message alone, with no
+        /// nested errors (its Errors is not implemented): such an entry is left out as well.
+        /// </summary>
+        private static bool IsMissingTypeOnMono(ConfigurationErrorsException ex)
+        {
+            return Type.GetType("Mono.Runtime") != null && ex.InnerException == null
+                && ex.BareMessage.StartsWith("Type '") && ex.BareMessage.EndsWith("' not found.");
+        }
+
         [DebuggerStepThrough]
         private void CheckLoad()
         {
@@ -189,8 +199,8 @@ namespace GARVANEX.Common.Configuration
                                 // Only a failure whose first nested ConfigurationErrorsException
                                 // wraps a FileNotFoundException is skipped; that subgroup is
                                 // simply left out and any other error is rethrown.
-                                bool skip = false;
-                                if (ex.Errors.Count > 0)
+                                bool skip = IsMissingTypeOnMono(ex);
+                                if (!skip && ex.Errors.Count > 0)
                                 {
                                     ConfigurationErrorsException itemEx =
                                         ex.Errors.OfType<ConfigurationErrorsException>().FirstOrDefault();
@@ -215,8 +225,8 @@ namespace GARVANEX.Common.Configuration
                             }
                             catch (ConfigurationErrorsException ex)
                             {
-                                bool skip = false;
-                                if (ex.Errors.Count > 0)
+                                bool skip = IsMissingTypeOnMono(ex);
+                                if (!skip && ex.Errors.Count > 0)
                                 {
                                     ConfigurationErrorsException itemEx =
                                         ex.Errors.OfType<ConfigurationErrorsException>().FirstOrDefault();
