@@ -16,7 +16,8 @@ namespace UnitTests
 {
 	/// <summary>
 	/// The client host as PhysicalHostStarter(Client) chains it, over the UcHost's App.config, against the server host
-	/// of the fixture; its profile cache (development mode) is ConfigurationCache beside the tests.
+	/// of the fixture; its profile cache (development mode) is ConfigurationCache beside the tests. Its child host is
+	/// loaded but not run: running it opens the shell (UcShellTests).
 	/// </summary>
 	public partial class ConfigurationServerTests
 	{
@@ -37,7 +38,7 @@ namespace UnitTests
 					typeof(ApplyModulesConfigurationStrategy), typeof(GARVANEX.Configuration.Local.LoadHostConfigurationStrategy)
 				});
 			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.ActivateChain, new[]
-				{ typeof(ModulesLauncherStrategy), typeof(LoadChildHostsStrategy), typeof(DoRunChildHostsStrategy) });
+				{ typeof(ModulesLauncherStrategy), typeof(LoadChildHostsStrategy) });
 			return HostEngineActivator.ActivateHostEngine(setup);
 		}
 

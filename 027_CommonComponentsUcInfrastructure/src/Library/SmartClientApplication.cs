@@ -86,7 +86,9 @@ namespace CommonComponents.Uc.Infrastructure.Library {
             windowTitleSection = (WindowTitleSection)ConfigurationManager.GetSection(WindowTitleSectionName) ?? new WindowTitleSection();
 
             WorkItem root = RootWorkItem;
-            root.Services.Add<IUcExceptionPolicyInternalService>(new UcExceptionPolicyInternalService(root.Services.Get<IExceptionPolicy>()));
+            // The host's policy and logger, or silent ones without a host.
+            UcExceptionPolicyInternalService exceptionPolicy = new UcExceptionPolicyInternalService(root.Services.Get<IExceptionPolicy>());
+            root.Services.Add<IUcExceptionPolicyInternalService>(exceptionPolicy);
             root.Services.Add<IUcLoggerInternalService>(new UcLoggerInternalService(root.Services.Get<ILoggerService>()));
             root.Services.Add<IUcResourceManagersService>(new UcResourceManagersService(null));
             root.Services.AddNew<SubsystemFactoryService, ISubsystemFactoryService>();
@@ -108,7 +110,7 @@ namespace CommonComponents.Uc.Infrastructure.Library {
 
             root.Services.AddNew<UcMessageService, IUcMessageService>();
             IUcVisualStateInternalService visualState = root.Services.AddNew<UcVisualStateInternalService, IUcVisualStateInternalService>();
-            root.Services.AddNew<SubsystemNavigationInternalService, ISubsystemNavigationInternalService>();
+            root.Services.Add<ISubsystemNavigationInternalService>(new SubsystemNavigationInternalService(manager, visualState, exceptionPolicy));
             root.Services.AddNew<VesManagerInternalService, IVesManagerInternalService>();
             root.Services.AddNew<CnsManagerInternalService, ICnsManagerInternalService>();
             WindowsManagerInternalService windowsManager = root.Services.AddNew<WindowsManagerInternalService, IWindowsManagerInternalService>();
