@@ -53,6 +53,7 @@ namespace UnitTests
 		}
 	}
 
+	[Collection("Console host ports")]
 	public partial class ConfigurationServerTests : IClassFixture<ConfigurationServerHosts>
 	{
 		readonly AppDomain client;
