@@ -11,10 +11,14 @@ namespace GARVANEX.Configuration.Server
 {
 	internal static class ProfilesFolder
 	{
+		internal static string Folder
+		{
+			get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigurationManager.AppSettings["ConfigurationServer.ProfilesFolder"]); }
+		}
+
 		internal static string GetFileName(string profileName)
 		{
-			string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigurationManager.AppSettings["ConfigurationServer.ProfilesFolder"]);
-			string fileName = Path.Combine(folder, profileName);
+			string fileName = Path.Combine(Folder, profileName);
 			if (!File.Exists(fileName))
 			{
 				// A communication fault carries its message to the client.
