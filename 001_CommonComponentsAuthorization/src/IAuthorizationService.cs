@@ -75,6 +75,11 @@ namespace CommonComponents.Authorization
     public enum PermissionType
     {
         /// <summary>
+        /// None
+        /// </summary>
+        None = 0,
+
+        /// <summary>
         /// Role
         /// </summary>
         Role = 0x1,

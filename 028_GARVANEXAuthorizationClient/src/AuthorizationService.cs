@@ -55,6 +55,8 @@ namespace GARVANEX.Authorization.Client
 			{
 				Context = typeof(AuthorizationService).ToString(),
 				Level = InstrumentationLevel.Normal,
+				// A first-level entry needs an event id: the next free ones of the authorization block.
+				EventId = CommonComponentsLoggingEventsBase.AuthorizationIds.Shift(1),
 			}.AddMethodName());
 		}
 
@@ -66,6 +68,7 @@ namespace GARVANEX.Authorization.Client
 			{
 				Context = typeof(AuthorizationService).ToString(),
 				Level = InstrumentationLevel.Normal,
+				EventId = CommonComponentsLoggingEventsBase.AuthorizationIds.Shift(2),
 			}.AddMethodName();
 
 			using (Logger.BeginScope(logEntry))

@@ -37,23 +37,23 @@ namespace GARVANEX.Common.Hosting
         /// <summary>
         /// Завершение операции перезагрузки
         /// </summary>
-        private static readonly LogEntryTemplate ReloadAllLogicalHostsCompleted = new LogEntryTemplate((short)1, 00000, TraceEventType.Information, InstrumentationLevel.Normal, "Перезагрузка успешно завершена.", string.Empty);
+        private static readonly LogEntryTemplate ReloadAllLogicalHostsCompleted = new LogEntryTemplate((short)1, CommonComponentsLoggingEventsBase.HostingIds.Shift(6), TraceEventType.Information, InstrumentationLevel.Normal, "Перезагрузка успешно завершена.", string.Empty);
 
         /// <summary>
         /// Пользователь отложил перезагрузку
         /// </summary>
-        private static readonly LogEntryTemplate ReloadAllLogicalHostsDeliedByUser = new LogEntryTemplate((short)1, 00000, TraceEventType.Information, InstrumentationLevel.Normal, "Пользователь отложил перезагрузку.", string.Empty);
+        private static readonly LogEntryTemplate ReloadAllLogicalHostsDeliedByUser = new LogEntryTemplate((short)1, CommonComponentsLoggingEventsBase.HostingIds.Shift(7), TraceEventType.Information, InstrumentationLevel.Normal, "Пользователь отложил перезагрузку.", string.Empty);
 
         /// <summary>
         /// Пользователь согласился на перезагрузку
         /// </summary>
-        private static readonly LogEntryTemplate ReloadAllLogicalHostsIsConfirmed = new LogEntryTemplate((short)1, 00000, TraceEventType.Information, InstrumentationLevel.Normal, "Пользователь согласился на перезагрузку.", string.Empty);
+        private static readonly LogEntryTemplate ReloadAllLogicalHostsIsConfirmed = new LogEntryTemplate((short)1, CommonComponentsLoggingEventsBase.HostingIds.Shift(8), TraceEventType.Information, InstrumentationLevel.Normal, "Пользователь согласился на перезагрузку.", string.Empty);
 
         /// <summary>
         /// Пользователь был уведомлен о необходимости
         /// перезагрузки
         /// </summary>
-        private static readonly LogEntryTemplate UserWasNoticedAboutReload = new LogEntryTemplate((short)1, 00000, TraceEventType.Information, InstrumentationLevel.Normal, "Пользователь был уведомлен о необходимости перезагрузки.", string.Empty);
+        private static readonly LogEntryTemplate UserWasNoticedAboutReload = new LogEntryTemplate((short)1, CommonComponentsLoggingEventsBase.HostingIds.Shift(9), TraceEventType.Information, InstrumentationLevel.Normal, "Пользователь был уведомлен о необходимости перезагрузки.", string.Empty);
       
         /// <summary>
         /// Объект для синхронизации
@@ -89,23 +89,23 @@ namespace GARVANEX.Common.Hosting
         /// <summary>
         /// Пользователь отложил выключение
         /// </summary>
-        private static readonly LogEntryTemplate ShutDownDeliedByUser = new LogEntryTemplate((short)1, 00000, TraceEventType.Warning, InstrumentationLevel.Normal, "Выключение отложено пользователем.", string.Empty);
+        private static readonly LogEntryTemplate ShutDownDeliedByUser = new LogEntryTemplate((short)1, CommonComponentsLoggingEventsBase.HostingIds.Shift(10), TraceEventType.Warning, InstrumentationLevel.Normal, "Выключение отложено пользователем.", string.Empty);
 
         /// <summary>
         /// Пользователь согласился на выключение
         /// </summary>
-        private static readonly LogEntryTemplate ShutDownIsConfirmed = new LogEntryTemplate((short)1, 00000, TraceEventType.Information, InstrumentationLevel.Normal, "Пользователь согласился на выключение.", string.Empty);
+        private static readonly LogEntryTemplate ShutDownIsConfirmed = new LogEntryTemplate((short)1, CommonComponentsLoggingEventsBase.HostingIds.Shift(11), TraceEventType.Information, InstrumentationLevel.Normal, "Пользователь согласился на выключение.", string.Empty);
 
         /// <summary>
         /// Пользователь был уведомлен о необходимости
         /// выключения
         /// </summary>
-        private static readonly LogEntryTemplate UserWasNoticedAboutShutDown = new LogEntryTemplate((short)1, 00000, TraceEventType.Information, InstrumentationLevel.Normal, "Пользователь был уведомлен о необходимости выключения.", string.Empty);
+        private static readonly LogEntryTemplate UserWasNoticedAboutShutDown = new LogEntryTemplate((short)1, CommonComponentsLoggingEventsBase.HostingIds.Shift(12), TraceEventType.Information, InstrumentationLevel.Normal, "Пользователь был уведомлен о необходимости выключения.", string.Empty);
 
         /// <summary>
         /// Ожидание выключения приложения было скорректировано
         /// </summary>
-        internal static readonly LogEntryTemplate ShudDownWaitingPeriodCorrected = new LogEntryTemplate((short)1, 00000, TraceEventType.Warning, InstrumentationLevel.Normal, "Событие коррекции периода выключения приложения", string.Empty);
+        internal static readonly LogEntryTemplate ShudDownWaitingPeriodCorrected = new LogEntryTemplate((short)1, CommonComponentsLoggingEventsBase.HostingIds.Shift(13), TraceEventType.Warning, InstrumentationLevel.Normal, "Событие коррекции периода выключения приложения", string.Empty);
 
         /// <summary>
         /// Объект для синхронизации
