@@ -18,35 +18,27 @@ using Xunit;
 namespace UnitTests
 {
 	/// <summary>
-	/// 033 against the admin server of the configuration console host (ConfigurationServerHosts), over the host's
-	/// Profiles folder; each test starts with no changesets.
+	/// 033 against the admin server of the configuration console host, over the host's Profiles folder; each test
+	/// starts with no changesets.
 	/// </summary>
-	[Collection("Console host ports")]
-	public class ConfigurationAdminTests : IClassFixture<ConfigurationServerHosts>, IDisposable
+	public partial class ConfigurationServerTests
 	{
-		static readonly string dir = Path.GetDirectoryName(typeof(ConfigurationAdminTests).Assembly.Location);
-		readonly AppDomain client;
-		readonly string descriptorDir = Path.Combine(Path.GetTempPath(), "UnitTests.Admin." + Guid.NewGuid());
+		static readonly string profilesDir = Path.Combine(Path.GetDirectoryName(typeof(ConfigurationServerTests).Assembly.Location), "Profiles");
+		static readonly string descriptorDir = Path.Combine(Path.GetTempPath(), "UnitTests.Admin");
 
-		public ConfigurationAdminTests(ConfigurationServerHosts hosts)
+		static void ResetAdmin()
 		{
-			client = hosts.Client.EngineSetup.HostDomain;
-			Dispose();
+			foreach (string folder in new[] { Path.Combine(profilesDir, ".admin"), descriptorDir })
+				if (Directory.Exists(folder))
+					Directory.Delete(folder, true);
+			File.Delete(Path.Combine(profilesDir, "UnitTests.Admin.config"));
 			Directory.CreateDirectory(descriptorDir);
 		}
 
-		public void Dispose()
+		/// <summary>A descriptor with one profile whose body lies beside it, with no changesets on the server.</summary>
+		static string Descriptor(string body, string variable)
 		{
-			if (Directory.Exists(Path.Combine(dir, "Profiles", ".admin")))
-				Directory.Delete(Path.Combine(dir, "Profiles", ".admin"), true);
-			File.Delete(Path.Combine(dir, "Profiles", "UnitTests.Admin.config"));
-			if (Directory.Exists(descriptorDir))
-				Directory.Delete(descriptorDir, true);
-		}
-
-		/// <summary>A descriptor with one profile whose body lies beside it.</summary>
-		string Descriptor(string body, string variable)
-		{
+			ResetAdmin();
 			File.WriteAllText(Path.Combine(descriptorDir, "UnitTests.Admin.config"), body);
 			string file = Path.Combine(descriptorDir, "version.xml");
 			File.WriteAllText(file, "<ConfigVersion xmlns=\"GARVANEX.Configuration\" VersionDate=\"2024-05-01T00:00:00\" Description=\"Тестовая версия\">" +
@@ -167,7 +159,13 @@ namespace UnitTests
 				"True"
 			}, result);
 		}
+	}
 
+	/// <summary>
+	/// 033's task tree under the operations that the authorization service grants.
+	/// </summary>
+	public class ConfigurationAdminTreeTests
+	{
 		sealed class Authorization : IAuthorizationService
 		{
 			readonly string[] granted;
