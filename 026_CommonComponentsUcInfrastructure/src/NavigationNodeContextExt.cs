@@ -10,7 +10,7 @@ namespace CommonComponents.Uc.Infrastructure.Layout
         /// <summary>
         /// Walks up the parent chain recursively, so a cycle in the parent links would never end.
         /// </summary>
-        public static NavigationNodeContext GetRootParent(NavigationNodeContext node)
+        public static NavigationNodeContext GetRootParent(this NavigationNodeContext node)
         {
             if (IsRootNodeContext(node))
                 return node;
@@ -21,7 +21,7 @@ namespace CommonComponents.Uc.Infrastructure.Layout
         /// The parent is kept in a typed extra item on the node's data context, under a private
         /// property name.
         /// </summary>
-        public static NavigationNodeContext GetParent(NavigationNodeContext node)
+        public static NavigationNodeContext GetParent(this NavigationNodeContext node)
         {
             var additionalInfo = new DataContextHelper(node).GetTypedItem<ScenarioViewPresenter.NavigationNodeContextAdditionalInfo>(additionalInfoItemName);
             var parent = additionalInfo.ContextItemValue.Parent;

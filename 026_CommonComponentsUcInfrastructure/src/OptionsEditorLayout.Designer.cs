@@ -394,17 +394,17 @@ namespace CommonComponents.Uc.Infrastructure.Layout {
             optionAppGroup.Text = "";
             optionParamsGroup.Text = "";
 
-            optionAppGroup.ToolList.AddRange(
+            optionAppGroup.ToolList.AddRange(new UcRibbonToolInstanceSettings[] {
                 new UcRibbonToolInstanceSettings(this.saveAllButton.ItemName, UcRibbonToolSize.Large) { IsFirstInGroup = true },
                 new UcRibbonToolInstanceSettings(this.readAllButton.ItemName, UcRibbonToolSize.Large)
-                );
+                });
 
-            optionParamsGroup.ToolList.AddRange(new UcRibbonToolInstanceSettings(this.defButton.ItemName, UcRibbonToolSize.Large) { IsFirstInGroup = true },
+            optionParamsGroup.ToolList.AddRange(new UcRibbonToolInstanceSettings[] { new UcRibbonToolInstanceSettings(this.defButton.ItemName, UcRibbonToolSize.Large) { IsFirstInGroup = true },
                 new UcRibbonToolInstanceSettings(this.autoApplyButton.ItemName, UcRibbonToolSize.Large),
                 new UcRibbonToolInstanceSettings(this.applyButton.ItemName, UcRibbonToolSize.Large)
-            );
+            });
 
-            this.context.UiVisualizationCollection.AddRange(defButton, applyButton, autoApplyButton, saveAllButton, readAllButton, optionsTab);
+            this.context.UiVisualizationCollection.AddRange(new VisualizationElementBase[] { defButton, applyButton, autoApplyButton, saveAllButton, readAllButton, optionsTab });
             this.context.ActiveMenuTab = optionsTab.ItemName;
         }
 

@@ -11,6 +11,7 @@ using Microsoft.Practices.CompositeUI.Commands;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Infragistics.Practices.CompositeUI.WinForms;
 using CommonComponents.Uc.Cab;
+using Extension = CommonComponents.Uc.Cab.Extension;
 using CommonComponents.Uc.Infrastructure.Interface.Providers;
 using CommonComponents.Uc.Infrastructure.Interface.Contexts;
 using CommonComponents.Uc.Infrastructure.Interface.Services;
@@ -192,9 +193,9 @@ namespace CommonComponents.Uc.Infrastructure.Layout {
                     group.Caption = groupContext.Text;
                     group.MergeOrder = groupContext.Order;
                     group.KeyTip = groupContext.KeyTip;
-                    group.PreferredToolSize = groupContext.PreferredToolSize;
-                    group.LayoutAlignment = groupContext.LayoutAlignment;
-                    group.LayoutDirection = groupContext.LayoutDirection;
+                    group.PreferredToolSize = (RibbonToolSize)groupContext.PreferredToolSize;
+                    group.LayoutAlignment = (RibbonGroupLayoutAlignment)groupContext.LayoutAlignment;
+                    group.LayoutDirection = (RibbonGroupToolLayoutDirection)groupContext.LayoutDirection;
                     group.DialogBoxLauncherKey = groupContext.DialogBoxLaucherKey;
 
                     //Убираем все старые инструменты из группы.
@@ -211,9 +212,9 @@ namespace CommonComponents.Uc.Infrastructure.Layout {
                                 tool.InstanceProps.ButtonGroup = item.ButtonGroup;
                             }
                             tool.InstanceProps.IsFirstInGroup = item.IsFirstInGroup;
-                            tool.InstanceProps.DisplayStyle = item.DisplayStyle;
-                            tool.InstanceProps.MinimumSizeOnRibbon = item.MinimumSize;
-                            tool.InstanceProps.PreferredSizeOnRibbon = item.PreferredSize;
+                            tool.InstanceProps.DisplayStyle = (ToolDisplayStyle)item.DisplayStyle;
+                            tool.InstanceProps.MinimumSizeOnRibbon = (RibbonToolSize)item.MinimumSize;
+                            tool.InstanceProps.PreferredSizeOnRibbon = (RibbonToolSize)item.PreferredSize;
                             tool.InstanceProps.RecentlyUsed = item.RecentlyUsed;
                             tool.InstanceProps.KeyTip = item.KeyTip;
                         }
@@ -820,7 +821,7 @@ namespace CommonComponents.Uc.Infrastructure.Layout {
                         controlTool.Control = null;
                         controlTool.ControlName = controlContext.ControlName;
                     }
-                    controlTool.DropDownArrowStyle = controlContext.DropDownArrowStyle;
+                    controlTool.DropDownArrowStyle = (DropDownArrowStyle)controlContext.DropDownArrowStyle;
                 }
                 
                 if (context is UcRibbonCheckButtonToolContext) {
@@ -843,7 +844,7 @@ namespace CommonComponents.Uc.Infrastructure.Layout {
                     UcRibbonPopupToolContext popupContext = (UcRibbonPopupToolContext)context;
                     RootToolsCollection toolList = ribbon.ToolbarsManager.Tools;
                     PopupMenuTool popupTool = (PopupMenuTool)tool;
-                    popupTool.DropDownArrowStyle = popupContext.DropDownArrowStyle;
+                    popupTool.DropDownArrowStyle = (DropDownArrowStyle)popupContext.DropDownArrowStyle;
                     //Убираем все старые инструменты.
                     popupTool.Tools.Clear();
                     ToolBase subTool;
@@ -983,9 +984,9 @@ namespace CommonComponents.Uc.Infrastructure.Layout {
                     }
                     tool.InstanceProps.KeyTip = item.KeyTip;
                     tool.InstanceProps.IsFirstInGroup = item.IsFirstInGroup;
-                    tool.InstanceProps.DisplayStyle = item.DisplayStyle;
-                    tool.InstanceProps.MinimumSizeOnRibbon = item.MinimumSize;
-                    tool.InstanceProps.PreferredSizeOnRibbon = item.PreferredSize;
+                    tool.InstanceProps.DisplayStyle = (ToolDisplayStyle)item.DisplayStyle;
+                    tool.InstanceProps.MinimumSizeOnRibbon = (RibbonToolSize)item.MinimumSize;
+                    tool.InstanceProps.PreferredSizeOnRibbon = (RibbonToolSize)item.PreferredSize;
                     tool.InstanceProps.RecentlyUsed = item.RecentlyUsed;
                     item.ResetChanged();
                 }
@@ -1301,7 +1302,7 @@ namespace CommonComponents.Uc.Infrastructure.Layout {
             if (progressBarInfo.Value != info.Value) {
                 progressBarInfo.Value = info.Value;
             }
-            ProgressBarStyle newStyle = info.Style;
+            ProgressBarStyle newStyle = (ProgressBarStyle)info.Style;
             if (progressBarInfo.Style != newStyle) {
                 progressBarInfo.Style = newStyle;
             }
@@ -1450,7 +1451,7 @@ namespace CommonComponents.Uc.Infrastructure.Layout {
             InitializeOptions();
 
             this.commandService.RegisterPublishers(workItem,
-                "command: UnifiedClient.CAI.Interface.UcShowWindowsTreeWindow"
+                "command: UnifiedClient.CAI.Interface.UcShowWindowsTreeWindow", CommandNodeHandlerPublisherType.Publisher
             );
         }
 

@@ -32,6 +32,13 @@ namespace Infragistics.Win.Misc
     {
         private Appearance appearance;
 
+        /// <summary>The padding around the text: Width on the left and right, Height above and below.</summary>
+        public new Size Padding
+        {
+            get { return new Size(base.Padding.Left, base.Padding.Top); }
+            set { base.Padding = new System.Windows.Forms.Padding(value.Width, value.Height, value.Width, value.Height); }
+        }
+
         public Appearance Appearance
         {
             get { return appearance ?? (appearance = new Appearance()); }

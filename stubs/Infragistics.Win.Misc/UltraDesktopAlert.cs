@@ -36,7 +36,7 @@ namespace Infragistics.Win.Misc
         public string Caption { get; set; }
         public string Text { get; set; }
         public Image Image { get; set; }
-        public Stream Sound { get; set; }
+        public object Sound { get; set; }
     }
 
     public class UltraDesktopAlert : Component

@@ -32,6 +32,15 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Commands
         }
 
         /// <summary>
+        /// Создание нового экземпляра атрибута для обработчиков-команд CAB
+        /// </summary>
+        /// <param name="commands">Имена команд</param>
+        public RegisterPublishersAttribute(params string[] commands)
+            : this(commands, CommandNodeHandlerPublisherType.CabCommand)
+        {
+        }
+
+        /// <summary>
         /// Отображаемое имя обработчика.
         /// </summary>
         public string HandlerName

@@ -9,6 +9,9 @@ using CommonComponents.Uc.Infrastructure.Layout.Properties;
 
 namespace CommonComponents.Uc.Infrastructure.Library.UI
 {
+    // This assembly's resources, not the namespace CommonComponents.Uc.Infrastructure.Library.Resources.
+    using Resources = CommonComponents.Uc.Infrastructure.Layout.Properties.Resources;
+
     /// <summary>
     /// Panel that shows one message with an icon, a caption and a button set, sizes its host form
     /// to fit, and records which button closed it.
