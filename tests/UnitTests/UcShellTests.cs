@@ -17,6 +17,7 @@ using CommonComponents.Uc.Infrastructure.Shell;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.Commands;
 using Microsoft.Practices.CompositeUI.Services;
+using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.CompositeUI.WinForms;
 using Xunit;
 
@@ -36,6 +37,14 @@ namespace UnitTests
 			public TestShellApplication(bool show)
 			{
 				this.show = show;
+			}
+
+			/// <summary>The policy and logger that a host gives the shell's views: here the shell's own, silent ones.</summary>
+			protected override void AddServices()
+			{
+				base.AddServices();
+				RootWorkItem.Services.Add<CommonComponents.ExceptionHandling.IExceptionPolicy>(RootWorkItem.Services.Get<IUcExceptionPolicyInternalService>(true));
+				RootWorkItem.Services.Add<CommonComponents.Instrumentation.ILoggerService>(RootWorkItem.Services.Get<IUcLoggerInternalService>(true));
 			}
 
 			protected override void Start()
@@ -154,7 +163,8 @@ namespace UnitTests
 			Root.Providers.Add<IUcMessageProvider>(new MessageProvider("first", 0, true, shown));
 			string caption = "UnitTests " + Guid.NewGuid();
 
-			Root.Services.Get<IUcMessageService>(true).ShowExclamation(new MessageInfoContext(caption, "Сообщение"));
+			// A detailed warning, which the Layout module's own provider leaves to others.
+			Root.Services.Get<IUcMessageService>(true).ShowExclamation(new MessageInfoContext(caption, "Сообщение") { DisplayMode = MessageDisplayMode.Detailed });
 
 			Assert.Equal(new[] { "first: " + caption, "late: " + caption }, shown);
 			UcEventLogEntrySerializableData entry = Root.Services.Get<IUcEventLogInternalService>(true).GetEntries()
@@ -171,9 +181,8 @@ namespace UnitTests
 			shellApp.Run();
 			WorkItem root = shellApp.RootWorkItem;
 			ApplicationWindowTitleInfo title = root.Services.Get<ISubsystemManagerService>(true).UnifiedClientInfo.FeatureContext.WindowTitleInfo;
-			var workspace = new DeckWorkspace();
-			shellApp.Shell.Controls.Add(workspace);
-			root.Workspaces.Add(workspace, "TaskWindowWorkspace");
+			// The document area of the Layout module.
+			IWorkspace workspace = root.Workspaces["TaskWindowWorkspace"];
 			WorkItem screen = root.WorkItems.AddNew<WorkItem>("UnitTests.Screen");
 			UserControl view = screen.SmartParts.AddNew<UserControl>();
 			var context = new PresentationContext(Guid.NewGuid(), (PresentationContext)null, new FeatureContextBase(Guid.NewGuid())) { WindowTitle = "Окно тестов" };

@@ -90,7 +90,10 @@ namespace CommonComponents.Uc.Infrastructure.Library {
             UcExceptionPolicyInternalService exceptionPolicy = new UcExceptionPolicyInternalService(root.Services.Get<IExceptionPolicy>());
             root.Services.Add<IUcExceptionPolicyInternalService>(exceptionPolicy);
             root.Services.Add<IUcLoggerInternalService>(new UcLoggerInternalService(root.Services.Get<ILoggerService>()));
-            root.Services.Add<IUcResourceManagersService>(new UcResourceManagersService(null));
+            UcResourceManagersService resourceManagers = new UcResourceManagersService(null);
+            // The shared images, under the name that the views' presentation contexts give.
+            resourceManagers.Add(Interface.Constants.ResourceManagerNames.UnifiedClient, new System.Resources.ResourceManager("CommonComponents.Uc.Infrastructure.Resources", typeof(SmartClientApplication<,>).Assembly));
+            root.Services.Add<IUcResourceManagersService>(resourceManagers);
             root.Services.AddNew<SubsystemFactoryService, ISubsystemFactoryService>();
 
             PrivateVirtualSubsystemInstanceInfo unifiedClient = new PrivateVirtualSubsystemInstanceInfo(Guid.NewGuid(),
