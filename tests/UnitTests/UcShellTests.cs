@@ -12,6 +12,9 @@ using CommonComponents.Uc.Infrastructure.Interface.Contexts;
 using CommonComponents.Uc.Infrastructure.Interface.Providers;
 using CommonComponents.Uc.Infrastructure.Interface.Services;
 using CommonComponents.Uc.Infrastructure.Library;
+using CommonComponents.Uc.Infrastructure.Layout;
+using CommonComponents.Uc.Infrastructure.Layout.OptionsEditor;
+using CommonComponents.Uc.Infrastructure.Layout.UcEventLog;
 using CommonComponents.Uc.Infrastructure.Library.Services;
 using CommonComponents.Uc.Infrastructure.Shell;
 using Microsoft.Practices.CompositeUI;
@@ -170,6 +173,96 @@ namespace UnitTests
 			UcEventLogEntrySerializableData entry = Root.Services.Get<IUcEventLogInternalService>(true).GetEntries()
 				.Single(e => e.Description.Contains(caption));
 			Assert.Equal(System.Diagnostics.EventLogEntryType.Warning, entry.EntryType);
+		}
+
+		static T Find<T>(Control parent) where T : Control
+		{
+			foreach (Control child in parent.Controls)
+			{
+				T found = child as T ?? Find<T>(child);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		/// <summary>Answers every modal box of the shell as the user would, until disposed.</summary>
+		static Timer Answer(DialogResult answer)
+		{
+			var timer = new Timer { Interval = 50 };
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+					form.DialogResult = answer;
+			};
+			timer.Start();
+			return timer;
+		}
+
+		void Execute(WorkItem workItem, string command)
+		{
+			Root.Services.Get<IUcCommandService>(true).ExecuteCommand(workItem, this, command, "onclick", new DataContext());
+		}
+
+		[Fact]
+		public void OptionsEditorAppliesAnEditedOptionResetsItToItsDefaultAndSavesTheSet()
+		{
+			var options = Root.Services.Get<IUcOptionsPrivateService>(true);
+			var set = new OptionsDataContextBase("UnitTests.Editor", "Набор тестов", "Настройки редактора");
+			set.AddDefault(new IntDefaultOptionItem("Count", "Число", "Число тестов", 1));
+			options.AddDataContext(set);
+
+			Execute(Root, "command: UnifiedClient.CAI.Interface.ShowServiceProfile");
+			WorkItem editor = Root.WorkItems[OptionsEditorLayout.OptionsEditorLayoutClassId + "[WorkItem]"];
+			OptionsEditorLayout layout = editor.SmartParts.FindByType<OptionsEditorLayout>().Single();
+			TreeView tree = Find<TreeView>(layout);
+			tree.SelectedNode = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Text == "Набор тестов").Nodes[0];
+			TextBox value = Find<TextBox>(Find<ValueEditor>(layout));
+			Assert.Equal(set.GetOptionValue<int>("Count").ToString(), value.Text);
+
+			value.Text = "42";
+			Execute(editor, "command:UnifiedClient.CAI.Layout.OptionsApply");
+			Assert.Equal(42, set.GetOptionValue<int>("Count"));
+
+			Execute(editor, "command:UnifiedClient.CAI.Layout.OptionsDefault");
+			Assert.Equal(1, set.GetOptionValue<int>("Count"));
+			Assert.Equal("1", value.Text);
+
+			value.Text = "7";
+			Execute(editor, "command:UnifiedClient.CAI.Layout.OptionsSaveAll");
+			set.SetOptionValue("Count", 3);
+			options.Read("UnitTests.Editor");
+			Assert.Equal(7, set.GetOptionValue<int>("Count"));
+		}
+
+		[Fact]
+		public void JournalShowsTheEntriesAndItsPresenterTruncatesOutdatedOnesAndClearsThem()
+		{
+			var journal = Root.Services.Get<IUcEventLogInternalService>(true);
+			var log = Root.Services.Get<IUcEventLogService>(true);
+			string marker = "UnitTests " + Guid.NewGuid();
+			journal.Clear();
+			// The oldest entry, then more than the 65% of the journal's size limit (6 MB) that truncating keeps.
+			log.RegisterEntry(new UcEventLogEntry { ApplicationFunction = "Тест", Description = marker + " old", EntryType = System.Diagnostics.EventLogEntryType.Information });
+			for (int i = 0; i < 45; i++)
+				log.RegisterEntry(new UcEventLogEntry { ApplicationFunction = "Тест", Description = marker + " " + i + new string('x', 100000), EntryType = System.Diagnostics.EventLogEntryType.Information });
+			string newest = marker + " 44" + new string('x', 100000);
+
+			Execute(Root, "command: UnifiedClient.CAI.Interface.ShowServiceJournal");
+			WorkItem window = Root.WorkItems[UcEventLogView.UcEventLogViewClassId + "[WorkItem]"];
+			var grid = Find<Infragistics.Win.UltraWinGrid.UltraGrid>(window.SmartParts.FindByType<UcEventLogView>().Single());
+			Func<IEnumerable<string>> shown = () => ((List<UcEventLogEntryDataView>)grid.DataSource).Select(e => e.Description);
+			Assert.Contains(marker + " old", shown());
+
+			using (Answer(DialogResult.Yes))
+				Execute(window, "command:UnifiedClient.CAI.Layout.JournalTruncate");
+			Assert.Contains(newest, shown());
+			Assert.DoesNotContain(marker + " old", shown());
+
+			using (Answer(DialogResult.Yes))
+				Execute(window, "command:UnifiedClient.CAI.Layout.JournalClear");
+			Assert.Equal(new[] { "Журнал Единого Клиентского Приложения очищен." }, shown());
+			Assert.Single(journal.GetEntries());
 		}
 
 		static readonly string dir = Path.GetDirectoryName(typeof(UcShellTests).Assembly.Location);

@@ -85,8 +85,8 @@ namespace CommonComponents.Uc.Infrastructure.Layout.Properties {
             get { return (System.Drawing.Bitmap)ResourceManager.GetObject("gear_time"); }
         }
 
-        internal static System.IO.UnmanagedMemoryStream NOTIFY {
-            get { return ResourceManager.GetStream("NOTIFY"); }
+        internal static System.IO.MemoryStream NOTIFY {
+            get { return new System.IO.MemoryStream((byte[])ResourceManager.GetObject("NOTIFY")); }
         }
     }
 }
