@@ -1,12 +1,15 @@
 // Stand-in for Infragistics.Win.UltraWinEditors.UltraTextEditor and UltraPictureBox: the WinForms
 // TextBox and PictureBox with the few looks the code sets.
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinEditors
 {
-    public class UltraTextEditor : TextBox
+    public class UltraTextEditor : TextBox, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
     }
 
     public class UltraPictureBox : PictureBox
