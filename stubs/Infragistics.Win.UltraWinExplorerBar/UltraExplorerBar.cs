@@ -1,7 +1,8 @@
 // Stand-in for Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar in its navigation pane style: a
 // panel with the selected group's caption and a collapse button on top, the group's Container in the
 // middle and one header button (its text and image) per group (up to NavigationMaxGroupHeaders, all when
-// negative) at the bottom. Collapsing shrinks the pane to a strip; expanding gives it back PreferredWidth.
+// negative) at the bottom, the other groups as small buttons in an overflow row below them. Collapsing
+// shrinks the pane to a strip; expanding gives it back PreferredWidth.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -167,19 +168,31 @@ namespace Infragistics.Win.UltraWinExplorerBar
             if (selectedGroup == null && groups.Count > 0) selectedGroup = groups[0];
             bool collapsed = NavigationPaneExpandedState == NavigationPaneExpandedState.Collapsed;
             caption.Text = selectedGroup == null ? string.Empty : collapsed ? selectedGroup.Settings.NavigationPaneCollapsedGroupAreaText : selectedGroup.Text;
+            // Every group's container stays in the body, so that its controls load with the pane; the selected
+            // one is in front.
             body.Controls.Clear();
-            if (selectedGroup != null && !collapsed) body.Controls.Add(selectedGroup.Container);
+            foreach (UltraExplorerBarGroup group in groups)
+                body.Controls.Add(group.Container);
+            body.Visible = !collapsed;
+            if (selectedGroup != null) selectedGroup.Container.BringToFront();
             headers.Controls.Clear();
             int shown = collapsed ? 0 : navigationMaxGroupHeaders < 0 ? groups.Count : Math.Min(navigationMaxGroupHeaders, groups.Count);
+            // The groups past the header limit: small buttons in the overflow row below the headers.
+            var overflow = new Panel { Dock = DockStyle.Bottom, Height = collapsed || shown == groups.Count ? 0 : 26 };
+            headers.Controls.Add(overflow);
+            for (int i = groups.Count - 1; i >= shown && !collapsed; i--)
+                overflow.Controls.Add(Header(groups[i], DockStyle.Left));
             for (int i = shown - 1; i >= 0; i--)
-            {
-                UltraExplorerBarGroup group = groups[i];
-                Button header = new Button { Dock = DockStyle.Top, Height = 26, Text = group.Text, Image = group.Image, TextImageRelation = TextImageRelation.ImageBeforeText, FlatStyle = FlatStyle.Flat, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
-                if (group == selectedGroup) header.BackColor = System.Drawing.SystemColors.Highlight;
-                header.Click += delegate { SelectedGroup = group; };
-                headers.Controls.Add(header);
-            }
-            headers.Height = shown * 26;
+                headers.Controls.Add(Header(groups[i], DockStyle.Top));
+            headers.Height = shown * 26 + overflow.Height;
+        }
+
+        private Button Header(UltraExplorerBarGroup group, DockStyle dock)
+        {
+            Button header = new Button { Dock = dock, Height = 26, AutoSize = dock == DockStyle.Left, Text = dock == DockStyle.Top || group.Image == null ? group.Text : "", Image = group.Image, TextImageRelation = TextImageRelation.ImageBeforeText, FlatStyle = FlatStyle.Flat, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
+            if (group == selectedGroup) header.BackColor = System.Drawing.SystemColors.Highlight;
+            header.Click += delegate { SelectedGroup = group; };
+            return header;
         }
 
         private void ToggleExpanded()
