@@ -253,6 +253,8 @@ namespace Infragistics.Win.UltraWinTree
 
         public UltraTreeNodeColumn this[int index] { get { return Items[index]; } }
 
+        public int Count { get { return Items.Count; } }
+
         public UltraTreeNodeColumn Add(string key)
         {
             UltraTreeNodeColumn column = new UltraTreeNodeColumn(key, Items.Count);

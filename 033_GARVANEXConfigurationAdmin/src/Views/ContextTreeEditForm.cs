@@ -335,6 +335,9 @@ namespace GARVANEX.Configuration.Admin.Views
 			int w2 = Math.Max(width - w0 - w1, 0);
 
 			var rootCS = tree.ColumnSettings.RootColumnSet;
+			// The form's font autoscale (under Mono) resizes the tree before Load has added the columns.
+			if (rootCS.Columns.Count == 0)
+				return;
 			rootCS.Columns[0].LayoutInfo.PreferredCellSize = new Size(w0, 0);
 			rootCS.Columns[1].LayoutInfo.PreferredCellSize = new Size(15, 0);
 			rootCS.Columns[2].LayoutInfo.PreferredCellSize = new Size(w2, 0);
