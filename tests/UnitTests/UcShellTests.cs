@@ -49,10 +49,26 @@ namespace UnitTests
 				RootWorkItem.Services.Add<CommonComponents.Instrumentation.ILoggerService>(RootWorkItem.Services.Get<IUcLoggerInternalService>(true));
 			}
 
+			/// <summary>In a host, as ShellApplication does: the root falls back to the host's services (its policies).</summary>
+			protected override void BeforeInitializeRootWorkItem(WorkItem rootWorkItem)
+			{
+				base.BeforeInitializeRootWorkItem(rootWorkItem);
+				if (show)
+					CommonComponents.Uc.Cab.Extension.WorkItemExtensions.InitializeRootWorkItem(rootWorkItem, new HostConnector());
+			}
+
 			protected override void Start()
 			{
 				if (show)
 					Shell.Show();
+			}
+		}
+
+		sealed class HostConnector : CommonComponents.Uc.Cab.Extension.IParentServiceCollectionConnector
+		{
+			public bool TryGet(Type serviceType, out object instance)
+			{
+				return Host.Services.TryGet(serviceType, out instance);
 			}
 		}
 
