@@ -14,5 +14,9 @@ namespace CommonComponents.EventNotifications
         /// Доставка подтверждена.
         /// </summary>
         DeliveryConfirmed = 1,
+        // Other names the callers use; an alias has the value of the member it names.
+        Undefined = DeliveryNotConfirmed,
+        ConfirmedDelivery = DeliveryConfirmed,
+        Delivered = DeliveryConfirmed,
     }
 }

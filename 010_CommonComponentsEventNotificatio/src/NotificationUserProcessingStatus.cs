@@ -19,5 +19,8 @@ namespace CommonComponents.EventNotifications
         /// Удалено.
         /// </summary>
         Deleted = 2,
+        // Other names the callers use; an alias has the value of the member it names.
+        Unknown = NotProcessed,
+        Received = NotProcessed,
     }
 }

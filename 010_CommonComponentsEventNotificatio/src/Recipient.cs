@@ -18,7 +18,7 @@ namespace CommonComponents.EventNotifications
             Name = identity.Name;
             // The SID is stored as its string form, which is the key used for SID-based
             // addressing.
-            SID = identity.User.Value;
+            SID = UserSid.Of(identity);
         }
         
         /// <summary>

@@ -19,15 +19,14 @@ namespace GARVANEX.EventNotifications
             // A missing identity or SID is reported separately from an identity that exists but
             // cannot be addressed.
             if (windowsIdentity == null ||
-                windowsIdentity.User == null ||
-                string.IsNullOrEmpty(windowsIdentity.User.Value))
+                string.IsNullOrEmpty(UserSid.Of(windowsIdentity)))
             {
                 throw new InvalidOperationException(Messages.InvalidOperationExceptionCannotGetCurrentUserSid);
             }
 
             if (windowsIdentity.IsAnonymous ||
                 windowsIdentity.IsGuest ||
-                windowsIdentity.IsSystem)
+                (windowsIdentity.IsSystem && !UserSid.IsUnix))
             {
                 throw new InvalidOperationException(Messages.InvalidOperationExceptionUserSidNotAddressable);
             }

@@ -25,7 +25,7 @@ namespace GARVANEX.EventNotifications
         /// </summary>
         internal static string SID
         {
-            get { return WindowsIdentity.GetCurrent().User.Value; }
+            get { return CommonComponents.EventNotifications.UserSid.Of(WindowsIdentity.GetCurrent()); }
         }
     }
 

@@ -6,7 +6,6 @@ using CommonComponents.Instrumentation;
 using GARVANEX.Common;
 using GARVANEX.Common.Communication;
 using GARVANEX.EventNotifications.Dto;
-using GARVANEX.EventNotifications.Exception;
 using GARVANEX.EventNotifications.Rules;
 
 namespace GARVANEX.EventNotifications.NotificationsProfileValidation

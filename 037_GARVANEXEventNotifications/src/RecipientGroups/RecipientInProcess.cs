@@ -5,7 +5,6 @@ using CommonComponents.Instrumentation;
 using GARVANEX.Common;
 using GARVANEX.Common.Communication;
 using GARVANEX.EventNotifications.Dto;
-using GARVANEX.EventNotifications.Exception;
 using GARVANEX.EventNotifications.Formatting;
 using GARVANEX.EventNotifications.Repositories;
 using GARVANEX.EventNotifications.Rules;
