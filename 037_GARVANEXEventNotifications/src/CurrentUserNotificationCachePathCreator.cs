@@ -48,8 +48,8 @@ namespace GARVANEX.EventNotifications
 
         internal static string GetUserNotificationCacheDirectoryPath()
         {
-            // The trailing backslash is needed, because callers append the file name directly.
-            return RecipientInfoProvider.ApplicationDataFolder + @"\INIAS\";
+            // The trailing separator is needed, because callers append the file name directly.
+            return Path.Combine(RecipientInfoProvider.ApplicationDataFolder, "INIAS") + Path.DirectorySeparatorChar;
         }
 
         internal static string GetUserNotificationCacheFullPath()
