@@ -1,7 +1,9 @@
 // Stand-in for Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar in its navigation pane style: a
 // panel with the selected group's caption and a collapse button on top, the group's Container in the
 // middle and one header button (its text and image) per group (up to NavigationMaxGroupHeaders, all when
-// negative) at the bottom. Collapsing shrinks the pane to a strip; expanding gives it back PreferredWidth.
+// negative) at the bottom, the other groups as small buttons in the overflow area below them. Every group's
+// Container stays in the pane (the selected one in front), so all groups' contents are created with it.
+// Collapsing shrinks the pane to a strip; expanding gives it back PreferredWidth.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -100,6 +102,7 @@ namespace Infragistics.Win.UltraWinExplorerBar
         private readonly Label caption = new Label { Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
         private readonly Panel top = new Panel { Dock = DockStyle.Top, Height = 24 };
         private readonly Panel headers = new Panel { Dock = DockStyle.Bottom };
+        private readonly FlowLayoutPanel overflow = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true };
         private readonly Panel body = new Panel { Dock = DockStyle.Fill };
         private UltraExplorerBarGroup selectedGroup;
         private int navigationMaxGroupHeaders = -1;
@@ -114,6 +117,7 @@ namespace Infragistics.Win.UltraWinExplorerBar
             top.Controls.Add(toggle);
             Controls.Add(body);
             Controls.Add(headers);
+            Controls.Add(overflow);
             Controls.Add(top);
         }
 
@@ -168,8 +172,11 @@ namespace Infragistics.Win.UltraWinExplorerBar
             bool collapsed = NavigationPaneExpandedState == NavigationPaneExpandedState.Collapsed;
             caption.Text = selectedGroup == null ? string.Empty : collapsed ? selectedGroup.Settings.NavigationPaneCollapsedGroupAreaText : selectedGroup.Text;
             body.Controls.Clear();
-            if (selectedGroup != null && !collapsed) body.Controls.Add(selectedGroup.Container);
+            foreach (UltraExplorerBarGroup group in groups) body.Controls.Add(group.Container);
+            if (selectedGroup != null) selectedGroup.Container.BringToFront();
+            body.Visible = !collapsed;
             headers.Controls.Clear();
+            overflow.Controls.Clear();
             int shown = collapsed ? 0 : navigationMaxGroupHeaders < 0 ? groups.Count : Math.Min(navigationMaxGroupHeaders, groups.Count);
             for (int i = shown - 1; i >= 0; i--)
             {
@@ -180,6 +187,14 @@ namespace Infragistics.Win.UltraWinExplorerBar
                 headers.Controls.Add(header);
             }
             headers.Height = shown * 26;
+            for (int i = shown; i < groups.Count && !collapsed; i++)
+            {
+                UltraExplorerBarGroup group = groups[i];
+                Button button = new Button { AutoSize = true, Text = group.Text, Image = group.Image, TextImageRelation = TextImageRelation.ImageBeforeText, FlatStyle = FlatStyle.Flat };
+                if (group == selectedGroup) button.BackColor = System.Drawing.SystemColors.Highlight;
+                button.Click += delegate { SelectedGroup = group; };
+                overflow.Controls.Add(button);
+            }
         }
 
         private void ToggleExpanded()

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using CommonComponents.GenericHost;
 using CommonComponents.GenericHost.Strategies;
 using CommonComponents.Shared;
@@ -14,6 +15,7 @@ using CommonComponents.Uc.Infrastructure.Interface.Services;
 using CommonComponents.Uc.Infrastructure.Library;
 using CommonComponents.Uc.Infrastructure.Layout;
 using CommonComponents.Uc.Infrastructure.Layout.OptionsEditor;
+using CommonComponents.Uc.Infrastructure.Layout.Providers;
 using CommonComponents.Uc.Infrastructure.Layout.UcEventLog;
 using CommonComponents.Uc.Infrastructure.Library.Services;
 using CommonComponents.Uc.Infrastructure.Shell;
@@ -92,6 +94,50 @@ namespace UnitTests
 			{
 				shown.Add(name + ": " + message.Caption);
 			}
+		}
+
+		/// <summary>A subsystem entry of the shell host's profile: a root task node with the nodes of <see cref="Tasks"/>.</summary>
+		public sealed class TestSubsystem : SubsystemProviderFactoryBase, ISubsystemInstanceProvider, ISubsystemNavigationNodesProvider
+		{
+			public static readonly List<string> Tasks = new List<string> { "Задача 1" };
+
+			sealed class Node : NavigationNodeContext
+			{
+				public Node(string name, bool folder)
+				{
+					Name = UfName = name;
+					IsVisible = true;
+					CanExpand = folder;
+				}
+			}
+
+			public TestSubsystem(SubsystemInstanceInfoContext instanceInfo) : base(instanceInfo) { }
+			public override ISubsystemInstanceProvider CreateProvider() { return this; }
+			public Type RootWorkItemType { get { return null; } }
+			public void Initialize(WorkItem subsystemWorkItem) { }
+			public bool TryConnect(IDataContext loginContext, out IDataContext connectionContext)
+			{
+				connectionContext = new DataContext();
+				return IsConnected = true;
+			}
+			public void Disconnect(IDataContext connectionContext) { }
+			public bool IsConnected { get; private set; }
+			public SubsystemUserInfoContext GetUserInfo(IDataContext connectionContext) { return null; }
+			public ISubsystemNavigationNodesProvider TaskTreeProvider { get { return this; } }
+			public ISubsystemFavoriteTreeProvider FavoriteTreeProvider { get { return null; } }
+			public bool TryGetSubsystemProvider<TProvider>(out TProvider provider) where TProvider : class
+			{
+				provider = null;
+				return false;
+			}
+			public string[] GetSupportedNavigationNodeSources() { return new[] { NavigationNodeSourceNames.TaskSource }; }
+			public NavigationNodeContext GetRootNavigationNode(IDataContext connectionContext, string source) { return new Node("Тестовая подсистема", true); }
+			public IList<NavigationNodeContext> GetNavigationNodes(IDataContext connectionContext, NavigationNodeContext parentNode)
+			{
+				return Tasks.Select(t => (NavigationNodeContext)new Node(t, false)).ToList();
+			}
+			public void VisualizationEventHandler(object sender, NavigationNodeEventArgs e) { }
+			public IDataContext NavigateEventHandler(IDataContext connectionContext, NavigationNodeContext context, IDataContext callContext) { return null; }
 		}
 
 		readonly TestShellApplication app = new TestShellApplication(false);
@@ -294,29 +340,80 @@ namespace UnitTests
 			});
 		}
 
+		/// <summary>The task tree's node texts, once the shell's message loop has had them added (or after 10 s).</summary>
+		static string TaskNodes(Infragistics.Win.UltraWinTree.UltraTree tree, int count)
+		{
+			for (int i = 0; i < 200 && tree.Nodes.Cast<Infragistics.Win.UltraWinTree.UltraTreeNode>().Sum(n => 1 + n.Nodes.Count) < count; i++)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(50);
+			}
+			return string.Join(",", tree.Nodes.Cast<Infragistics.Win.UltraWinTree.UltraTreeNode>().SelectMany(n => new[] { n.Text }.Concat(n.Nodes.Cast<Infragistics.Win.UltraWinTree.UltraTreeNode>().Select(c => c.Text))));
+		}
+
+		/// <summary>Runs in the domain of a host over the shell host's profile with <see cref="TestSubsystem"/> in it.</summary>
+		static void FillTheTasksPane()
+		{
+			var shellApp = new TestShellApplication(true);
+			shellApp.Run();
+			WorkItem root = shellApp.RootWorkItem;
+			var tree = Find<Infragistics.Win.UltraWinTree.UltraTree>(root.SmartParts.FindByType<ScenarioView>().Single());
+			string first = TaskNodes(tree, 2);
+
+			TestSubsystem.Tasks.Add("Задача 2");
+			var provider = (NavigationTreeProvider)root.Providers.GetProviders<INavigationTreeProvider>(Microsoft.Practices.ObjectBuilder.SearchMode.Local).Single();
+			provider.RefreshTree(((INavigationNode)tree.Nodes[0]).NodeContext);
+			string refreshed = TaskNodes(tree, 3);
+			// Its worker ends once the refresh has handed the favourites to the shell's message loop too.
+			var worker = (System.Threading.Thread)typeof(NavigationTreeProvider).GetField("_workerThread", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(provider);
+			provider.UnRegister();
+			while (!worker.Join(50))
+				Application.DoEvents();
+			shellApp.Shell.Close();
+			AppDomain.CurrentDomain.SetData("result", new[] { first, refreshed });
+		}
+
 		[Fact]
-		public void InItsHostTheShellReadsItsProfileShowsAWindowOfTheWindowManagerAndItsCloseBoxClosesIt()
+		public void NavigationTreeProviderFillsTheTasksPaneFromASubsystemsNavigationNodes()
+		{
+			XDocument profile = XDocument.Load(Path.Combine(dir, "Profiles", "UcShell.config"));
+			profile.Root.Element("subsystemProviders").Add(new XElement("add", new XAttribute("name", "UnitTests"), new XAttribute("ufName", "Тесты"),
+				new XAttribute("description", "Тестовая подсистема"), new XAttribute("factoryType", typeof(TestSubsystem).AssemblyQualifiedName)));
+			string file = Path.Combine(dir, "Profiles", "UcShell.Subsystem.config");
+			profile.Save(file);
+			string[] result = RunInShellHost(file, FillTheTasksPane);
+			Assert.Equal("Тестовая подсистема,Задача 1", result[0]);
+			Assert.Equal("Тестовая подсистема,Задача 1,Задача 2", result[1]);
+		}
+
+		static string[] RunInShellHost(string profile, CrossAppDomainDelegate run)
 		{
 			var setup = new HostEngineSetup();
 			setup.ConfigureHost("UcShell", typeof(ApplicationHost));
-			setup.ConfigureDomain(new AppDomainSetup { ApplicationBase = dir, ConfigurationFile = Path.Combine(dir, "Profiles", "UcShell.config") });
+			setup.ConfigureDomain(new AppDomainSetup { ApplicationBase = dir, ConfigurationFile = profile });
 			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.BuildUpChain, new[] { typeof(CreateServiceCollectionStrategy), typeof(CreateApplicationHostStrategy), typeof(GARVANEX.Instrumentation.Service.CreateLoggingServiceStrategy) });
 			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.InitializeChain, new[] { typeof(CreateConfigurationSourceServiceStrategy), typeof(ApplyServicesConfigurationStrategy) });
 			IHostEngineService host = HostEngineActivator.ActivateHostEngine(setup);
 			AppDomain domain = host.EngineSetup.HostDomain;
 			try
 			{
-				domain.DoCallBack(ShowAWindowAndCloseTheShell);
-				var result = (string[])domain.GetData("result");
-				Assert.Equal("Единое Клиентское Приложение|0SubsystemUcTitle- {0},1WindowWindowTitle - {0}", result[0]);
-				Assert.Equal("Окно тестов True", result[1]);
-				Assert.Equal("0 False True", result[2]);
+				domain.DoCallBack(run);
+				return (string[])domain.GetData("result");
 			}
 			finally
 			{
 				HostEngineActivator.DeactivateHostEngine(host, false);
 				AppDomain.Unload(domain);
 			}
+		}
+
+		[Fact]
+		public void InItsHostTheShellReadsItsProfileShowsAWindowOfTheWindowManagerAndItsCloseBoxClosesIt()
+		{
+			string[] result = RunInShellHost(Path.Combine(dir, "Profiles", "UcShell.config"), ShowAWindowAndCloseTheShell);
+			Assert.Equal("Единое Клиентское Приложение|0SubsystemUcTitle- {0},1WindowWindowTitle - {0}", result[0]);
+			Assert.Equal("Окно тестов True", result[1]);
+			Assert.Equal("0 False True", result[2]);
 		}
 	}
 }
