@@ -65,8 +65,8 @@ namespace CommonComponents.Navigator
             templateAddress.Scheme = "npublicator";
             // Subscribers may change the context before the engine reads it, so they must be
             // raised before ExecuteOperation.
-            if (c != null)
-                c(this, new PrepareExecutionContextEventArgs(cntx));
+            if (PrepareOperationExecutionContext != null)
+                PrepareOperationExecutionContext(this, new PrepareExecutionContextEventArgs(cntx));
 
             OperationEngineService.ExecuteOperation(templateAddress.MakeUri(), policies, cntx, false);
 

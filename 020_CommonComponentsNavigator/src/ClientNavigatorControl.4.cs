@@ -28,6 +28,7 @@ namespace CommonComponents.Navigator
 {
     public partial class ClientNavigatorControl : UserControl
     {
+#if NAVIGATOR_SETTINGS // the older field block over NavigatorSettings: ClientNavigatorControl.cs and .Designer.cs declare these
         #region [.Поля.]
 
         /// <summary>
@@ -131,6 +132,7 @@ namespace CommonComponents.Navigator
         public Boolean ShowRibbonMenu { get; set; }
 
         #endregion
+#endif
 
         #region [.Работа с меню.]
 

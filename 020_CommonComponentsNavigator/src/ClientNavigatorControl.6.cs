@@ -8,6 +8,7 @@ using System.Xml.XPath;
 using Microsoft.Practices.CompositeUI;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 using CommonComponents.Navigator.CommunicationContract;
 using CommonComponents.Uc.Infrastructure.Interface.Services;
 using CommonComponents.Uc.Cab.Components;

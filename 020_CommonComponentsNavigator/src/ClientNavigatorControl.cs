@@ -185,6 +185,7 @@ namespace CommonComponents.Navigator
         private UcRibbonButtonToolContext btnTotalDel;
         private UcRibbonButtonToolContext btnTotalClear;
         private UcRibbonGroupContext groupTotal;
+#if DESIGNER_FIELDS // the designer fields again: ClientNavigatorControl.Designer.cs declares them
         private IContainer components;
         private ContextMenuStrip mnuColumnHeader;
         private ToolStripMenuItem mnuColSortAsc;
@@ -222,6 +223,7 @@ namespace CommonComponents.Navigator
         private TableLayoutPanel tlpHeadline;
         private UltraGrid gridSettings;
         private UltraGrid gridResults;
+#endif
         #endregion
 
         #region события

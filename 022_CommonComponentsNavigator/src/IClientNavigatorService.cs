@@ -18,10 +18,6 @@ namespace CommonComponents.Navigator
         /// </summary>
         public System.Collections.Generic.List<TypeOperationInfo> TypesDefinitions { get; set; }
     }
-    /// <summary>
-    /// Only the class is marked serializable. Its list holds OperationInfoArgs, which is not
-    /// marked, so binary serialization of a filled instance needs that type handled as well.
-    /// </summary>
     [Serializable]
     public class TypeOperationInfo
     {
@@ -33,6 +29,7 @@ namespace CommonComponents.Navigator
     /// OperationInfo itself cannot. The parameterless constructor allows creation by serializers
     /// that set properties one by one.
     /// </summary>
+    [Serializable]
     public class OperationInfoArgs
     {
         public OperationInfoArgs() { }
@@ -74,6 +71,7 @@ namespace CommonComponents.Navigator
     /// <summary>
     /// Контекст операции
     /// </summary>
+    [Serializable]
     public sealed class ClientOperationContext
     {
         private string address;
@@ -145,6 +143,7 @@ namespace CommonComponents.Navigator
     /// <summary>
     /// Запрос навигатора.
     /// </summary>
+    [Serializable]
     public sealed class NavigatorRequest
     {
         /// <summary>

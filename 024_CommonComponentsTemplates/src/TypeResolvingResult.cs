@@ -12,6 +12,7 @@ namespace CommonComponents.Templates
         CouldNotLoadType = -4,
         TypeCastError = -5,
         Success = 0,
-        Ok = Success
+        Ok = Success,
+        Successed = Success
     }
 }
