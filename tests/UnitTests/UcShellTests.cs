@@ -12,12 +12,15 @@ using CommonComponents.Uc.Infrastructure.Interface.Contexts;
 using CommonComponents.Uc.Infrastructure.Interface.Providers;
 using CommonComponents.Uc.Infrastructure.Interface.Services;
 using CommonComponents.Uc.Infrastructure.Library;
+using CommonComponents.Uc.Infrastructure.Layout;
+using CommonComponents.Uc.Infrastructure.Layout.OptionsEditor;
+using CommonComponents.Uc.Infrastructure.Layout.UcEventLog;
 using CommonComponents.Uc.Infrastructure.Library.Services;
 using CommonComponents.Uc.Infrastructure.Shell;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.Commands;
 using Microsoft.Practices.CompositeUI.Services;
-using Microsoft.Practices.CompositeUI.WinForms;
+using Microsoft.Practices.CompositeUI.SmartParts;
 using Xunit;
 
 namespace UnitTests
@@ -36,6 +39,14 @@ namespace UnitTests
 			public TestShellApplication(bool show)
 			{
 				this.show = show;
+			}
+
+			/// <summary>The policy and logger that a host gives the shell's views: here the shell's own, silent ones.</summary>
+			protected override void AddServices()
+			{
+				base.AddServices();
+				RootWorkItem.Services.Add<CommonComponents.ExceptionHandling.IExceptionPolicy>(RootWorkItem.Services.Get<IUcExceptionPolicyInternalService>(true));
+				RootWorkItem.Services.Add<CommonComponents.Instrumentation.ILoggerService>(RootWorkItem.Services.Get<IUcLoggerInternalService>(true));
 			}
 
 			protected override void Start()
@@ -154,12 +165,103 @@ namespace UnitTests
 			Root.Providers.Add<IUcMessageProvider>(new MessageProvider("first", 0, true, shown));
 			string caption = "UnitTests " + Guid.NewGuid();
 
-			Root.Services.Get<IUcMessageService>(true).ShowExclamation(new MessageInfoContext(caption, "Сообщение"));
+			// A detailed warning, which the Layout module's own provider leaves to others.
+			Root.Services.Get<IUcMessageService>(true).ShowExclamation(new MessageInfoContext(caption, "Сообщение") { DisplayMode = MessageDisplayMode.Detailed });
 
 			Assert.Equal(new[] { "first: " + caption, "late: " + caption }, shown);
 			UcEventLogEntrySerializableData entry = Root.Services.Get<IUcEventLogInternalService>(true).GetEntries()
 				.Single(e => e.Description.Contains(caption));
 			Assert.Equal(System.Diagnostics.EventLogEntryType.Warning, entry.EntryType);
+		}
+
+		static T Find<T>(Control parent) where T : Control
+		{
+			foreach (Control child in parent.Controls)
+			{
+				T found = child as T ?? Find<T>(child);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		/// <summary>Answers every modal box of the shell as the user would, until disposed.</summary>
+		static Timer Answer(DialogResult answer)
+		{
+			var timer = new Timer { Interval = 50 };
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+					form.DialogResult = answer;
+			};
+			timer.Start();
+			return timer;
+		}
+
+		void Execute(WorkItem workItem, string command)
+		{
+			Root.Services.Get<IUcCommandService>(true).ExecuteCommand(workItem, this, command, "onclick", new DataContext());
+		}
+
+		[Fact]
+		public void OptionsEditorAppliesAnEditedOptionResetsItToItsDefaultAndSavesTheSet()
+		{
+			var options = Root.Services.Get<IUcOptionsPrivateService>(true);
+			var set = new OptionsDataContextBase("UnitTests.Editor", "Набор тестов", "Настройки редактора");
+			set.AddDefault(new IntDefaultOptionItem("Count", "Число", "Число тестов", 1));
+			options.AddDataContext(set);
+
+			Execute(Root, "command: UnifiedClient.CAI.Interface.ShowServiceProfile");
+			WorkItem editor = Root.WorkItems[OptionsEditorLayout.OptionsEditorLayoutClassId + "[WorkItem]"];
+			OptionsEditorLayout layout = editor.SmartParts.FindByType<OptionsEditorLayout>().Single();
+			TreeView tree = Find<TreeView>(layout);
+			tree.SelectedNode = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Text == "Набор тестов").Nodes[0];
+			TextBox value = Find<TextBox>(Find<ValueEditor>(layout));
+			Assert.Equal(set.GetOptionValue<int>("Count").ToString(), value.Text);
+
+			value.Text = "42";
+			Execute(editor, "command:UnifiedClient.CAI.Layout.OptionsApply");
+			Assert.Equal(42, set.GetOptionValue<int>("Count"));
+
+			Execute(editor, "command:UnifiedClient.CAI.Layout.OptionsDefault");
+			Assert.Equal(1, set.GetOptionValue<int>("Count"));
+			Assert.Equal("1", value.Text);
+
+			value.Text = "7";
+			Execute(editor, "command:UnifiedClient.CAI.Layout.OptionsSaveAll");
+			set.SetOptionValue("Count", 3);
+			options.Read("UnitTests.Editor");
+			Assert.Equal(7, set.GetOptionValue<int>("Count"));
+		}
+
+		[Fact]
+		public void JournalShowsTheEntriesAndItsPresenterTruncatesOutdatedOnesAndClearsThem()
+		{
+			var journal = Root.Services.Get<IUcEventLogInternalService>(true);
+			var log = Root.Services.Get<IUcEventLogService>(true);
+			string marker = "UnitTests " + Guid.NewGuid();
+			journal.Clear();
+			// The oldest entry, then more than the 65% of the journal's size limit (6 MB) that truncating keeps.
+			log.RegisterEntry(new UcEventLogEntry { ApplicationFunction = "Тест", Description = marker + " old", EntryType = System.Diagnostics.EventLogEntryType.Information });
+			for (int i = 0; i < 45; i++)
+				log.RegisterEntry(new UcEventLogEntry { ApplicationFunction = "Тест", Description = marker + " " + i + new string('x', 100000), EntryType = System.Diagnostics.EventLogEntryType.Information });
+			string newest = marker + " 44" + new string('x', 100000);
+
+			Execute(Root, "command: UnifiedClient.CAI.Interface.ShowServiceJournal");
+			WorkItem window = Root.WorkItems[UcEventLogView.UcEventLogViewClassId + "[WorkItem]"];
+			var grid = Find<Infragistics.Win.UltraWinGrid.UltraGrid>(window.SmartParts.FindByType<UcEventLogView>().Single());
+			Func<IEnumerable<string>> shown = () => ((List<UcEventLogEntryDataView>)grid.DataSource).Select(e => e.Description);
+			Assert.Contains(marker + " old", shown());
+
+			using (Answer(DialogResult.Yes))
+				Execute(window, "command:UnifiedClient.CAI.Layout.JournalTruncate");
+			Assert.Contains(newest, shown());
+			Assert.DoesNotContain(marker + " old", shown());
+
+			using (Answer(DialogResult.Yes))
+				Execute(window, "command:UnifiedClient.CAI.Layout.JournalClear");
+			Assert.Equal(new[] { "Журнал Единого Клиентского Приложения очищен." }, shown());
+			Assert.Single(journal.GetEntries());
 		}
 
 		static readonly string dir = Path.GetDirectoryName(typeof(UcShellTests).Assembly.Location);
@@ -171,9 +273,8 @@ namespace UnitTests
 			shellApp.Run();
 			WorkItem root = shellApp.RootWorkItem;
 			ApplicationWindowTitleInfo title = root.Services.Get<ISubsystemManagerService>(true).UnifiedClientInfo.FeatureContext.WindowTitleInfo;
-			var workspace = new DeckWorkspace();
-			shellApp.Shell.Controls.Add(workspace);
-			root.Workspaces.Add(workspace, "TaskWindowWorkspace");
+			// The document area of the Layout module.
+			IWorkspace workspace = root.Workspaces["TaskWindowWorkspace"];
 			WorkItem screen = root.WorkItems.AddNew<WorkItem>("UnitTests.Screen");
 			UserControl view = screen.SmartParts.AddNew<UserControl>();
 			var context = new PresentationContext(Guid.NewGuid(), (PresentationContext)null, new FeatureContextBase(Guid.NewGuid())) { WindowTitle = "Окно тестов" };
