@@ -1,5 +1,6 @@
 // Stand-in for the task tree of the subsystem that hosts the navigator: a root node with one task, which opens
-// NavigatorForm for the navigator template's address as ClientNavigatorControl opens a secondary navigator.
+// NavigatorForm, a top-level window, for the navigator template's address as ClientNavigatorControl opens a secondary
+// navigator.
 using System;
 using System.Collections.Generic;
 using CommonComponents.Shared;
@@ -65,10 +66,9 @@ namespace CommonComponents.Navigator.Subsystem
 		{
 			if (context == navigator)
 			{
-				PresentationContext parent = provider.InstanceInfo.PresentationContext;
-				var featureContext = new FeatureContextBase(Guid.NewGuid(), parent.FeatureContext);
+				var featureContext = new FeatureContextBase(Guid.NewGuid(), provider.InstanceInfo.PresentationContext.FeatureContext);
 				new DataContextHelper(featureContext).Add("address", navigator.Name);
-				var presentationContext = new PresentationContext(Guid.NewGuid(), parent, featureContext);
+				var presentationContext = new PresentationContext(Guid.NewGuid(), null, featureContext);
 				WorkItem childWorkItem = workItem.WorkItems.AddNew<WorkItem>();
 				var form = new NavigatorForm(presentationContext);
 				childWorkItem.SmartParts.Add(form, presentationContext.Name);

@@ -1,7 +1,7 @@
 // Stand-in for Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar in its navigation pane style: a
 // panel with the selected group's caption and a collapse button on top, the group's Container in the
 // middle and one header button (its text and image) per group (up to NavigationMaxGroupHeaders, all when
-// negative) at the bottom. Collapsing shrinks the pane to a strip; expanding gives it back PreferredWidth.
+// negative) at the bottom, the other groups as small buttons in the overflow row under them. Collapsing shrinks the pane to a strip; expanding gives it back PreferredWidth.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -179,7 +179,18 @@ namespace Infragistics.Win.UltraWinExplorerBar
                 header.Click += delegate { SelectedGroup = group; };
                 headers.Controls.Add(header);
             }
-            headers.Height = shown * 26;
+            // The groups beyond the headers get small buttons in an overflow row below them.
+            FlowLayoutPanel overflow = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 26 };
+            for (int i = shown; i < groups.Count && !collapsed; i++)
+            {
+                UltraExplorerBarGroup group = groups[i];
+                Button button = new Button { AutoSize = true, Height = 22, Text = group.Text, FlatStyle = FlatStyle.Flat };
+                if (group == selectedGroup) button.BackColor = System.Drawing.SystemColors.Highlight;
+                button.Click += delegate { SelectedGroup = group; };
+                overflow.Controls.Add(button);
+            }
+            if (overflow.Controls.Count > 0) headers.Controls.Add(overflow);
+            headers.Height = shown * 26 + (overflow.Controls.Count > 0 ? 26 : 0);
         }
 
         private void ToggleExpanded()
