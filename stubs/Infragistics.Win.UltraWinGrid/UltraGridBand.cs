@@ -412,6 +412,9 @@ namespace Infragistics.Win.UltraWinGrid
 
         internal void Clear() { items.Clear(); }
 
+        // What the filter row shows: the operand of the first condition.
+        internal string Text { get { return items.Count == 0 ? string.Empty : Convert.ToString(items[0].Value); } }
+
         // A row passes when its cell meets any of the conditions.
         internal bool Matches(object value)
         {

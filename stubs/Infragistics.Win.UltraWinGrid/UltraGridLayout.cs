@@ -32,7 +32,11 @@ namespace Infragistics.Win.UltraWinGrid
         public Appearance SummaryFooterAppearance { get { return summaryFooterAppearance ?? (summaryFooterAppearance = new Appearance()); } }
 
         public DefaultableBoolean RowSelectors { get; set; }
-        public DefaultableBoolean AllowRowFiltering { get; set; }
+        private DefaultableBoolean allowRowFiltering;
+        private FilterUIType filterUIType;
+        // The layout that shows its filter row when the grid's own override turns it on.
+        internal UltraGridLayout Layout;
+        public DefaultableBoolean AllowRowFiltering { get { return allowRowFiltering; } set { allowRowFiltering = value; if (Layout != null) Layout.Changed(); } }
         public DefaultableBoolean AllowDelete { get; set; }
         public DefaultableBoolean AllowUpdate { get; set; }
         public DefaultableBoolean AllowGroupBy { get; set; }
@@ -40,7 +44,7 @@ namespace Infragistics.Win.UltraWinGrid
         public DefaultableBoolean SummaryFooterCaptionVisible { get; set; }
         public DefaultableBoolean WrapHeaderText { get; set; }
         public CellClickAction CellClickAction { get; set; }
-        public FilterUIType FilterUIType { get; set; }
+        public FilterUIType FilterUIType { get { return filterUIType; } set { filterUIType = value; if (Layout != null) Layout.Changed(); } }
         public AllowAddNew AllowAddNew { get; set; }
         public AllowColMoving AllowColMoving { get; set; }
         public AllowColSizing AllowColSizing { get; set; }
@@ -167,6 +171,7 @@ namespace Infragistics.Win.UltraWinGrid
         internal UltraGridLayout(IGridView view)
         {
             this.view = view;
+            layoutOverride.Layout = this;
             rows = new RowsCollection(this);
             bands.Items.Add(new UltraGridBand(string.Empty, 0) { Layout = this });
             BandsSerializer = new BandsSerializer(this);

@@ -87,7 +87,7 @@ namespace Infragistics.Win.UltraWinGrid
         internal string Description { get; private set; }
     }
 
-    // The row of filter operands; this stand-in filters through ColumnFilters only and shows none.
+    // The row of filter operands; UltraGrid draws it as a row of its own and filters through ColumnFilters.
     public class UltraGridFilterRow : UltraGridRow
     {
         private UltraGridFilterRow() : base(null, null, -1) { }
