@@ -190,7 +190,8 @@ namespace Infragistics.Win.UltraWinExplorerBar
                 overflow.Controls.Add(button);
             }
             if (overflow.Controls.Count > 0) headers.Controls.Add(overflow);
-            headers.Height = shown * 26 + (overflow.Controls.Count > 0 ? 26 : 0);
+            overflow.Height = overflow.GetPreferredSize(new System.Drawing.Size(headers.Width, 0)).Height;
+            headers.Height = shown * 26 + (overflow.Controls.Count > 0 ? overflow.Height : 0);
         }
 
         private void ToggleExpanded()
