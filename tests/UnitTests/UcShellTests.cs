@@ -393,6 +393,7 @@ namespace UnitTests
 		public void NavigationTreeProviderFillsTheTasksPaneFromASubsystemsNavigationNodes()
 		{
 			XDocument profile = XDocument.Load(Path.Combine(dir, "Profiles", "UcShell.config"));
+			profile.Root.Element("subsystemProviders").RemoveNodes();
 			profile.Root.Element("subsystemProviders").Add(new XElement("add", new XAttribute("name", "UnitTests"), new XAttribute("ufName", "Тесты"),
 				new XAttribute("description", "Тестовая подсистема"), new XAttribute("factoryType", typeof(TestSubsystem).AssemblyQualifiedName)));
 			string file = Path.Combine(dir, "Profiles", "UcShell.Subsystem.config");
