@@ -302,6 +302,8 @@ namespace UnitTests
 			var journal = Root.Services.Get<IUcEventLogInternalService>(true);
 			var log = Root.Services.Get<IUcEventLogService>(true);
 			string marker = "UnitTests " + Guid.NewGuid();
+			// Clearing needs the journal's file, which the first entry creates.
+			log.RegisterEntry(new UcEventLogEntry { ApplicationFunction = "Тест", Description = marker, EntryType = System.Diagnostics.EventLogEntryType.Information });
 			journal.Clear();
 			// The oldest entry, then more than the 65% of the journal's size limit (6 MB) that truncating keeps.
 			log.RegisterEntry(new UcEventLogEntry { ApplicationFunction = "Тест", Description = marker + " old", EntryType = System.Diagnostics.EventLogEntryType.Information });
