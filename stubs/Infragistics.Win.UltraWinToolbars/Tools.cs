@@ -218,7 +218,8 @@ namespace Infragistics.Win.UltraWinToolbars
         internal void RaiseDropdown(bool before)
         {
             ToolBase root = Root;
-            if (before && root.BeforeToolDropdown != null) root.BeforeToolDropdown(root, new BeforeToolDropdownEventArgs(this));
+            // The sender is the instance that drops down, so its Bounds are where it is drawn.
+            if (before && root.BeforeToolDropdown != null) root.BeforeToolDropdown(this, new BeforeToolDropdownEventArgs(this));
             if (!before && root.AfterToolDropdown != null) root.AfterToolDropdown(root, new ToolDropdownEventArgs(this));
         }
 

@@ -256,6 +256,15 @@ namespace Infragistics.Win.UltraWinTree
             if (AfterSelect != null) AfterSelect(this, new SelectEventArgs(selectedNodes));
         }
 
+        // The node under the pointer becomes active when the button goes down, before the click events.
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            TreeViewHitTestInfo hit = HitTest(e.Location);
+            if (e.Button == MouseButtons.Left && hit.Node != null && hit.Location != TreeViewHitTestLocations.PlusMinus && hit.Location != TreeViewHitTestLocations.StateImage)
+                SelectedNode = hit.Node;
+            base.OnMouseDown(e);
+        }
+
         protected override void OnAfterExpand(TreeViewEventArgs e)
         {
             base.OnAfterExpand(e);

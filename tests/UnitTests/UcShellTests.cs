@@ -328,6 +328,25 @@ namespace UnitTests
 			Assert.Single(journal.GetEntries());
 		}
 
+		[Fact]
+		public void WindowsListDroppedDownFromTheRibbonShowsTheOpenWindowsAndEnterActivatesOne()
+		{
+			Execute(Root, "command: UnifiedClient.CAI.Interface.ShowServiceJournal");
+			Execute(Root, "command: UnifiedClient.CAI.Interface.ShowServiceProfile");
+
+			Root.Services.Get<IUcCommandService>(true).ExecuteCommand(Root, this, "command: UnifiedClient.CAI.Interface.UcShowWindowsListWindow", "UcRibbonToolEvent: CommonComponents.UnifiedClient.BeforeToolDropdown", new DataContext());
+			TreeView tree = Find<TreeView>(Find<WindowTreeView>(Application.OpenForms.Cast<Form>().Single(f => f.Visible && Find<WindowTreeView>(f) != null)));
+			Func<TreeNodeCollection, IEnumerable<TreeNode>> all = null;
+			all = nodes => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(all(n.Nodes)));
+			Assert.Subset(new HashSet<string>(all(tree.Nodes).Select(n => n.Text)), new HashSet<string> { "Журнал сообщений", "Редактор настроек" });
+			tree.SelectedNode = all(tree.Nodes).Single(n => n.Text == "Журнал сообщений");
+			typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(tree, new object[] { new KeyEventArgs(Keys.Return) });
+
+			// The list empties and hides itself only on its way to activating the chosen window.
+			Assert.Empty(tree.Nodes);
+			Assert.False(tree.FindForm().Visible);
+		}
+
 		static readonly string dir = Path.GetDirectoryName(typeof(UcShellTests).Assembly.Location);
 
 		/// <summary>Runs in the domain of a host over the shell host's profile.</summary>
