@@ -25,28 +25,18 @@ namespace UnitTests
 
 		static IHostEngineService StartClient()
 		{
-			var setup = new HostEngineSetup();
-			setup.ConfigureHost("UcHost", typeof(ApplicationHost));
-			setup.ConfigureDomain(new AppDomainSetup { ApplicationBase = dir, ConfigurationFile = Path.Combine(dir, "UcHost.config") });
-			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.BuildUpChain, new[]
-				{ typeof(CreateServiceCollectionStrategy), typeof(CreateApplicationHostStrategy), typeof(GARVANEX.Instrumentation.Service.CreateLoggingServiceStrategy) });
-			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.InitializeChain, new[]
+			return CommunicationHosts.Start("UcHost", "UcHost.config", new[]
 				{
 					typeof(DelayCmdLineArgumentStrategy), typeof(DomainUnhandledExceptionLoggingHandlerStrategy), typeof(AddApplicationHostRunServiceStrategy),
 					typeof(CreateConfigurationSourceServiceStrategy), typeof(RegisterClientCLServicesStrategy), typeof(ClientHostsManagementStrategy),
 					typeof(ApplyStrategyConfigurationStrategy), typeof(ApplyProvidersConfigurationStrategy), typeof(ApplyServicesConfigurationStrategy),
 					typeof(ApplyModulesConfigurationStrategy), typeof(GARVANEX.Configuration.Local.LoadHostConfigurationStrategy)
-				});
-			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.ActivateChain, new[]
-				{ typeof(ModulesLauncherStrategy), typeof(LoadChildHostsStrategy) });
-			return HostEngineActivator.ActivateHostEngine(setup);
+				}, new[] { typeof(ModulesLauncherStrategy), typeof(LoadChildHostsStrategy) }, typeof(GARVANEX.Instrumentation.Service.CreateLoggingServiceStrategy));
 		}
 
 		static void StopClient(IHostEngineService client)
 		{
-			AppDomain domain = client.EngineSetup.HostDomain;
-			HostEngineActivator.DeactivateHostEngine(client, false);
-			AppDomain.Unload(domain);
+			CommunicationHosts.Stop(client);
 		}
 
 		[Fact]

@@ -44,34 +44,42 @@ namespace UnitTests
 
 		public CommunicationHosts()
 		{
-			Coordinator = Start("Coordinator", typeof(RegisterAllCLServicesStrategy), typeof(AddCoordinatorServicesStrategy), typeof(TryToOpenChannelHostsStrategy));
-			Client = Start("Client", typeof(RegisterClientCLServicesStrategy), null, null);
+			Coordinator = Start("Coordinator", "Communication/Coordinator.config", new[]
+				{ typeof(CreateConfigurationSourceServiceStrategy), typeof(RegisterAllCLServicesStrategy), typeof(AddCoordinatorServicesStrategy), typeof(ApplyStrategyConfigurationStrategy) },
+				new[] { typeof(TryToOpenChannelHostsStrategy) });
+			Client = Start("Client", "Communication/Client.config", new[]
+				{ typeof(CreateConfigurationSourceServiceStrategy), typeof(RegisterClientCLServicesStrategy), typeof(ApplyStrategyConfigurationStrategy) }, new Type[0]);
 		}
 
 		public AppDomain ClientDomain { get { return Client.EngineSetup.HostDomain; } }
 
-		static IHostEngineService Start(string name, Type register, Type coordinator, Type channels)
+		/// <summary>A host in its own domain over the tests' folder and the given config file, with the given chains.</summary>
+		internal static IHostEngineService Start(string name, string config, Type[] initialize, Type[] activate, Type logging = null)
 		{
 			string dir = Path.GetDirectoryName(typeof(CommunicationHosts).Assembly.Location);
 			var setup = new HostEngineSetup();
 			setup.ConfigureHost(name, typeof(ApplicationHost));
-			setup.ConfigureDomain(new AppDomainSetup { ApplicationBase = dir, ConfigurationFile = Path.Combine(dir, "Communication/" + name + ".config") });
+			setup.ConfigureDomain(new AppDomainSetup { ApplicationBase = dir, ConfigurationFile = Path.Combine(dir, config) });
 			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.BuildUpChain, new[]
-				{ typeof(CreateServiceCollectionStrategy), typeof(CreateApplicationHostStrategy), typeof(CommonComponents.GenericHost.Strategies.Internal.CreateLoggingServiceStrategy) });
-			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.InitializeChain, Array.FindAll(new[]
-				{ typeof(CreateConfigurationSourceServiceStrategy), register, coordinator, typeof(ApplyStrategyConfigurationStrategy) }, t => t != null));
-			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.ActivateChain, Array.FindAll(new[] { channels }, t => t != null));
+				{ typeof(CreateServiceCollectionStrategy), typeof(CreateApplicationHostStrategy), logging ?? typeof(CommonComponents.GenericHost.Strategies.Internal.CreateLoggingServiceStrategy) });
+			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.InitializeChain, initialize);
+			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.ActivateChain, activate);
 			return HostEngineActivator.ActivateHostEngine(setup);
 		}
 
-		public void Dispose()
+		internal static void Stop(params IHostEngineService[] engines)
 		{
-			foreach (IHostEngineService engine in new[] { Client, Coordinator })
+			foreach (IHostEngineService engine in engines)
 			{
 				AppDomain domain = engine.EngineSetup.HostDomain;
 				HostEngineActivator.DeactivateHostEngine(engine, false);
 				AppDomain.Unload(domain);
 			}
+		}
+
+		public void Dispose()
+		{
+			Stop(Client, Coordinator);
 		}
 	}
 

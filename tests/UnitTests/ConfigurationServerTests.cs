@@ -31,25 +31,12 @@ namespace UnitTests
 
 		static IHostEngineService Start(string name, string config, Type[] initialize, Type[] activate)
 		{
-			string dir = Path.GetDirectoryName(typeof(ConfigurationServerHosts).Assembly.Location);
-			var setup = new HostEngineSetup();
-			setup.ConfigureHost(name, typeof(ApplicationHost));
-			setup.ConfigureDomain(new AppDomainSetup { ApplicationBase = dir, ConfigurationFile = Path.Combine(dir, config) });
-			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.BuildUpChain, new[]
-				{ typeof(CreateServiceCollectionStrategy), typeof(CreateApplicationHostStrategy), typeof(GARVANEX.Instrumentation.Service.CreateLoggingServiceStrategy) });
-			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.InitializeChain, initialize);
-			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.ActivateChain, activate);
-			return HostEngineActivator.ActivateHostEngine(setup);
+			return CommunicationHosts.Start(name, config, initialize, activate, typeof(GARVANEX.Instrumentation.Service.CreateLoggingServiceStrategy));
 		}
 
 		public void Dispose()
 		{
-			foreach (IHostEngineService engine in new[] { Client, Server })
-			{
-				AppDomain domain = engine.EngineSetup.HostDomain;
-				HostEngineActivator.DeactivateHostEngine(engine, false);
-				AppDomain.Unload(domain);
-			}
+			CommunicationHosts.Stop(Client, Server);
 		}
 	}
 

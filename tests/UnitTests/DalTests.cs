@@ -23,23 +23,15 @@ namespace UnitTests
 
 		public DalServiceHost()
 		{
-			string dir = Path.GetDirectoryName(typeof(DalServiceHost).Assembly.Location);
-			var setup = new HostEngineSetup();
-			setup.ConfigureHost("DalService", typeof(ApplicationHost));
-			setup.ConfigureDomain(new AppDomainSetup { ApplicationBase = dir, ConfigurationFile = Path.Combine(dir, "Profiles", "DalService.config") });
-			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.BuildUpChain, new[]
-				{ typeof(CreateServiceCollectionStrategy), typeof(CreateApplicationHostStrategy), typeof(GARVANEX.Instrumentation.Service.CreateLoggingServiceStrategy) });
-			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.InitializeChain, new[]
-				{ typeof(CreateConfigurationSourceServiceStrategy), typeof(ApplyServicesConfigurationStrategy), typeof(ApplyModulesConfigurationStrategy) });
-			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.ActivateChain, new Type[0]);
-			engine = HostEngineActivator.ActivateHostEngine(setup);
+			engine = CommunicationHosts.Start("DalService", Path.Combine("Profiles", "DalService.config"), new[]
+				{ typeof(CreateConfigurationSourceServiceStrategy), typeof(ApplyServicesConfigurationStrategy), typeof(ApplyModulesConfigurationStrategy) },
+				new Type[0], typeof(GARVANEX.Instrumentation.Service.CreateLoggingServiceStrategy));
 			Domain = engine.EngineSetup.HostDomain;
 		}
 
 		public void Dispose()
 		{
-			HostEngineActivator.DeactivateHostEngine(engine, false);
-			AppDomain.Unload(Domain);
+			CommunicationHosts.Stop(engine);
 		}
 	}
 

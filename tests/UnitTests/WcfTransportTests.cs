@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using CommonComponents.Communication;
 using CommonComponents.Communication.Strategies;
 using CommonComponents.GenericHost;
@@ -16,37 +15,19 @@ namespace UnitTests
 
 		public WcfHosts()
 		{
-			Server = Start("WcfServer", "Wcf/Server.config", new[]
+			Server = CommunicationHosts.Start("WcfServer", "Wcf/Server.config", new[]
 				{
 					typeof(CreateConfigurationSourceServiceStrategy), typeof(RegisterAllCLServicesStrategy), typeof(ApplyStrategyConfigurationStrategy),
 					typeof(ApplyProvidersConfigurationStrategy), typeof(ApplyModulesConfigurationStrategy)
 				}, new[] { typeof(TryToOpenChannelHostsStrategy) });
-			Client = Start("WcfClient", "Wcf/Client.config", new[]
+			Client = CommunicationHosts.Start("WcfClient", "Wcf/Client.config", new[]
 				{ typeof(CreateConfigurationSourceServiceStrategy), typeof(RegisterClientCLServicesStrategy), typeof(ApplyStrategyConfigurationStrategy), typeof(ApplyModulesConfigurationStrategy) },
 				new Type[0]);
 		}
 
-		static IHostEngineService Start(string name, string config, Type[] initialize, Type[] activate)
-		{
-			string dir = Path.GetDirectoryName(typeof(WcfHosts).Assembly.Location);
-			var setup = new HostEngineSetup();
-			setup.ConfigureHost(name, typeof(ApplicationHost));
-			setup.ConfigureDomain(new AppDomainSetup { ApplicationBase = dir, ConfigurationFile = Path.Combine(dir, config) });
-			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.BuildUpChain, new[]
-				{ typeof(CreateServiceCollectionStrategy), typeof(CreateApplicationHostStrategy), typeof(CommonComponents.GenericHost.Strategies.Internal.CreateLoggingServiceStrategy) });
-			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.InitializeChain, initialize);
-			setup.ConfigureEngineChains(HostEngineSetup.BuildInChains.ActivateChain, activate);
-			return HostEngineActivator.ActivateHostEngine(setup);
-		}
-
 		public void Dispose()
 		{
-			foreach (IHostEngineService engine in new[] { Client, Server })
-			{
-				AppDomain domain = engine.EngineSetup.HostDomain;
-				HostEngineActivator.DeactivateHostEngine(engine, false);
-				AppDomain.Unload(domain);
-			}
+			CommunicationHosts.Stop(Client, Server);
 		}
 	}
 
