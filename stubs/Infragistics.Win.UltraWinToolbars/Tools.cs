@@ -194,6 +194,8 @@ namespace Infragistics.Win.UltraWinToolbars
             return item;
         }
 
+        // A tool's events are raised on its root tool with the instance used as sender, so the sender's Bounds are where
+        // it is drawn.
         internal virtual ToolStripItem CreateItemCore(bool inMenu)
         {
             ToolStripItem result = inMenu ? (ToolStripItem)new ToolStripMenuItem() : new ToolStripButton();
@@ -201,7 +203,7 @@ namespace Infragistics.Win.UltraWinToolbars
             result.DoubleClick += delegate
             {
                 ToolBase root = Root;
-                if (root.ToolDoubleClick != null) root.ToolDoubleClick(root, new ToolEventArgs(this));
+                if (root.ToolDoubleClick != null) root.ToolDoubleClick(this, new ToolEventArgs(this));
             };
             return result;
         }
@@ -210,7 +212,7 @@ namespace Infragistics.Win.UltraWinToolbars
         {
             ToolBase root = Root;
             ToolClickEventArgs e = new ToolClickEventArgs(this);
-            if (root.ToolClick != null) root.ToolClick(root, e);
+            if (root.ToolClick != null) root.ToolClick(this, e);
             UltraToolbarsManager manager = Manager;
             if (manager != null) manager.OnToolClick(e);
         }
@@ -218,9 +220,8 @@ namespace Infragistics.Win.UltraWinToolbars
         internal void RaiseDropdown(bool before)
         {
             ToolBase root = Root;
-            // The sender is the instance that drops down, so its Bounds are where it is drawn.
             if (before && root.BeforeToolDropdown != null) root.BeforeToolDropdown(this, new BeforeToolDropdownEventArgs(this));
-            if (!before && root.AfterToolDropdown != null) root.AfterToolDropdown(root, new ToolDropdownEventArgs(this));
+            if (!before && root.AfterToolDropdown != null) root.AfterToolDropdown(this, new ToolDropdownEventArgs(this));
         }
 
         // A control of the manager's container found by name (the tools' ControlName).
