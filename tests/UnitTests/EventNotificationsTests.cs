@@ -4,8 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Xml.Linq;
+using CommonComponents.Communication.Strategies;
 using CommonComponents.EventNotifications;
 using CommonComponents.GenericHost;
+using CommonComponents.GenericHost.Strategies;
 using GARVANEX.Common.Communication;
 using GARVANEX.EventNotifications;
 using Xunit;
@@ -13,8 +15,9 @@ using Xunit;
 namespace UnitTests
 {
 	/// <summary>
-	/// The notification monitor (037) in the shell's child host UcShell, as the client host loads it, polls the console
-	/// host's child host NotificationsService (the stand-in, 127.0.0.1:42230) every 5 s here; the user's cache is kept
+	/// The notification monitor (037) in the shell's child host UcShell, as the client host loads it, polls the
+	/// notifications host's child host NotificationsService (the stand-in, 127.0.0.1:42230, started here from its own
+	/// profile) every 5 s here; the user's cache is kept
 	/// under the XDG_DATA_HOME these tests set.
 	/// </summary>
 	public partial class ConfigurationServerTests
@@ -85,6 +88,9 @@ namespace UnitTests
 				XDocument profile = XDocument.Load(shellProfile);
 				profile.Root.Element("appSettings").Elements("add").Single(e => (string)e.Attribute("key") == "NotificationProviderPollingInteval").SetAttributeValue("value", "00:00:05");
 				profile.Save(shellProfile);
+				IHostEngineService notifications = CommunicationHosts.Start("NotificationsService", Path.Combine("Profiles", "NotificationsService.config"),
+					new[] { typeof(CreateConfigurationSourceServiceStrategy), typeof(RegisterAllCLServicesStrategy), typeof(ApplyStrategyConfigurationStrategy), typeof(ApplyModulesConfigurationStrategy) },
+					new[] { typeof(TryToOpenChannelHostsStrategy) }, typeof(GARVANEX.Instrumentation.Service.CreateLoggingServiceStrategy));
 				IHostEngineService client = StartClient();
 				try
 				{
@@ -95,6 +101,7 @@ namespace UnitTests
 				finally
 				{
 					StopClient(client);
+					CommunicationHosts.Stop(notifications);
 				}
 			}
 			finally
