@@ -82,6 +82,12 @@ namespace Infragistics.Win.Misc
             set { value.ApplyTo(this); }
         }
 
+        /// <summary>A Header box (its callers give it no caption) keeps no caption row: its children sit inside a 1 px border, none at the top.</summary>
+        public override Rectangle DisplayRectangle
+        {
+            get { return BorderStyle == GroupBoxBorderStyle.Header ? new Rectangle(1, 0, Width - 2, Height - 1) : base.DisplayRectangle; }
+        }
+
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
     }

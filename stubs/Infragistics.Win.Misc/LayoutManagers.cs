@@ -67,8 +67,8 @@ namespace Infragistics.Win.Misc
         }
     }
 
-    // Columns are as wide as their widest control and rows as tall as their tallest; the last
-    // column and row take the space left.
+    // Columns are as wide as their widest control and rows as tall as their tallest; the grid is
+    // centred in the container, as when no column or row has a weight.
     public class UltraGridBagLayoutManager : LayoutManagerBase
     {
         private readonly Dictionary<Control, GridBagConstraint> constraints = new Dictionary<Control, GridBagConstraint>();
@@ -91,20 +91,20 @@ namespace Infragistics.Win.Misc
             int[] widths = new int[columns], heights = new int[rows];
             foreach (KeyValuePair<Control, GridBagConstraint> pair in constraints)
             {
-                widths[pair.Value.OriginX] = System.Math.Max(widths[pair.Value.OriginX], pair.Key.Width + pair.Key.Margin.Horizontal);
-                heights[pair.Value.OriginY] = System.Math.Max(heights[pair.Value.OriginY], pair.Key.Height + pair.Key.Margin.Vertical);
+                widths[pair.Value.OriginX] = System.Math.Max(widths[pair.Value.OriginX], pair.Key.Width);
+                heights[pair.Value.OriginY] = System.Math.Max(heights[pair.Value.OriginY], pair.Key.Height);
             }
-            if (columns > 0) widths[columns - 1] = System.Math.Max(widths[columns - 1], area.Width - Sum(widths, columns - 1));
-            if (rows > 0) heights[rows - 1] = System.Math.Max(heights[rows - 1], area.Height - Sum(heights, rows - 1));
+            int left = area.Left + (area.Width - Sum(widths, columns)) / 2;
+            int top = area.Top + (area.Height - Sum(heights, rows)) / 2;
             foreach (KeyValuePair<Control, GridBagConstraint> pair in constraints)
             {
                 Control c = pair.Key;
-                int x = area.Left + Sum(widths, pair.Value.OriginX) + c.Margin.Left;
-                int y = area.Top + Sum(heights, pair.Value.OriginY) + c.Margin.Top;
+                int x = left + Sum(widths, pair.Value.OriginX);
+                int y = top + Sum(heights, pair.Value.OriginY);
                 if (pair.Value.Anchor == AnchorType.Center)
                 {
-                    x += (widths[pair.Value.OriginX] - c.Width - c.Margin.Horizontal) / 2;
-                    y += (heights[pair.Value.OriginY] - c.Height - c.Margin.Vertical) / 2;
+                    x += (widths[pair.Value.OriginX] - c.Width) / 2;
+                    y += (heights[pair.Value.OriginY] - c.Height) / 2;
                 }
                 c.Location = new Point(x, y);
             }
