@@ -329,6 +329,36 @@ namespace UnitTests
 		}
 
 		[Fact]
+		public void JournalsLoadQuestionBoxShowsItsWholeMessageAndIconAboveItsButtons()
+		{
+			Execute(Root, "command: UnifiedClient.CAI.Interface.ShowServiceJournal");
+			WorkItem window = Root.WorkItems[UcEventLogView.UcEventLogViewClassId + "[WorkItem]"];
+			var shown = new List<string>();
+			var timer = new Timer { Interval = 50 };
+			timer.Tick += delegate
+			{
+				Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+				if (box == null)
+					return;
+				// In the message area (the label's parent, docked above the buttons): the label less its padding, the centred icon.
+				Label text = Find<Label>(box);
+				PictureBox icon = Find<PictureBox>(box);
+				System.Drawing.Rectangle area = text.Parent.ClientRectangle;
+				System.Drawing.Rectangle textArea = new System.Drawing.Rectangle(text.Left + text.Padding.Left, text.Top + text.Padding.Top, text.Width - text.Padding.Horizontal, text.Height - text.Padding.Vertical);
+				System.Drawing.Size image = icon.Image.Size;
+				System.Drawing.Rectangle iconArea = new System.Drawing.Rectangle(icon.Left + (icon.Width - image.Width) / 2, icon.Top + (icon.Height - image.Height) / 2, image.Width, image.Height);
+				shown.Add(text.Text + ": " + area.Contains(textArea) + " " + area.Contains(iconArea));
+				box.DialogResult = DialogResult.No;
+			};
+			using (timer)
+			{
+				timer.Start();
+				Execute(window, "command:UnifiedClient.CAI.Layout.JournalReadAll");
+			}
+			Assert.Equal(new[] { "Форма просмотра журнала содержит данные." + Environment.NewLine + "Нажав <Да> текущие данные будут выгруженны и " + Environment.NewLine + "загружены данные из выбранного файла.: True True" }, shown);
+		}
+
+		[Fact]
 		public void WindowsListDroppedDownFromTheRibbonShowsTheOpenWindowsAndEnterActivatesOne()
 		{
 			Execute(Root, "command: UnifiedClient.CAI.Interface.ShowServiceJournal");
