@@ -1,6 +1,7 @@
 // Stand-in for Infragistics.Win.UltraWinGrid.UltraGridBand, UltraGridColumn, ColumnHeader and the
-// band's collections: columns (bound to the item properties or unbound), sorted and group-by
-// columns, summaries (count, sum, minimum, maximum, average of the filtered-in rows) and column filters.
+// band's collections: columns (bound to the item properties, a list-typed one linking to a child band, or
+// unbound), sorted and group-by columns, summaries (count, sum, minimum, maximum, average of the filtered-in
+// rows) and column filters.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -135,6 +136,13 @@ namespace Infragistics.Win.UltraWinGrid
         public GroupByMode GroupByMode { get; set; }
         internal PropertyDescriptor Descriptor { get; set; }
 
+        // A list-typed property (not the bytes of an image) links to a child band: it stays in Columns under its key,
+        // but is no column of this band's cells.
+        internal bool IsChaptered
+        {
+            get { return Descriptor != null && typeof(IList).IsAssignableFrom(Descriptor.PropertyType) && Descriptor.PropertyType != typeof(byte[]); }
+        }
+
         public bool Hidden
         {
             get { return hidden; }
@@ -247,10 +255,11 @@ namespace Infragistics.Win.UltraWinGrid
 
         internal int IndexOf(UltraGridColumn column) { return items.IndexOf(column); }
 
-        // The columns in the order they are shown.
+        // The columns in the order they are shown; the links to child bands are not shown (only band 0 is drawn, as
+        // ViewStyle.SingleBand does).
         internal List<UltraGridColumn> Ordered()
         {
-            return items.OrderBy(c => c.Header.VisiblePosition).ThenBy(c => items.IndexOf(c)).ToList();
+            return items.Where(c => !c.IsChaptered).OrderBy(c => c.Header.VisiblePosition).ThenBy(c => items.IndexOf(c)).ToList();
         }
 
         // Binds the columns to the item properties: a column named like a property shows it, other

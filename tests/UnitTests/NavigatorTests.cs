@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml.Serialization;
 using CommonComponents.Communication;
 using CommonComponents.Communication.Strategies;
@@ -14,6 +16,9 @@ using CommonComponents.Shared;
 using CommonComponents.Templates;
 using CommonComponents.Templates.Operation.Engine;
 using CommonComponents.Templates.Types;
+using CommonComponents.Uc.Infrastructure.Interface.Contexts;
+using CommonComponents.Uc.Infrastructure.Interface.Services;
+using CommonComponents.Uc.Infrastructure.Library.Services;
 using Microsoft.Practices.CompositeUI;
 using Xunit;
 
@@ -174,6 +179,67 @@ namespace UnitTests
 		{
 			client.DoCallBack(RunOperation);
 			Assert.Equal("LogOrder single (Записать в журнал): Заказ A-003: Fabrikam", (string)client.GetData("result"));
+		}
+
+		/// <summary>The shell's services that the navigator control takes: no window to refresh, a message fails the test.</summary>
+		sealed class Shell : IUcVisualStateService, IUcMessageService
+		{
+			public void DoRefreshVisualEnvironment(Guid contextId) { }
+			public void Show(MessageInfoContext message) { throw new InvalidOperationException(message.Message); }
+			public void ShowInfo(MessageInfoContext message) { Show(message); }
+			public void ShowExclamation(MessageInfoContext message) { Show(message); }
+			public void ShowError(MessageInfoContext message) { Show(message); }
+			public DialogResult ShowQuestion(MessageInfoContext message) { Show(message); return DialogResult.No; }
+		}
+
+		/// <summary>
+		/// The navigator control on the template, its ribbon's "Найти" clicked: the conditions grid's columns, and the red
+		/// pixels drawn in its type column, where the settings without a type image show none.
+		/// </summary>
+		static void ShowConditions()
+		{
+			WorkItem wi = ModuleWorkItem().WorkItems.AddNew<WorkItem>();
+			var shell = new Shell();
+			wi.Services.Add<IUcVisualStateService>(shell);
+			wi.Services.Add<IUcMessageService>(shell);
+			wi.Services.Add<IUcCommandService>(new UcCommandService(wi));
+			wi.Services.Add<IUcResourceManagersService>(new UcResourceManagersService(null));
+			var feature = new FeatureContextBase(Guid.NewGuid());
+			// The ribbon is the shell's; the command below is the one its button runs.
+			var control = new ClientNavigatorControl { Dock = DockStyle.Fill, ShowRibbonMenu = false };
+			using (var form = new Form { Size = new Size(1000, 400) })
+			{
+				form.Controls.Add(control);
+				form.Show();
+				control.Initialize(wi, feature, new PresentationContext(Guid.NewGuid(), null, feature));
+				control.OpenTemplate(new Uri(Navigator));
+				// As the ribbon's "Найти" does: its command node names the control.
+				var commands = wi.Services.Get<IUcCommandService>(true);
+				new DataContextHelper(commands.GetCommandNode(wi, "ConditionsCommand").Context).Acquire<string>("controlName").ItemValue = control.Name;
+				commands.ExecuteCommand(wi, control, "ConditionsCommand", "onclick", new DataContext());
+				Application.DoEvents();
+				var grid = (DataGridView)control.Controls.Find("gridSettings", true).Single();
+				DataGridViewColumn type = grid.Columns["DataTypeImage"];
+				var bitmap = new Bitmap(grid.Width, grid.Height);
+				grid.DrawToBitmap(bitmap, new Rectangle(Point.Empty, grid.Size));
+				Rectangle cells = grid.GetColumnDisplayRectangle(type.Index, true);
+				int red = 0;
+				for (int x = cells.Left; x < cells.Right; x++)
+					for (int y = grid.ColumnHeadersHeight; y < cells.Bottom; y++)
+						if (bitmap.GetPixel(x, y).R > 180 && bitmap.GetPixel(x, y).G < 100) red++;
+				AppDomain.CurrentDomain.SetData("result", string.Join(",", grid.Columns.Cast<DataGridViewColumn>().Select(c => c.Name)) + " " + red + " "
+					+ grid.Rows.Cast<DataGridViewRow>().Count(r => r.Cells[type.Index].Value == null));
+			}
+		}
+
+		[Fact]
+		public void ConditionsScreenShowsNoListPropertyColumnAndNothingForAMissingTypeImage()
+		{
+			client.DoCallBack(ShowConditions);
+			string[] result = ((string)client.GetData("result")).Split(' ');
+			Assert.DoesNotContain("Appearance", result[0].Split(','));
+			Assert.Equal("0", result[1]);
+			Assert.NotEqual("0", result[2]);
 		}
 	}
 }
