@@ -1,78 +1,64 @@
 // Stand-in for the task tree of the subsystem that hosts the navigator: a root node with one task, which opens
 // NavigatorForm, a top-level window, for the navigator template's address as ClientNavigatorControl opens a secondary
-// navigator.
+// navigator. Its nodes are the subsystem-provider SDK's (as 033's), each with its favourite from the subsystem's
+// FavoriteStorage, found again at every start by the node's id: the MD5 of its name.
 using System;
-using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
 using CommonComponents.Shared;
 using CommonComponents.Uc.Infrastructure.Interface.Contexts;
-using CommonComponents.Uc.Infrastructure.Interface.Providers;
 using CommonComponents.Uc.Infrastructure.Interface.Services;
+using CommonComponents.Uc.SubsystemProvider;
 using Microsoft.Practices.CompositeUI;
 
 namespace CommonComponents.Navigator.Subsystem
 {
-	public sealed class NavigatorNodesProvider : ISubsystemNavigationNodesProvider
+	public sealed class NavigatorNodesProvider : SubsystemNavigationNodesProviderBase
 	{
 		const string TaskSource = "NavigationNodeSource: CommonComponents.UnifiedClient.TaskSource";
 
-		sealed class Node : NavigationNodeContext
+		readonly SubsystemNavigationNodeContext root, navigator;
+
+		public NavigatorNodesProvider(NavigatorSubsystemProvider provider, WorkItem workItem, IFavoriteStorage favoriteStorage)
+			: base(workItem, provider.InstanceInfo, favoriteStorage)
 		{
-			public Node(string name, string ufName, bool canExpand)
-			{
-				NodeId = Guid.NewGuid();
-				Source = TaskSource;
-				Name = name;
-				UfName = ufName;
-				Description = ufName;
-				IsVisible = true;
-				IsExpanded = canExpand;
-				CanExpand = canExpand;
-				HandleNavigate = !canExpand;
-			}
+			root = Node(InstanceInfo.Name, InstanceInfo.UfName, true);
+			navigator = Node(provider.Setting("address"), provider.Setting("node"), false);
+			root.SubsystemNodes.Add(navigator);
 		}
 
-		readonly NavigatorSubsystemProvider provider;
-		readonly WorkItem workItem;
-		readonly Node root, navigator;
-
-		public NavigatorNodesProvider(NavigatorSubsystemProvider provider, WorkItem workItem)
+		SubsystemNavigationNodeContext Node(string name, string ufName, bool canExpand)
 		{
-			this.provider = provider;
-			this.workItem = workItem;
-			root = new Node(provider.InstanceInfo.Name, provider.InstanceInfo.UfName, true);
-			navigator = new Node(provider.Setting("address"), provider.Setting("node"), false);
+			Guid nodeId;
+			using (var md5 = MD5.Create())
+				nodeId = new Guid(md5.ComputeHash(Encoding.UTF8.GetBytes(name)));
+			var node = new SubsystemNavigationNodeContext(nodeId, 0, TaskSource, name, ufName, ufName, canExpand, true);
+			node.FavoriteInfo = FavoriteStorage.GetFavoriteContext(nodeId);
+			node.IsExpanded = canExpand;
+			return node;
 		}
 
-		public string[] GetSupportedNavigationNodeSources()
+		public override string[] GetSupportedNavigationNodeSources()
 		{
 			return new[] { TaskSource };
 		}
 
-		public NavigationNodeContext GetRootNavigationNode(IDataContext connectionContext, string source)
+		protected override SubsystemNavigationNodeContext GetRootNavigationNode(IDataContext connectionContext, string source)
 		{
 			return root;
 		}
 
-		public IList<NavigationNodeContext> GetNavigationNodes(IDataContext connectionContext, NavigationNodeContext parentNode)
+		protected override IDataContext NavigateEventHandler(IDataContext connectionContext, SubsystemNavigationNodeContext context, IDataContext callContext)
 		{
-			return parentNode == root ? new List<NavigationNodeContext> { navigator } : new List<NavigationNodeContext>();
-		}
-
-		public void VisualizationEventHandler(object sender, NavigationNodeEventArgs e)
-		{
-		}
-
-		public IDataContext NavigateEventHandler(IDataContext connectionContext, NavigationNodeContext context, IDataContext callContext)
-		{
-			if (context == navigator)
+			if (context.NodeId == navigator.NodeId)
 			{
-				var featureContext = new FeatureContextBase(Guid.NewGuid(), provider.InstanceInfo.PresentationContext.FeatureContext);
+				var featureContext = new FeatureContextBase(Guid.NewGuid(), InstanceInfo.PresentationContext.FeatureContext);
 				new DataContextHelper(featureContext).Add("address", navigator.Name);
 				var presentationContext = new PresentationContext(Guid.NewGuid(), null, featureContext);
-				WorkItem childWorkItem = workItem.WorkItems.AddNew<WorkItem>();
+				WorkItem childWorkItem = WorkItem.WorkItems.AddNew<WorkItem>();
 				var form = new NavigatorForm(presentationContext);
 				childWorkItem.SmartParts.Add(form, presentationContext.Name);
-				workItem.Services.Get<IWindowsManagerService>(true).Show(presentationContext, childWorkItem, form);
+				WorkItem.Services.Get<IWindowsManagerService>(true).Show(presentationContext, childWorkItem, form);
 			}
 			return new DataContext();
 		}

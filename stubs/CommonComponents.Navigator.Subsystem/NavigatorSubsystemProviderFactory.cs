@@ -1,12 +1,14 @@
 // Stand-in for the subsystem that hosts the navigator in the unified client (listed in the shell's
 // subsystemProviders section): its provider factory and instance provider. The entry's extra attributes give the
 // navigator template's address ("address"), the task node's caption ("node") and the communication context of the
-// navigator server ("context").
+// navigator server ("context"). The task's favourites are kept as 033's subsystems keep theirs: the subsystem-provider
+// SDK's FavoriteStorage (named after the subsystem) behind its FavoriteTreeProvider.
 using System;
 using System.Reflection;
 using CommonComponents.Shared;
 using CommonComponents.Uc.Infrastructure.Interface.Contexts;
 using CommonComponents.Uc.Infrastructure.Interface.Providers;
+using CommonComponents.Uc.SubsystemProvider;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.Services;
 
@@ -26,6 +28,7 @@ namespace CommonComponents.Navigator.Subsystem
 	{
 		readonly SubsystemInstanceInfoContext instanceInfo;
 		NavigatorNodesProvider taskTreeProvider;
+		ISubsystemFavoriteTreeProvider favoriteTreeProvider;
 
 		public NavigatorSubsystemProvider(SubsystemInstanceInfoContext instanceInfo)
 		{
@@ -51,7 +54,9 @@ namespace CommonComponents.Navigator.Subsystem
 		{
 			subsystemWorkItem.Services.Add<INavigatorPublicatorFactory>(new NavigatorPublicatorFactory(subsystemWorkItem, Setting("context")));
 			subsystemWorkItem.Services.Get<IModuleLoaderService>(true).Load(subsystemWorkItem, typeof(ClientNavigatorModule).Assembly);
-			taskTreeProvider = new NavigatorNodesProvider(this, subsystemWorkItem);
+			var favoriteStorage = new FavoriteStorage(instanceInfo.Name);
+			taskTreeProvider = new NavigatorNodesProvider(this, subsystemWorkItem, favoriteStorage);
+			favoriteTreeProvider = new FavoriteTreeProvider(favoriteStorage);
 		}
 
 		public bool TryConnect(IDataContext loginContext, out IDataContext connectionContext)
@@ -75,7 +80,7 @@ namespace CommonComponents.Navigator.Subsystem
 
 		public ISubsystemNavigationNodesProvider TaskTreeProvider { get { return taskTreeProvider; } }
 
-		public ISubsystemFavoriteTreeProvider FavoriteTreeProvider { get { return null; } }
+		public ISubsystemFavoriteTreeProvider FavoriteTreeProvider { get { return favoriteTreeProvider; } }
 
 		public bool TryGetSubsystemProvider<TProvider>(out TProvider provider) where TProvider : class
 		{

@@ -424,6 +424,51 @@ namespace UnitTests
 			Assert.Equal("Тестовая подсистема,Задача 1,Задача 2", result[1]);
 		}
 
+		/// <summary>
+		/// Runs in the domain of a host over the shell host's profile with the navigator subsystem in it: once the trees
+		/// are loaded, the user selects the navigator's task in Задачи (or in Избранное) and picks the item
+		/// <paramref name="command"/> of its context menu; the result is Избранное before and after.
+		/// </summary>
+		static void PickFromContextMenu(bool inTasks, string command)
+		{
+			var shellApp = new TestShellApplication(true);
+			shellApp.Run();
+			WorkItem root = shellApp.RootWorkItem;
+			ScenarioView scenarioView = root.SmartParts.FindByType<ScenarioView>().Single();
+			var tasks = Find<Infragistics.Win.UltraWinTree.UltraTree>(scenarioView);
+			var favourites = Find<Infragistics.Win.UltraWinTree.UltraTree>(root.SmartParts.FindByType<FavoriteView>().Single());
+			TaskNodes(tasks, 2);
+			var refreshing = typeof(ScenarioViewPresenter).GetProperty("IsRefreshing", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+			while ((bool)refreshing.GetValue(scenarioView.Presenter, null))
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(50);
+			}
+			string before = TaskNodes(favourites, 0);
+			Infragistics.Win.UltraWinTree.UltraTree tree = inTasks ? tasks : favourites;
+			(inTasks ? tasks.Nodes[0].Nodes[0] : favourites.Nodes[0]).Selected = true;
+			tree.ContextMenuStrip.Show(tree, System.Drawing.Point.Empty);
+			tree.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == command).PerformClick();
+			string after = TaskNodes(favourites, 0);
+			shellApp.Shell.Close();
+			AppDomain.CurrentDomain.SetData("result", new[] { before, after });
+		}
+
+		static void AddToFavourites() { PickFromContextMenu(true, "Добавить в избранное"); }
+
+		static void RemoveFromFavourites() { PickFromContextMenu(false, "Удалить из избранного"); }
+
+		[Fact]
+		public void TheNavigatorsTaskAddedToFavouritesIsThereAfterARestartAndCanBeRemoved()
+		{
+			XDocument profile = XDocument.Load(Path.Combine(dir, "Profiles", "UcShell.config"));
+			profile.Root.Element("subsystemProviders").Elements().Where(e => (string)e.Attribute("name") != "CommonComponents.Navigator").Remove();
+			string file = Path.Combine(dir, "Profiles", "UcShell.Navigator.config");
+			profile.Save(file);
+			Assert.Equal(new[] { "", "Заказы" }, RunInShellHost(file, AddToFavourites));
+			Assert.Equal(new[] { "Заказы", "" }, RunInShellHost(file, RemoveFromFavourites));
+		}
+
 		static string[] RunInShellHost(string profile, CrossAppDomainDelegate run)
 		{
 			var setup = new HostEngineSetup();
