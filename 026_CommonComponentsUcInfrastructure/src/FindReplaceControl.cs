@@ -63,7 +63,11 @@ namespace CommonComponents.Uc.Infrastructure.Layout
             lastResult = found ? result : null;
             txtExpression.BackColor = found ? SystemColors.Window : Color.MistyRose;
             if (found)
+            {
                 searchService.SetFocus(result);
+                // The caret stays in the box, so Enter goes on to the next match.
+                txtExpression.Focus();
+            }
             return found;
         }
 

@@ -118,6 +118,7 @@ namespace Infragistics.Win.UltraWinToolbars
         internal SharedProps sharedProps = new SharedProps();
         internal InstanceProps instanceProps = new InstanceProps();
         internal ToolStripItem item;
+        private Control found;
 
         protected ToolBase(string key)
         {
@@ -224,13 +225,19 @@ namespace Infragistics.Win.UltraWinToolbars
             if (!before && root.AfterToolDropdown != null) root.AfterToolDropdown(this, new ToolDropdownEventArgs(this));
         }
 
-        // A control of the manager's container found by name (the tools' ControlName).
+        // A control found by name (the tools' ControlName) in the form or user control that holds the manager's
+        // container. The root tool keeps it, since a drop-down or an overflowing toolbar that shows it takes it out of
+        // the form.
         internal Control FindControl(string name)
         {
+            ToolBase root = Root;
+            if (root.found != null && !root.found.IsDisposed && root.found.Name == name) return root.found;
             UltraToolbarsManager manager = Manager;
             if (string.IsNullOrEmpty(name) || manager == null || manager.DockWithinContainer == null) return null;
-            Control[] found = manager.DockWithinContainer.Controls.Find(name, true);
-            return found.Length > 0 ? found[0] : null;
+            Control container = manager.DockWithinContainer;
+            while (!(container is ContainerControl) && container.Parent != null) container = container.Parent;
+            Control[] found = container.Controls.Find(name, true);
+            return root.found = found.Length > 0 ? found[0] : null;
         }
 
         public void Dispose()
@@ -295,10 +302,14 @@ namespace Infragistics.Win.UltraWinToolbars
         public ToolsCollection Tools { get { return tools; } }
         public DropDownArrowStyle DropDownArrowStyle { get; set; }
 
+        // The context menu last opened with this tool's tools (SetContextMenuUltra).
+        internal ToolStripDropDown ContextMenu { get; set; }
+
         public void ClosePopup()
         {
             ToolStripDropDownItem dropDown = item as ToolStripDropDownItem;
             if (dropDown != null) dropDown.HideDropDown();
+            if (ContextMenu != null) ContextMenu.Close();
         }
 
         internal override ToolStripItem CreateItemCore(bool inMenu)
@@ -316,7 +327,8 @@ namespace Infragistics.Win.UltraWinToolbars
         }
     }
 
-    // A drop-down button whose drop-down shows a control.
+    // A drop-down button whose drop-down shows a control (the root tool's, or the one its ControlName names); the
+    // control is hidden in its form.
     public class PopupControlContainerTool : ToolBase
     {
         private Control control;
@@ -325,7 +337,11 @@ namespace Infragistics.Win.UltraWinToolbars
 
         public Control Control
         {
-            get { return ((PopupControlContainerTool)Root).control ?? FindControl(ControlName); }
+            get
+            {
+                PopupControlContainerTool root = (PopupControlContainerTool)Root;
+                return root.control ?? FindControl(root.ControlName);
+            }
             set { ((PopupControlContainerTool)Root).control = value; }
         }
 
@@ -338,10 +354,11 @@ namespace Infragistics.Win.UltraWinToolbars
             if (dropDown != null) dropDown.ShowDropDown();
         }
 
+        // Closes the drop-down that shows the control, whichever instance dropped it down.
         public void ClosePopup()
         {
-            ToolStripDropDownItem dropDown = item as ToolStripDropDownItem;
-            if (dropDown != null) dropDown.HideDropDown();
+            ToolStripDropDown dropDown = Control == null ? null : Control.Parent as ToolStripDropDown;
+            if (dropDown != null) dropDown.Close();
         }
 
         internal override ToolStripItem CreateItemCore(bool inMenu)
@@ -350,19 +367,23 @@ namespace Infragistics.Win.UltraWinToolbars
             ToolStripDropDown dropDown = new ToolStripDropDown();
             result.DropDown = dropDown;
             dropDown.Items.Add(new ToolStripSeparator());
+            Control hidden = Control;
+            if (hidden != null && !(hidden.Parent is ToolStripDropDown)) hidden.Visible = false;
             result.DropDownOpening += delegate
             {
                 RaiseDropdown(true);
                 dropDown.Items.Clear();
                 Control shown = Control;
-                if (shown != null) dropDown.Items.Add(new ToolStripControlHost(shown) { AutoSize = false, Size = shown.Size });
+                if (shown == null) return;
+                dropDown.Items.Add(new ToolStripControlHost(shown) { AutoSize = false, Size = shown.Size });
+                shown.Visible = true;
             };
             result.DropDownOpened += delegate { RaiseDropdown(false); };
             return result;
         }
     }
 
-    // A control shown on the toolbar itself.
+    // A control shown on the toolbar itself (the root tool's, or the one its ControlName names).
     public class ControlContainerTool : ToolBase
     {
         private Control control;
@@ -371,7 +392,11 @@ namespace Infragistics.Win.UltraWinToolbars
 
         public Control Control
         {
-            get { return ((ControlContainerTool)Root).control ?? FindControl(ControlName); }
+            get
+            {
+                ControlContainerTool root = (ControlContainerTool)Root;
+                return root.control ?? FindControl(root.ControlName);
+            }
             set { ((ControlContainerTool)Root).control = value; UltraToolbarsManager.Changed(); }
         }
 
@@ -380,7 +405,9 @@ namespace Infragistics.Win.UltraWinToolbars
         internal override ToolStripItem CreateItemCore(bool inMenu)
         {
             Control shown = Control;
-            return shown == null ? (ToolStripItem)new ToolStripLabel() : new ToolStripControlHost(shown);
+            if (shown == null) return new ToolStripLabel();
+            shown.Visible = true;
+            return new ToolStripControlHost(shown);
         }
     }
 }

@@ -103,6 +103,7 @@ namespace Infragistics.Win.UltraWinToolbars
                 menu.Items.Clear();
                 if (popup != null)
                 {
+                    popup.ContextMenu = menu;
                     popup.RaiseDropdown(true);
                     UltraToolbarsDockArea.AddItems(menu.Items, popup.Tools, true);
                 }
@@ -219,17 +220,43 @@ namespace Infragistics.Win.UltraWinToolbars
                     }
             }
             SuspendLayout();
+            // An overflow that is open on an old strip is opened again on the new one, which now shows its tools.
+            bool[] overflown = new bool[Controls.Count];
+            for (int i = 0; i < overflown.Length; i++)
+            {
+                ToolStrip old = Controls[i] as ToolStrip;
+                overflown[i] = old != null && old.OverflowButton.DropDown.Visible;
+                if (overflown[i]) old.OverflowButton.HideDropDown();
+            }
             Controls.Clear();
             int size = 0;
             for (int i = strips.Count - 1; i >= 0; i--)
             {
                 strips[i].GripStyle = ToolStripGripStyle.Hidden;
                 strips[i].Dock = DockStyle.Top;
+                FitControls(strips[i]);
                 Controls.Add(strips[i]);
                 size += strips[i].PreferredSize.Height;
             }
             Height = size;
             ResumeLayout();
+            for (int i = 0; i < overflown.Length && i < Controls.Count; i++)
+                if (overflown[i]) ((ToolStrip)Controls[i]).OverflowButton.ShowDropDown();
+        }
+
+        // Mono sizes a tool strip to its text and lays every item out at that height: a strip that hosts a taller
+        // control (ControlContainerTool) is made as tall as the control.
+        private static void FitControls(ToolStrip strip)
+        {
+            int height = strip.PreferredSize.Height;
+            foreach (ToolStripItem item in strip.Items)
+            {
+                ToolStripControlHost host = item as ToolStripControlHost;
+                if (host != null) height = Math.Max(height, host.Control.Height + host.Margin.Vertical + strip.Padding.Vertical);
+            }
+            if (height == strip.PreferredSize.Height) return;
+            strip.AutoSize = false;
+            strip.Height = height;
         }
 
         private static void AddRibbonStrips(List<ToolStrip> strips, Ribbon ribbon)

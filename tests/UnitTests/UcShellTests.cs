@@ -260,6 +260,12 @@ namespace UnitTests
 			return timer;
 		}
 
+		/// <summary>Enter, as the user presses it in the control.</summary>
+		static void PressEnter(Control control)
+		{
+			typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { new KeyEventArgs(Keys.Return) });
+		}
+
 		void Execute(WorkItem workItem, string command)
 		{
 			Root.Services.Get<IUcCommandService>(true).ExecuteCommand(workItem, this, command, "onclick", new DataContext());
@@ -340,11 +346,28 @@ namespace UnitTests
 			all = nodes => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(all(n.Nodes)));
 			Assert.Subset(new HashSet<string>(all(tree.Nodes).Select(n => n.Text)), new HashSet<string> { "Журнал сообщений", "Редактор настроек" });
 			tree.SelectedNode = all(tree.Nodes).Single(n => n.Text == "Журнал сообщений");
-			typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(tree, new object[] { new KeyEventArgs(Keys.Return) });
+			PressEnter(tree);
 
 			// The list empties and hides itself only on its way to activating the chosen window.
 			Assert.Empty(tree.Nodes);
 			Assert.False(tree.FindForm().Visible);
+		}
+
+		[Fact]
+		public void FavouritesNoteEditorShowsOnlyInTheDropDownOfAddNoteAndItsOkClosesTheMenu()
+		{
+			FavoriteView view = Root.SmartParts.FindByType<FavoriteView>().Single();
+			NoteEditorPanel editor = Find<NoteEditorPanel>(view);
+			ContextMenuStrip menu = Find<Infragistics.Win.UltraWinTree.UltraTree>(view).ContextMenuStrip;
+
+			menu.Show(System.Drawing.Point.Empty);
+			var addNote = menu.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "Добавить примечание");
+			addNote.ShowDropDown();
+			Assert.True(editor.Visible);
+			Assert.Same(addNote.DropDown, editor.Parent);
+
+			editor.Controls.OfType<Button>().Single(b => b.Text == "ОК").PerformClick();
+			Assert.False(menu.Visible);
 		}
 
 		static readonly string dir = Path.GetDirectoryName(typeof(UcShellTests).Assembly.Location);
@@ -410,8 +433,35 @@ namespace UnitTests
 			AppDomain.CurrentDomain.SetData("result", new[] { first, refreshed });
 		}
 
-		[Fact]
-		public void NavigationTreeProviderFillsTheTasksPaneFromASubsystemsNavigationNodes()
+		/// <summary>Runs in the domain of a host over the shell host's profile with <see cref="TestSubsystem"/> in it.</summary>
+		static void FindTasksWithTheRibbonsFindBox()
+		{
+			TestSubsystem.Tasks.Add("Задача 2");
+			var shellApp = new TestShellApplication(true);
+			shellApp.Run();
+			WorkItem root = shellApp.RootWorkItem;
+			var tree = Find<Infragistics.Win.UltraWinTree.UltraTree>(root.SmartParts.FindByType<ScenarioView>().Single());
+			TaskNodes(tree, 3);
+			// Wide enough for the ribbon's row to hold the box.
+			shellApp.Shell.Width = 1920;
+			Application.DoEvents();
+			FindReplaceControl find = root.Items.FindByType<FindReplaceControl>().Single();
+			TextBox box = Find<TextBox>(find);
+			// Shown whole, down to its check box.
+			var results = new List<string> { find.Visible + " " + (Find<CheckBox>(find).Bottom <= find.ClientSize.Height) };
+			box.Text = "задача";
+			for (int i = 0; i < 2; i++)
+			{
+				PressEnter(box);
+				Application.DoEvents();
+				results.Add(tree.SelectedNodes[0].Text + " " + box.Focused);
+			}
+			shellApp.Shell.Close();
+			AppDomain.CurrentDomain.SetData("result", results.ToArray());
+		}
+
+		/// <summary>The shell host's profile with <see cref="TestSubsystem"/> as its one subsystem.</summary>
+		static string SubsystemProfile()
 		{
 			XDocument profile = XDocument.Load(Path.Combine(dir, "Profiles", "UcShell.config"));
 			profile.Root.Element("subsystemProviders").RemoveNodes();
@@ -419,9 +469,22 @@ namespace UnitTests
 				new XAttribute("description", "Тестовая подсистема"), new XAttribute("factoryType", typeof(TestSubsystem).AssemblyQualifiedName)));
 			string file = Path.Combine(dir, "Profiles", "UcShell.Subsystem.config");
 			profile.Save(file);
-			string[] result = RunInShellHost(file, FillTheTasksPane);
+			return file;
+		}
+
+		[Fact]
+		public void NavigationTreeProviderFillsTheTasksPaneFromASubsystemsNavigationNodes()
+		{
+			string[] result = RunInShellHost(SubsystemProfile(), FillTheTasksPane);
 			Assert.Equal("Тестовая подсистема,Задача 1", result[0]);
 			Assert.Equal("Тестовая подсистема,Задача 1,Задача 2", result[1]);
+		}
+
+		[Fact]
+		public void TheRibbonsFindBoxSelectsEachTaskWhoseNameHoldsItsTextAndKeepsTheCaret()
+		{
+			string[] result = RunInShellHost(SubsystemProfile(), FindTasksWithTheRibbonsFindBox);
+			Assert.Equal(new[] { "True True", "Задача 1 True", "Задача 2 True" }, result);
 		}
 
 		static string[] RunInShellHost(string profile, CrossAppDomainDelegate run)
