@@ -375,7 +375,10 @@ namespace Infragistics.Win.UltraWinToolbars
                 dropDown.Items.Clear();
                 Control shown = Control;
                 if (shown == null) return;
-                dropDown.Items.Add(new ToolStripControlHost(shown) { AutoSize = false, Size = shown.Size });
+                ToolStripControlHost host = ControlContainerTool.Host(shown);
+                host.AutoSize = false;
+                host.Size = shown.Size;
+                dropDown.Items.Add(host);
                 shown.Visible = true;
             };
             result.DropDownOpened += delegate { RaiseDropdown(false); };
@@ -407,7 +410,16 @@ namespace Infragistics.Win.UltraWinToolbars
             Control shown = Control;
             if (shown == null) return new ToolStripLabel();
             shown.Visible = true;
-            return new ToolStripControlHost(shown);
+            return Host(shown);
+        }
+
+        // Mono's host disposes its control when it is finalized: the hosts that a redrawn toolbar or a drop-down drops
+        // are not finalized, and the control stays the tool's.
+        internal static ToolStripControlHost Host(Control control)
+        {
+            ToolStripControlHost host = new ToolStripControlHost(control);
+            GC.SuppressFinalize(host);
+            return host;
         }
     }
 }
