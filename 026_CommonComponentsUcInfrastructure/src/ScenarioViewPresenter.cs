@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Resources;
 using System.Security.Principal;
 using System.Text;
@@ -1196,7 +1197,8 @@ namespace CommonComponents.Uc.Infrastructure.Layout
                     case Keys.E:
                         if (sender.Name == FavoriteTreeName)
                         {
-                            foreach (UltraTreeNode node in collection)
+                            // A copy: removing a favourite removes its node from the selected nodes.
+                            foreach (UltraTreeNode node in collection.Cast<UltraTreeNode>().ToList())
                             {
                                 TryRemoveFavorite(((NavigationTreeNode)node).NodeContext, false);
                             }

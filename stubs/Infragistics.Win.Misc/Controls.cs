@@ -51,7 +51,8 @@ namespace Infragistics.Win.Misc
         }
     }
 
-    // Children go into ClientArea, a panel that fills this one.
+    // Children go into ClientArea, a panel that fills this one. An AutoSize panel is as tall as the
+    // controls docked at the top and bottom of its client area, and follows their height.
     public class UltraPanel : Panel
     {
         private readonly Panel clientArea = new Panel { Dock = DockStyle.Fill };
@@ -59,6 +60,18 @@ namespace Infragistics.Win.Misc
         public UltraPanel()
         {
             Controls.Add(clientArea);
+            clientArea.Layout += delegate
+            {
+                if (AutoSize && Parent != null && GetPreferredSize(Size.Empty).Height != Height) Parent.PerformLayout();
+            };
+        }
+
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            int height = Padding.Vertical;
+            foreach (Control child in clientArea.Controls)
+                if (child.Dock == DockStyle.Top || child.Dock == DockStyle.Bottom) height += child.Height;
+            return new Size(Width, height);
         }
 
         public Panel ClientArea { get { return clientArea; } }

@@ -187,9 +187,15 @@ namespace Infragistics.Win.UltraWinExplorerBar
             headers.Height = shown * 26 + overflow.Height;
         }
 
+        // A group header takes no focus: a rebuild drops the clicked one, and Mono would keep the keys there.
+        private sealed class HeaderButton : Button
+        {
+            public HeaderButton() { SetStyle(ControlStyles.Selectable, false); }
+        }
+
         private Button Header(UltraExplorerBarGroup group, DockStyle dock)
         {
-            Button header = new Button { Dock = dock, Height = 26, AutoSize = dock == DockStyle.Left, Text = dock == DockStyle.Top || group.Image == null ? group.Text : "", Image = group.Image, TextImageRelation = TextImageRelation.ImageBeforeText, FlatStyle = FlatStyle.Flat, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
+            Button header = new HeaderButton { Dock = dock, Height = 26, AutoSize = dock == DockStyle.Left, Text = dock == DockStyle.Top || group.Image == null ? group.Text : "", Image = group.Image, TextImageRelation = TextImageRelation.ImageBeforeText, FlatStyle = FlatStyle.Flat, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
             if (group == selectedGroup) header.BackColor = System.Drawing.SystemColors.Highlight;
             header.Click += delegate { SelectedGroup = group; };
             return header;

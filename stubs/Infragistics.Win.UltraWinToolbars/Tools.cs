@@ -5,6 +5,7 @@
 // and raise their events on the root tool and on the manager.
 using System;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinToolbars
@@ -308,8 +309,18 @@ namespace Infragistics.Win.UltraWinToolbars
         public void ClosePopup()
         {
             ToolStripDropDownItem dropDown = item as ToolStripDropDownItem;
-            if (dropDown != null) dropDown.HideDropDown();
-            if (ContextMenu != null) ContextMenu.Close();
+            if (dropDown != null) Close(dropDown.DropDown);
+            if (ContextMenu != null) Close(ContextMenu);
+        }
+
+        // Mono keeps sending the keys to a drop-down that its Close() closed: closing here gives them back.
+        private static readonly MethodInfo setActiveToolStrip = typeof(ToolStripManager).GetMethod("SetActiveToolStrip", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(ToolStrip), typeof(bool) }, null);
+
+        internal static void Close(ToolStripDropDown dropDown)
+        {
+            if (!dropDown.Visible) return;
+            dropDown.Close();
+            if (setActiveToolStrip != null) setActiveToolStrip.Invoke(null, new object[] { null, false });
         }
 
         internal override ToolStripItem CreateItemCore(bool inMenu)
@@ -348,17 +359,29 @@ namespace Infragistics.Win.UltraWinToolbars
         public string ControlName { get; set; }
         public DropDownArrowStyle DropDownArrowStyle { get; set; }
 
+        // A tool in its toolbar's closed overflow drops down under the overflow button.
         public void ShowPopup()
         {
             ToolStripDropDownItem dropDown = item as ToolStripDropDownItem;
-            if (dropDown != null) dropDown.ShowDropDown();
+            if (dropDown == null) return;
+            if (!dropDown.IsOnOverflow)
+            {
+                dropDown.ShowDropDown();
+                return;
+            }
+            Rectangle overflow = dropDown.Owner.OverflowButton.Bounds;
+            Fill(dropDown.DropDown);
+            dropDown.DropDown.Show(dropDown.Owner, new Point(overflow.Left, overflow.Bottom));
+            RaiseDropdown(false);
         }
 
-        // Closes the drop-down that shows the control, whichever instance dropped it down.
+        // Closes the drop-down that shows the control, whichever instance dropped it down, and the menus (a toolbar's
+        // overflow, a context menu) it was dropped from: Mono leaves those open and deaf to clicks elsewhere.
         public void ClosePopup()
         {
-            ToolStripDropDown dropDown = Control == null ? null : Control.Parent as ToolStripDropDown;
-            if (dropDown != null) dropDown.Close();
+            for (ToolStripDropDown dropDown = Control == null ? null : Control.Parent as ToolStripDropDown; dropDown != null;
+                dropDown = dropDown.OwnerItem == null ? null : dropDown.OwnerItem.GetCurrentParent() as ToolStripDropDown)
+                PopupMenuTool.Close(dropDown);
         }
 
         internal override ToolStripItem CreateItemCore(bool inMenu)
@@ -369,20 +392,33 @@ namespace Infragistics.Win.UltraWinToolbars
             dropDown.Items.Add(new ToolStripSeparator());
             Control hidden = Control;
             if (hidden != null && !(hidden.Parent is ToolStripDropDown)) hidden.Visible = false;
-            result.DropDownOpening += delegate
-            {
-                RaiseDropdown(true);
-                dropDown.Items.Clear();
-                Control shown = Control;
-                if (shown == null) return;
-                ToolStripControlHost host = ControlContainerTool.Host(shown);
-                host.AutoSize = false;
-                host.Size = shown.Size;
-                dropDown.Items.Add(host);
-                shown.Visible = true;
-            };
+            result.DropDownOpening += delegate { Fill(dropDown); };
             result.DropDownOpened += delegate { RaiseDropdown(false); };
+            dropDown.Closed += delegate { ReturnFocus(); };
             return result;
+        }
+
+        // Mono leaves the keys with the control in the closed drop-down: they go back to the form's active control.
+        private void ReturnFocus()
+        {
+            Control shown = Control;
+            UltraToolbarsManager manager = Manager;
+            Control active = shown == null || !shown.ContainsFocus || manager == null || manager.DockWithinContainer == null ? null : manager.DockWithinContainer.FindForm();
+            while (active is ContainerControl && ((ContainerControl)active).ActiveControl != null) active = ((ContainerControl)active).ActiveControl;
+            if (active != null) active.Focus();
+        }
+
+        private void Fill(ToolStripDropDown dropDown)
+        {
+            RaiseDropdown(true);
+            dropDown.Items.Clear();
+            Control shown = Control;
+            if (shown == null) return;
+            ToolStripControlHost host = ControlContainerTool.Host(shown);
+            host.AutoSize = false;
+            host.Size = shown.Size;
+            dropDown.Items.Add(host);
+            shown.Visible = true;
         }
     }
 

@@ -256,9 +256,11 @@ namespace Infragistics.Win.UltraWinTree
             if (AfterSelect != null) AfterSelect(this, new SelectEventArgs(selectedNodes));
         }
 
-        // The node under the pointer becomes active when the button goes down, before the click events.
+        // The node under the pointer becomes active when the button goes down, before the click events. The tree
+        // takes the keys: Mono does not move them when the tree already is its container's active control.
         protected override void OnMouseDown(MouseEventArgs e)
         {
+            Focus();
             TreeViewHitTestInfo hit = HitTest(e.Location);
             if (e.Button == MouseButtons.Left && hit.Node != null && hit.Location != TreeViewHitTestLocations.PlusMinus && hit.Location != TreeViewHitTestLocations.StateImage)
                 SelectedNode = hit.Node;

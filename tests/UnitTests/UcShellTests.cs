@@ -260,12 +260,6 @@ namespace UnitTests
 			return timer;
 		}
 
-		/// <summary>Enter, as the user presses it in the control.</summary>
-		static void PressEnter(Control control)
-		{
-			typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { new KeyEventArgs(Keys.Return) });
-		}
-
 		void Execute(WorkItem workItem, string command)
 		{
 			Root.Services.Get<IUcCommandService>(true).ExecuteCommand(workItem, this, command, "onclick", new DataContext());
@@ -376,7 +370,7 @@ namespace UnitTests
 			all = nodes => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(all(n.Nodes)));
 			Assert.Subset(new HashSet<string>(all(tree.Nodes).Select(n => n.Text)), new HashSet<string> { "Журнал сообщений", "Редактор настроек" });
 			tree.SelectedNode = all(tree.Nodes).Single(n => n.Text == "Журнал сообщений");
-			PressEnter(tree);
+			Press(tree, Keys.Return);
 
 			// The list empties and hides itself only on its way to activating the chosen window.
 			Assert.Empty(tree.Nodes);
@@ -482,7 +476,7 @@ namespace UnitTests
 			box.Text = "задача";
 			for (int i = 0; i < 2; i++)
 			{
-				PressEnter(box);
+				Press(box, Keys.Return);
 				Application.DoEvents();
 				results.Add(tree.SelectedNodes[0].Text + " " + box.Focused);
 			}
@@ -510,19 +504,14 @@ namespace UnitTests
 			Assert.Equal("Тестовая подсистема,Задача 1,Задача 2", result[1]);
 		}
 
-		/// <summary>
-		/// Runs in the domain of a host over the shell host's profile with the navigator subsystem in it: once the trees
-		/// are loaded, the user selects the navigator's task in Задачи (or in Избранное) and picks the item
-		/// <paramref name="command"/> of its context menu; the result is Избранное before and after.
-		/// </summary>
-		static void PickFromContextMenu(bool inTasks, string command)
+		/// <summary>Shows the shell in its host and waits until the navigator's task is in Задачи and Избранное is loaded.</summary>
+		static TestShellApplication ShowWithTrees(out ScenarioView scenarioView, out Infragistics.Win.UltraWinTree.UltraTree tasks, out Infragistics.Win.UltraWinTree.UltraTree favourites)
 		{
 			var shellApp = new TestShellApplication(true);
 			shellApp.Run();
-			WorkItem root = shellApp.RootWorkItem;
-			ScenarioView scenarioView = root.SmartParts.FindByType<ScenarioView>().Single();
-			var tasks = Find<Infragistics.Win.UltraWinTree.UltraTree>(scenarioView);
-			var favourites = Find<Infragistics.Win.UltraWinTree.UltraTree>(root.SmartParts.FindByType<FavoriteView>().Single());
+			scenarioView = shellApp.RootWorkItem.SmartParts.FindByType<ScenarioView>().Single();
+			tasks = Find<Infragistics.Win.UltraWinTree.UltraTree>(scenarioView);
+			favourites = Find<Infragistics.Win.UltraWinTree.UltraTree>(shellApp.RootWorkItem.SmartParts.FindByType<FavoriteView>().Single());
 			TaskNodes(tasks, 2);
 			var refreshing = typeof(ScenarioViewPresenter).GetProperty("IsRefreshing", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 			while ((bool)refreshing.GetValue(scenarioView.Presenter, null))
@@ -530,6 +519,17 @@ namespace UnitTests
 				Application.DoEvents();
 				System.Threading.Thread.Sleep(50);
 			}
+			return shellApp;
+		}
+
+		/// <summary>
+		/// Runs in the domain of a host over the shell host's profile with the navigator subsystem in it: once the trees
+		/// are loaded, the user selects the navigator's task in Задачи (or in Избранное) and picks the item
+		/// <paramref name="command"/> of its context menu; the result is Избранное before and after.
+		/// </summary>
+		static void PickFromContextMenu(bool inTasks, string command)
+		{
+			var shellApp = ShowWithTrees(out ScenarioView scenarioView, out var tasks, out var favourites);
 			string before = TaskNodes(favourites, 0);
 			Infragistics.Win.UltraWinTree.UltraTree tree = inTasks ? tasks : favourites;
 			(inTasks ? tasks.Nodes[0].Nodes[0] : favourites.Nodes[0]).Selected = true;
@@ -544,15 +544,89 @@ namespace UnitTests
 
 		static void RemoveFromFavourites() { PickFromContextMenu(false, "Удалить из избранного"); }
 
-		[Fact]
-		public void TheNavigatorsTaskAddedToFavouritesIsThereAfterARestartAndCanBeRemoved()
+		/// <summary>The shell host's profile with the navigator subsystem as its one subsystem.</summary>
+		static string NavigatorProfile()
 		{
 			XDocument profile = XDocument.Load(Path.Combine(dir, "Profiles", "UcShell.config"));
 			profile.Root.Element("subsystemProviders").Elements().Where(e => (string)e.Attribute("name") != "CommonComponents.Navigator").Remove();
 			string file = Path.Combine(dir, "Profiles", "UcShell.Navigator.config");
 			profile.Save(file);
+			return file;
+		}
+
+		[Fact]
+		public void TheNavigatorsTaskAddedToFavouritesIsThereAfterARestartAndCanBeRemoved()
+		{
+			string file = NavigatorProfile();
 			Assert.Equal(new[] { "", "Заказы" }, RunInShellHost(file, AddToFavourites));
 			Assert.Equal(new[] { "Заказы", "" }, RunInShellHost(file, RemoveFromFavourites));
+		}
+
+		/// <summary>
+		/// Runs in the domain of a host over the shell host's profile with the navigator subsystem in it: the result is,
+		/// for each task pane, whether its container holds its toolbar row and its first tool, then Избранное after
+		/// a click on Задачи's "Добавить в избранное".
+		/// </summary>
+		static void UseThePanesToolbars()
+		{
+			var shellApp = ShowWithTrees(out ScenarioView scenarioView, out var tasks, out var favourites);
+			var results = new List<string>();
+			foreach (Control pane in new Control[] { scenarioView, Find<FavoriteView>(shellApp.Shell), Find<HelpView>(shellApp.Shell), Find<GARVANEX.EventNotifications.CM.Views.NotificationsListView>(shellApp.Shell) })
+			{
+				ToolStrip strip = Find<ToolStrip>(pane);
+				results.Add((strip.Height > 0 && Find<Infragistics.Win.Misc.UltraPanel>(pane).Height >= strip.Height) + " " + strip.Items[0].Text + " " + strip.Items[0].Visible);
+			}
+			tasks.Nodes[0].Nodes[0].Selected = true;
+			Find<ToolStrip>(scenarioView).Items.Cast<ToolStripItem>().Single(i => i.Text == "Добавить в избранное").PerformClick();
+			results.Add(TaskNodes(favourites, 1));
+			shellApp.Shell.Close();
+			AppDomain.CurrentDomain.SetData("result", results.ToArray());
+		}
+
+		[Fact]
+		public void EachTaskPaneShowsItsToolbarAndTheTasksToolbarAddsTheSelectedTaskToFavourites()
+		{
+			Assert.Equal(new[] { "True Открыть True", "True Открыть True", "True Открыть True", "True Открыть True", "Заказы" }, RunInShellHost(NavigatorProfile(), UseThePanesToolbars));
+		}
+
+		/// <summary>A key, as the user presses it in the control.</summary>
+		static void Press(Control control, Keys keys)
+		{
+			typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { new KeyEventArgs(keys) });
+		}
+
+		/// <summary>
+		/// Runs in the domain of a host over the shell host's profile with the navigator subsystem in it: the chords
+		/// Alt+L, M in Задачи, then Alt+L, H and Alt+L, E in Избранное; the result is Избранное after each, and where the
+		/// note editor showed.
+		/// </summary>
+		static void UseTheFavouritesChords()
+		{
+			var shellApp = ShowWithTrees(out ScenarioView scenarioView, out var tasks, out var favourites);
+			NoteEditorPanel editor = Find<NoteEditorPanel>(shellApp.Shell);
+			tasks.Nodes[0].Nodes[0].Selected = true;
+			Press(tasks, Keys.Alt | Keys.L);
+			Press(tasks, Keys.M);
+			var results = new List<string> { TaskNodes(favourites, 1) };
+			favourites.Nodes[0].Selected = true;
+			Press(favourites, Keys.Alt | Keys.L);
+			Press(favourites, Keys.H);
+			results.Add(editor.Visible + " " + (editor.Parent is ToolStripDropDown));
+			Find<TextBox>(editor).Text = "Срочно";
+			editor.Controls.OfType<Button>().Single(b => b.Text == "ОК").PerformClick();
+			results.Add(TaskNodes(favourites, 1));
+			favourites.Nodes[0].Selected = true;
+			Press(favourites, Keys.Alt | Keys.L);
+			Press(favourites, Keys.E);
+			results.Add(TaskNodes(favourites, 0));
+			shellApp.Shell.Close();
+			AppDomain.CurrentDomain.SetData("result", results.ToArray());
+		}
+
+		[Fact]
+		public void TheFavouritesChordsAddTheNavigatorsTaskOpenTheNoteEditorAndRemoveIt()
+		{
+			Assert.Equal(new[] { "Заказы", "True True", "Заказы (Срочно)", "" }, RunInShellHost(NavigatorProfile(), UseTheFavouritesChords));
 		}
 
 		[Fact]
