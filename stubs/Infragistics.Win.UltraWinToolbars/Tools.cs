@@ -241,6 +241,16 @@ namespace Infragistics.Win.UltraWinToolbars
             return root.found = found.Length > 0 ? found[0] : null;
         }
 
+        // Mono keeps sending the keys to a drop-down that its Close() closed: closing here gives them back.
+        private static readonly MethodInfo setActiveToolStrip = typeof(ToolStripManager).GetMethod("SetActiveToolStrip", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(ToolStrip), typeof(bool) }, null);
+
+        internal static void CloseDropDown(ToolStripDropDown dropDown)
+        {
+            if (!dropDown.Visible) return;
+            dropDown.Close();
+            if (setActiveToolStrip != null) setActiveToolStrip.Invoke(null, new object[] { null, false });
+        }
+
         public void Dispose()
         {
             if (item != null) item.Dispose();
@@ -309,18 +319,8 @@ namespace Infragistics.Win.UltraWinToolbars
         public void ClosePopup()
         {
             ToolStripDropDownItem dropDown = item as ToolStripDropDownItem;
-            if (dropDown != null) Close(dropDown.DropDown);
-            if (ContextMenu != null) Close(ContextMenu);
-        }
-
-        // Mono keeps sending the keys to a drop-down that its Close() closed: closing here gives them back.
-        private static readonly MethodInfo setActiveToolStrip = typeof(ToolStripManager).GetMethod("SetActiveToolStrip", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(ToolStrip), typeof(bool) }, null);
-
-        internal static void Close(ToolStripDropDown dropDown)
-        {
-            if (!dropDown.Visible) return;
-            dropDown.Close();
-            if (setActiveToolStrip != null) setActiveToolStrip.Invoke(null, new object[] { null, false });
+            if (dropDown != null) CloseDropDown(dropDown.DropDown);
+            if (ContextMenu != null) CloseDropDown(ContextMenu);
         }
 
         internal override ToolStripItem CreateItemCore(bool inMenu)
@@ -381,7 +381,7 @@ namespace Infragistics.Win.UltraWinToolbars
         {
             for (ToolStripDropDown dropDown = Control == null ? null : Control.Parent as ToolStripDropDown; dropDown != null;
                 dropDown = dropDown.OwnerItem == null ? null : dropDown.OwnerItem.GetCurrentParent() as ToolStripDropDown)
-                PopupMenuTool.Close(dropDown);
+                CloseDropDown(dropDown);
         }
 
         internal override ToolStripItem CreateItemCore(bool inMenu)

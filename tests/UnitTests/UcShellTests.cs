@@ -260,6 +260,12 @@ namespace UnitTests
 			return timer;
 		}
 
+		/// <summary>A key, as the user presses it in the control.</summary>
+		static void Press(Control control, Keys keys)
+		{
+			typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { new KeyEventArgs(keys) });
+		}
+
 		void Execute(WorkItem workItem, string command)
 		{
 			Root.Services.Get<IUcCommandService>(true).ExecuteCommand(workItem, this, command, "onclick", new DataContext());
@@ -587,12 +593,6 @@ namespace UnitTests
 		public void EachTaskPaneShowsItsToolbarAndTheTasksToolbarAddsTheSelectedTaskToFavourites()
 		{
 			Assert.Equal(new[] { "True Открыть True", "True Открыть True", "True Открыть True", "True Открыть True", "Заказы" }, RunInShellHost(NavigatorProfile(), UseThePanesToolbars));
-		}
-
-		/// <summary>A key, as the user presses it in the control.</summary>
-		static void Press(Control control, Keys keys)
-		{
-			typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { new KeyEventArgs(keys) });
 		}
 
 		/// <summary>
