@@ -38,10 +38,10 @@ namespace Infragistics.Win.UltraWinToolbars
         public TabItemToolbar TabItemToolbar { get { return tabItemToolbar; } }
         public RibbonGroupSettings GroupSettings { get { return groupSettings; } }
 
-        // The selected tab, or the first visible one when none was chosen.
+        // The selected tab, or the first visible one when none was chosen or the chosen one is hidden.
         public RibbonTab SelectedTab
         {
-            get { return selectedTab != null && tabs.Contains(selectedTab) ? selectedTab : tabs.FirstVisible(); }
+            get { return selectedTab != null && selectedTab.Visible && tabs.Contains(selectedTab) ? selectedTab : tabs.FirstVisible(); }
             set { selectedTab = value; UltraToolbarsManager.Changed(); }
         }
 

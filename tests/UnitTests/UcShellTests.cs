@@ -636,6 +636,52 @@ namespace UnitTests
 			Assert.Equal(new[] { "True True", "Задача 1 True", "Задача 2 True" }, result);
 		}
 
+		/// <summary>The strips that the top dock area of the shown ribbon draws, the tabs' row first.</summary>
+		static ToolStrip[] RibbonStrips(Control parent)
+		{
+			foreach (Control child in parent.Controls)
+			{
+				var area = child as Infragistics.Win.UltraWinToolbars.UltraToolbarsDockArea;
+				ToolStrip[] strips = area != null && area.Dock == DockStyle.Top && area.ToolbarsManager.Ribbon.Visible ? area.Controls.OfType<ToolStrip>().Reverse().ToArray() : RibbonStrips(child);
+				if (strips != null)
+					return strips;
+			}
+			return null;
+		}
+
+		/// <summary>The ribbon's checked tab and the first tool of the groups that it shows, as the shell's top dock area draws them.</summary>
+		static string RibbonShows(Form shell)
+		{
+			Application.DoEvents();
+			ToolStrip[] strips = RibbonStrips(shell);
+			string tab = string.Join(",", strips[0].Items.OfType<ToolStripButton>().Where(b => b.Checked).Select(b => b.Text));
+			return tab + " " + (strips.Length > 1 ? strips[1].Items.Cast<ToolStripItem>().Where(i => !(i is ToolStripLabel) && i.Text != "").Select(i => i.Text).FirstOrDefault() : "");
+		}
+
+		/// <summary>
+		/// Runs in the domain of a host over the shell host's profile with <see cref="TestSubsystem"/> in it: the user opens
+		/// Настройки, then Журнал, which hides the tab of Настройки; the result is what the ribbon shows before and after each.
+		/// </summary>
+		static void OpenWindowsFromTheRibbon()
+		{
+			var shellApp = new TestShellApplication(true);
+			shellApp.Run();
+			var results = new List<string> { RibbonShows(shellApp.Shell) };
+			foreach (string command in new[] { "ShowServiceProfile", "ShowServiceJournal" })
+			{
+				shellApp.RootWorkItem.Services.Get<IUcCommandService>(true).ExecuteCommand(shellApp.RootWorkItem, shellApp, "command: UnifiedClient.CAI.Interface." + command, "onclick", new DataContext());
+				results.Add(RibbonShows(shellApp.Shell));
+			}
+			shellApp.Shell.Close();
+			AppDomain.CurrentDomain.SetData("result", results.ToArray());
+		}
+
+		[Fact]
+		public void TheRibbonSelectsAShownTabWithItsGroupsForEachWindowThatTheUserOpens()
+		{
+			Assert.Equal(new[] { "Сервис Назад", "Настройка Сохранить", "Журнал ЕКП Обновить" }, RunInShellHost(SubsystemProfile(), OpenWindowsFromTheRibbon));
+		}
+
 		static string[] RunInShellHost(string profile, CrossAppDomainDelegate run)
 		{
 			var setup = new HostEngineSetup();
