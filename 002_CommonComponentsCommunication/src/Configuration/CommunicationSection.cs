@@ -60,7 +60,7 @@ namespace CommonComponents.Communication.Configuration
         /// <summary>
         /// Ñåêöèÿ âèðòóàëüíûõ òóìîëåé.
         /// </summary>
-        [ConfigurationProperty("virtualContext", Options = ConfigurationPropertyOptions.None)]
+        [ConfigurationProperty("virtualContext", Options = ConfigurationPropertyOptions.IsDefaultCollection)]
         public VirtualContextElementCollection VirtualContext
         {
             get { return (VirtualContextElementCollection)this[_propVirtualContext]; }
