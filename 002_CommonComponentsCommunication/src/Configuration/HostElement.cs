@@ -11,7 +11,7 @@ namespace CommonComponents.Communication.Configuration
                 new StringValidator(1), ConfigurationPropertyOptions.IsRequired | ConfigurationPropertyOptions.IsKey);
             _propDescription = new ConfigurationProperty("description", typeof(string), null, null,
                 new StringValidator(1), ConfigurationPropertyOptions.IsRequired);
-            _propIsDefault = new ConfigurationProperty("isDefault", typeof(bool), null, null,
+            _propIsDefault = new ConfigurationProperty("isDefault", typeof(bool), false, null,
                 null, ConfigurationPropertyOptions.None);
             _properties = new ConfigurationPropertyCollection();
             _properties.Add(_propHostName);
