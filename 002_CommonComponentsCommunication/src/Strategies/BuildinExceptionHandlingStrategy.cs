@@ -73,6 +73,8 @@ namespace CommonComponents.Communication.Strategies
                 if (found)
                 {
                     helperForResponse.Add<object>(ExceptionHandlingKeys.CommunicationFaultDetailKey, detail);
+                    if (!string.IsNullOrEmpty(exception.Message))
+                        helperForResponse.Add(ExceptionHandlingKeys.CommunicationFaultMessageKey, exception.Message);
                 }
             }
 
