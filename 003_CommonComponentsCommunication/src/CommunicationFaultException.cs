@@ -26,8 +26,8 @@ namespace CommonComponents.Communication {
 		/// <param name="innerException">Исключение, являющееся причиной текущего исключения.</param>
 		public CommunicationFaultException(TDetail detail, string message, Exception innerException)
 			: base(message, innerException) {
-			// Detail is assigned only in this constructor; the serialization constructor does not
-			// restore it, so after deserialization Detail holds the default value of TDetail.
+			// Detail is assigned here; the serialization constructor restores it from the
+			// serialized data written by GetObjectData.
 			this.Detail = detail;
 		}
 
@@ -44,7 +44,17 @@ namespace CommonComponents.Communication {
 		/// </exception>
 		[SecurityPermission(SecurityAction.LinkDemand, Flags = SecurityPermissionFlag.SerializationFormatter)]
 		protected CommunicationFaultException(SerializationInfo info, StreamingContext context)
-			: base(info, context) {}
+			: base(info, context) {
+			this.Detail = (TDetail)info.GetValue("Detail", typeof(TDetail));
+		}
+
+		/// <param name="info">Объект SerializationInfo для сериализованных данных об исключении.</param>
+		/// <param name="context">Контекст, содержащий источник и место назначения для исключения.</param>
+		[SecurityPermission(SecurityAction.LinkDemand, Flags = SecurityPermissionFlag.SerializationFormatter)]
+		public override void GetObjectData(SerializationInfo info, StreamingContext context) {
+			base.GetObjectData(info, context);
+			info.AddValue("Detail", this.Detail, typeof(TDetail));
+		}
 
 
 		/// <summary>
