@@ -13,8 +13,8 @@ namespace CommonComponents.Communication.Transport {
 		private DateTime messageTime;
 		private IDataContext context;
 		/// <summary>
-		/// The helper is not serialized and is not rebuilt after deserialization, so
-		/// InternalContext is null on a deserialized message.
+		/// The helper is not serialized; InternalContext rebuilds it on first access after
+		/// deserialization.
 		/// </summary>
 		[NonSerialized] private DataContextHelper internalContext;
 
@@ -33,7 +33,7 @@ namespace CommonComponents.Communication.Transport {
 		}
 
 		protected DataContextHelper InternalContext {
-			get { return this.internalContext; }
+			get { return this.internalContext ?? (this.internalContext = new DataContextHelper(this.context)); }
 		}
 
 		/// <summary>
