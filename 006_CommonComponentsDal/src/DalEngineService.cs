@@ -514,6 +514,10 @@ namespace CommonComponents.Dal
 				// The sum adds each command's records affected. SQL Server reports -1 for a plain
 				// SELECT, so a batch of two selects can return -2.
 				recordsSum += this.ExecuteInternal(connectionName, command, out table);
+				while (result.Tables.Contains(table.TableName))
+				{
+					table.TableName = table.TableName + "_" + result.Tables.Count;
+				}
 				result.Tables.Add(table);
 			}
 			return recordsSum;
