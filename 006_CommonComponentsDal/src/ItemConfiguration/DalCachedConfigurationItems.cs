@@ -49,7 +49,10 @@ namespace CommonComponents.Dal.ItemConfiguration
         public override bool Equals(object obj)
         {
             // Equality compares the bracketed string with the other object, so a DalNamedItem
-            // equals the string "[Orders]" but not another DalNamedItem with the same name.
+            // equals the string "[Orders]" and any DalNamedItem with the same name.
+            DalNamedItem other = obj as DalNamedItem;
+            if (other != null)
+                return this.formatedName.Equals(other.formatedName);
             return this.formatedName.Equals(obj);
         }
 
