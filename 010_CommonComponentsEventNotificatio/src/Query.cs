@@ -117,9 +117,9 @@ namespace CommonComponents.EventNotifications
         {
             get
             {
-                // Returns true when neither bound equals DateTime.MaxValue; every constructor here
+                // Returns true when either bound equals DateTime.MaxValue; every constructor here
                 // sets both bounds to finite values.
-                return (PeriodStart != DateTime.MaxValue) && (PeriodEnd != DateTime.MaxValue);
+                return (PeriodStart == DateTime.MaxValue) || (PeriodEnd == DateTime.MaxValue);
             }
         }
 
