@@ -48,15 +48,26 @@ namespace CommonComponents.GenericHost
 
 		/// <summary>
 		/// Lookup by Type, for callers that do not know the contract type at compile time; it
-		/// carries no IPublishedService constraint.
+		/// accepts only types that implement IPublishedService.
 		/// </summary>
 		public object GetService(Type serviceType)
 		{
+			if (!typeof(IPublishedService).IsAssignableFrom(serviceType))
+			{
+				throw new ArgumentException("Тип не является опубликованным сервисом.", "serviceType");
+			}
+
 			return this.services.Get(serviceType);
 		}
 
 		public bool TryGetService(Type serviceType, out object service)
 		{
+			if (!typeof(IPublishedService).IsAssignableFrom(serviceType))
+			{
+				service = null;
+				return false;
+			}
+
 			return this.services.TryGet(serviceType, out service);
 		}
 	}
