@@ -34,7 +34,7 @@ namespace CommonComponents.GenericHost.ModuleInfrastructure
         /// <param name="moduleAssembly">The module assembly.</param>
         /// <param name="message">Message that describes the error.</param>
         public ServerModuleLoadException(string moduleAssembly, string message)
-            : base( string.Format( CultureInfo.CurrentCulture, "Resources.FailedToLoadModule", moduleAssembly, message ) ) { }
+            : base( string.Format( CultureInfo.CurrentCulture, "Failed to load module from assembly '{0}'. {1}", moduleAssembly, message ) ) { }
 
         /// <summary>
         /// Ininitializes a new instance of the <see cref="ServerModuleLoadException"/> class.
@@ -43,7 +43,7 @@ namespace CommonComponents.GenericHost.ModuleInfrastructure
         /// <param name="message">Message that describes the error.</param>
         /// <param name="innerException">The exception.</param>
         public ServerModuleLoadException(string moduleAssembly, string message, Exception innerException)
-            : base( string.Format( CultureInfo.CurrentCulture, "Resources.FailedToLoadModule", moduleAssembly, message ), innerException ) { }
+            : base( string.Format( CultureInfo.CurrentCulture, "Failed to load module from assembly '{0}'. {1}", moduleAssembly, message ), innerException ) { }
 
         /// <summary>
         /// Ininitializes a new instance of the <see cref="ServerModuleLoadException"/> class.
