@@ -46,6 +46,7 @@ namespace CommonComponents.Instrumentation {
             // finish entry's BeginID gets that value.
             if (service.ShouldLog(_startEntry))
                 WriteLogEntry(service, _startEntry);
+            _startEntryOrderID = _startEntry.OrderedID;
         }
 
         protected override void WriteFinishEntry() {
