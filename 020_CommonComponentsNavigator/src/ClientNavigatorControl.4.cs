@@ -591,20 +591,22 @@ namespace CommonComponents.Navigator
                     secondaryNavigatorInfo.SetByConditions &&
                     secondaryNavigatorInfo.Conditions != null)
                     condList.Add(secondaryNavigatorInfo.Conditions);
-                // "ConditionContext" is written only when at least one condition exists. When none
-                // exist, the value from an earlier refresh stays in the parameters.
-                if (condList.Count > 0)
+                // "ConditionContext" is written when at least one condition exists. When none
+                // exist, a value from an earlier refresh is replaced by the empty list.
+                DataContextHelper helper = new DataContextHelper(parameters);
+                object prevConditions;
+                if (condList.Count > 0 || helper.TryGetItemValue("ConditionContext", out prevConditions))
                 {
-                    DataContextHelper helper = new DataContextHelper(parameters);
                     ITypedDataContextItem<List<QueryConditionDescriptionBaseType>> condItem = helper.Acquire<List<QueryConditionDescriptionBaseType>>("ConditionContext");
                     condItem.ItemValue = condList;
                 }
                          
                 result.ResultContainer = this.ClientNavigatorService.ExecuteQueryTemplate(this.Publicator, new Uri(request.QueryAddress), parameters);
-                // With no result container the method returns early. The control stays in the
-                // Refresh state and only the status bar text changes.
+                // With no result container the method returns early. The control goes back to
+                // the condition view and the status bar reports that no data was found.
                 if (result.ResultContainer == null)
                 {
+                    SetNavigatorControlState(NavigatorControlState.ConditionView);
                     SetStatusBarInfo("Данные не найдены");
                     return;
                 }
