@@ -125,10 +125,10 @@ namespace CommonComponents.Navigator
                 {
                     case UltraGridAction.ToggleCellSel:
                     case UltraGridAction.ToggleRowSel:
-                        // XOR with Space clears the Space bit from the key, so the grid's own
+                        // Masking out Space clears the Space bit from the key, so the grid's own
                         // toggle-selection no longer fires on Space; Space is handled in
                         // gridResults_KeyUp, which inverts the check marks instead.
-                        keyActionMapping.KeyCode = keyActionMapping.KeyCode ^ Keys.Space;
+                        keyActionMapping.KeyCode = keyActionMapping.KeyCode & ~Keys.Space;
                         break;
                 }
             }
@@ -439,9 +439,13 @@ namespace CommonComponents.Navigator
 
             mnuColSummary.Enabled = currentRequestPresentation.DisplayLayout.AllowSummaries;
 
-            // Indexing conditionList by column index assumes that list follows the band's column
-            // order one-to-one.
-            mnuColName.Text = conditionList[currentColumn.Index].Caption;
+            // The caption is taken from the conditionList entry whose name matches the column key.
+            mnuColName.Text = currentColumn.Header.Caption;
+            foreach (DisplaySettings ds in conditionList)
+            {
+                if (ds.Name == currentColumn.Key)
+                    mnuColName.Text = ds.Caption;
+            }
             mnuColName.Font = new Font(mnuColName.Font, FontStyle.Bold);
 
             // Summary keys take the form "<column key>_<SummaryType>", for example "Amount_Sum".
