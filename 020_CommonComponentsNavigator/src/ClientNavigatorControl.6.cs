@@ -41,16 +41,13 @@ namespace CommonComponents.Navigator
                 {
                     SortColumn(header.Column, direction);
                 }
-                return;
             }
-
-            if (gridResults.Selected.Cells.Count > 0)
+            else if (gridResults.Selected.Cells.Count > 0)
             {
                 foreach (UltraGridCell cell in gridResults.Selected.Cells)
                 {
                     SortColumn(cell.Column, direction);
                 }
-                return;
             }
 
             // The data view is rebuilt only when this call cleared the last sorted column, which
@@ -207,8 +204,9 @@ namespace CommonComponents.Navigator
                         // without validating them.
                         List<string> values = ( disp.ContextValues.Count == 0 ? disp.ActiveCompareValues : disp.ContextValues );
 
-                        foreach (string value in values)
+                        for (int i = 0; i < values.Count && (disp.ActiveOperator.MaxOccursArguments == -1 || i < disp.ActiveOperator.MaxOccursArguments); i++)
                         {
+                            string value = values[i];
                             QueryConditionValueType opValue = new QueryConditionValueType();
                             opValue.Text = new List<string>(1);
                             opValue.type = disp.TypeInfo.FullName;
@@ -325,7 +323,7 @@ namespace CommonComponents.Navigator
             
             // Fewer values than the operator needs is an error. Extra values beyond the maximum
             // are not an error; the loop below simply ignores them.
-            if (values.Count < displaySetting.ActiveOperator.MinOccursArguments || values.Count < valueCount)
+            if (values.Count < displaySetting.ActiveOperator.MinOccursArguments)
             {
                 displaySetting.CanUpload = false;
                 success = false;
