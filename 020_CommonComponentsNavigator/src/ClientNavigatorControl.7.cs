@@ -72,8 +72,8 @@ namespace CommonComponents.Navigator
                 {
                     // Short dates are completed from today before parsing. "15" (length 2) becomes
                     // "15.<month>.<year>", and "15.03" (length 5) becomes "15.03.<year>". Values
-                    // of any other length go to DateTime.Parse as typed, and text it cannot read
-                    // throws out of this handler.
+                    // of any other length are parsed as typed, and text that cannot be read is
+                    // kept as it is for validation to reject.
                     for (var i = 0; i < values.Count; i++)
                     {
                         switch (values[i].Length)
@@ -87,10 +87,12 @@ namespace CommonComponents.Navigator
                                     values[i], DateTime.Today.Year);
                                 break;
                         }
-                        // Each value is rewritten in the current culture's short date form. The
+                        // Each readable value is rewritten in the current culture's short date form. The
                         // joined result is written back to the cell, so the user sees the
                         // normalised text.
-                        values[i] = DateTime.Parse(values[i]).ToShortDateString();
+                        DateTime parsedDate;
+                        if (DateTime.TryParse(values[i], out parsedDate))
+                            values[i] = parsedDate.ToShortDateString();
                     }
                     cell.Value = JoinOperationValues(values);
                 }
