@@ -247,6 +247,7 @@ namespace CommonComponents.Navigator
             settings.HasConditions = HasConditions;
             settings.HasPresentation = HasPresentation;
             settings.CanUpload = CanUpload;
+            settings.CanDisplay = CanDisplay;
             return settings;
         }
 
