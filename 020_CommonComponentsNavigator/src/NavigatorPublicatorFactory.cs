@@ -37,10 +37,15 @@ namespace CommonComponents.Navigator
     {
       INavigatorContract serviceContract = workItem.Services.Get<INavigatorContract>(false);
 
-      // The fast path reads without the lock, but the check is not repeated inside the lock, so
-      // two threads that both see null can each create and add a contract.
+      // The fast path reads without the lock; the check is repeated inside a lock on the shared root
+      // work item, so only one contract is created and added.
       if (serviceContract == null) {
-        lock (locker) {
+        lock (workItem) {
+          serviceContract = workItem.Services.Get<INavigatorContract>(false);
+          if (serviceContract != null) {
+            return serviceContract;
+          }
+
           IClientContextService clientContextService = workItem.Services.Get<IClientContextService>(true);
 
           // The default client context is set up under the given name before the object factory is
