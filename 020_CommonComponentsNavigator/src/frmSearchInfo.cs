@@ -166,6 +166,12 @@ namespace CommonComponents.Navigator
                             return;
                         // search from the beginning of the grid down
                         currentRow = gridSearch.GetRow(ChildRow.First);
+                        if (currentRow != null && MatchText(matchInfo, searchString, Convert.ToString(currentRow.Cells[columnSearch].Value)))
+                        {
+                            gridSearch.ActiveRow = currentRow;
+                            gridSearch.ActiveCell = currentRow.Cells[columnSearch];
+                            return;
+                        }
                         if (SearchFromRow(currentRow, matchInfo, searchString))
                             return;
                         break;
@@ -195,7 +201,7 @@ namespace CommonComponents.Navigator
             // collections are not visited.
             while (row != null)
             {
-                if (MatchText(matchInfo, searchString, row.Cells[columnSearch].Value.ToString()))
+                if (MatchText(matchInfo, searchString, Convert.ToString(row.Cells[columnSearch].Value)))
                 {
                     gridSearch.ActiveRow = row;
                     gridSearch.ActiveCell = row.Cells[columnSearch];
