@@ -244,7 +244,10 @@ namespace CommonComponents.Shared
         {
             // Swaps in a fresh empty list; lists already handed to enumerators or snapshots keep
             // their contents.
-            SwapStrategies(new List<IStrategy>());
+            lock (lockObject)
+            {
+                SwapStrategies(new List<IStrategy>());
+            }
         }
 
         /// <summary>
