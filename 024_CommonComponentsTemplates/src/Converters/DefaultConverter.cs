@@ -63,12 +63,22 @@ namespace CommonComponents.Templates.Converters
         {
             try
             {
-                // Only FormatException yields false. InvalidCastException and OverflowException,
-                // for example "300" into byte, still propagate.
+                // FormatException, InvalidCastException and OverflowException,
+                // for example "300" into byte, yield false.
                 result = Convert.ChangeType(value, typeName.Type);
                 return true;
             }
             catch (FormatException)
+            {
+                result = null;
+                return false;
+            }
+            catch (InvalidCastException)
+            {
+                result = null;
+                return false;
+            }
+            catch (OverflowException)
             {
                 result = null;
                 return false;
@@ -98,6 +108,16 @@ namespace CommonComponents.Templates.Converters
                 return true;
             }
             catch (FormatException)
+            {
+                result = null;
+                return false;
+            }
+            catch (InvalidCastException)
+            {
+                result = null;
+                return false;
+            }
+            catch (OverflowException)
             {
                 result = null;
                 return false;
