@@ -161,11 +161,25 @@ namespace CommonComponents.Templates.Evaluators {
 						tempMarkerVariable = itemPropertyInfo.GetValue(currentObject, null);
 						IDataContext dc = tempMarkerVariable as IDataContext;
 						// For name['key'], when the property value is a data context the key
-						// selects one of its items; otherwise the bracket part is ignored.
+						// selects one of its items; otherwise a string key is ignored. For
+						// name[digits], the index selects an element of the property value.
 						if (KeyStringValue.Success && dc != null) {
 							IDataContextItem tmp = null;
 							if (dc.TryGetItem(KeyStringValue.Value, out tmp)) {
 								tempMarkerVariable = tmp.ItemValue;
+							}
+						} else if (KeyIntegerValue.Success && tempMarkerVariable != null) {
+							System.Collections.IList list = tempMarkerVariable as System.Collections.IList;
+							if (list != null) {
+								tempMarkerVariable = list[Int32.Parse(KeyIntegerValue.Value)];
+							} else {
+								PropertyInfo indexerInfo = tempMarkerVariable.GetType().GetProperty("Item");
+								if ((indexerInfo == null) || (indexerInfo.CanRead == false)) {
+									throw new InvalidOperationException(
+										String.Format("В выражении [{0}] содержится индекс [{1}], но не удалось найти индексное свойство у типа [{2}].",
+													  parameter.expression, KeyIntegerValue.Value, tempMarkerVariable.GetType().FullName));
+								}
+								tempMarkerVariable = indexerInfo.GetValue(tempMarkerVariable, new Object[] { Int32.Parse(KeyIntegerValue.Value) });
 							}
 						}
 						tempResultVariable = currentObject = tempMarkerVariable;
