@@ -21,7 +21,11 @@ namespace CommonComponents.Templates.Operation.Commands
 				{
 					int indexAsInt = 0;
 					if (int.TryParse(parameter.Name, out indexAsInt))
-						resultParameters.Insert(indexAsInt, parameter.ParameterValue);
+					{
+						while (resultParameters.Count <= indexAsInt)
+							resultParameters.Add(null);
+						resultParameters[indexAsInt] = parameter.ParameterValue;
+					}
 				}
 
 				// при наличии аргументов - вызываем format
