@@ -151,8 +151,8 @@ namespace CommonComponents.Templates.Query.Compilers
 				}
 
 				arguments.Arguments.Arguments.Add(sqlCommand);
-				// Returns false even after it has added the SQL.
-				return false;
+				// Returns true after it has added the SQL.
+				return true;
 			}
 		}
 	}
