@@ -434,9 +434,8 @@ namespace CommonComponents.Templates.Query.Compilers
             var derSelect = (QuerySelectType) item;
             var cd = executingState.Acquire(item.DynamicSelectId);
 
-            // When the template has no static WHERE, this returns early, so dynamic WHERE filters
-            // are not added either.
-            if (derSelect.Where == null || derSelect.Where.Count == 0)
+            // When the template has neither static nor dynamic WHERE filters, this returns early.
+            if ((derSelect.Where == null || derSelect.Where.Count == 0) && cd.DynamicWhere.Count == 0)
             {
                 return; 
             }
@@ -470,7 +469,8 @@ namespace CommonComponents.Templates.Query.Compilers
                                                          };
 
             // добавляем все WHERE определенные в статическом запросе
-            derSelect.Where.ForEach(addWhere);
+            if (derSelect.Where != null)
+                derSelect.Where.ForEach(addWhere);
             // дополняем все WHERE динамическими определениями
             cd.DynamicWhere.ForEach(addWhere);
         }
