@@ -89,9 +89,8 @@ namespace CommonComponents.Templates.Query
 
 		public override int GetHashCode()
 		{
-			// Adding the operand count keeps the hash consistent with Equals only if equal
-			// instances have the same number of operands.
-			return (Id + Caption).GetHashCode() + SupportedOperands.Count;
+			// Uses the same fields as Equals so equal instances share a hash code.
+			return (Id + Caption).GetHashCode();
 		}
 
 		#endregion (equality)
