@@ -103,7 +103,10 @@ namespace CommonComponents.Templates.Query
 
                         // Only the condition template's address is collected. Its containers are
                         // loaded and checked later by PrepareQueryTemplateContainers.
-                        conditionTemplateAddresses.Add(template.MakeUri());
+                        if (!conditionTemplateAddresses.Contains(template.MakeUri()))
+                        {
+                            conditionTemplateAddresses.Add(template.MakeUri());
+                        }
                     }
                 }
             }
@@ -310,13 +313,16 @@ namespace CommonComponents.Templates.Query
                         // PrepareQueryTemplateContainers.
                         conditionTemplateAddress.TemplateName = null;
 
-                        // The indexer throws if the key is missing. PrepareQuery only loads the
-                        // condition containers that passed its own address checks, so conditions
-                        // here must refer to those same containers.
+                        // PrepareQuery only loads the condition containers that passed its own
+                        // address checks, so conditions referring to other containers are skipped.
+                        ITemplateContainerDepot conditionContainerDepot;
+                        if (!executingState.QueryTemplateContainerPack.ConditionTemplateContainerDepots.TryGetValue(
+                                conditionTemplateAddress.ToString(), out conditionContainerDepot))
+                        {
+                            continue;
+                        }
                         QueryConditionTemplateContainerType conditionContainer =
-                            (QueryConditionTemplateContainerType)
-                            executingState.QueryTemplateContainerPack.ConditionTemplateContainerDepots[
-                                conditionTemplateAddress.ToString()].TemplateContainer;
+                            (QueryConditionTemplateContainerType)conditionContainerDepot.TemplateContainer;
                         foreach (
                             QueryConditionSelectDescriptionType qcdtSelect in
                                 new List<QueryConditionSelectDescriptionType>(qcdtCondition.SelectReference))
