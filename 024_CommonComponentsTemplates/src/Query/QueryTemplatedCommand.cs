@@ -65,8 +65,8 @@ namespace CommonComponents.Templates.Query
 		private void MakeDalCommand(TemplateValidationTransaction validationTransaction)
 		{
 			// Naming for the command cache: when the select sets any one of module, scheme or
-			// object, the select's values win and each missing one falls back to a default, not to
-			// the container's value.
+			// object, the select's values win and each missing one falls back to the container's
+			// value, then to a default.
 			var containerModel = executingState.QueryTemplateState.QueryTemplateContainer;
 			string dalModule;
 			string dalObject;
@@ -77,9 +77,9 @@ namespace CommonComponents.Templates.Query
 				|| !String.IsNullOrEmpty(select.dalObject))
 			{
 				// если на уровне элемента есть хотя один элемент, то используем его
-				dalModule = select.dalModule ?? typeof(QueryTemplateContainerType).Name;
-				dalScheme = select.dalScheme ?? containerModel.name;
-				dalObject = select.dalObject ?? executingState.QueryTemplateState.TemplateDepot.Template.name;
+				dalModule = select.dalModule ?? containerModel.dalModule ?? typeof(QueryTemplateContainerType).Name;
+				dalScheme = select.dalScheme ?? containerModel.dalScheme ?? containerModel.name;
+				dalObject = select.dalObject ?? containerModel.dalObject ?? executingState.QueryTemplateState.TemplateDepot.Template.name;
 			}
 			else
 			{
