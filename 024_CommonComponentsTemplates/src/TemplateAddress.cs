@@ -106,7 +106,7 @@ namespace CommonComponents.Templates
 			resultAddress = null;
 
 			// A malformed string returns false instead of letting the Uri constructor throw.
-			if (!Uri.IsWellFormedUriString(address, UriKind.RelativeOrAbsolute))
+			if (!Uri.IsWellFormedUriString(address, UriKind.Absolute))
 				return false;
 
 			return TryParse(new Uri(address), out resultAddress);
@@ -132,7 +132,7 @@ namespace CommonComponents.Templates
 				.Replace("[current-host]", baseTemplateAddress.Host)
 				.Replace("[current-schema]", baseTemplateAddress.Scheme);
 
-			if (!Uri.IsWellFormedUriString(normalizedAddress, UriKind.RelativeOrAbsolute))
+			if (!Uri.IsWellFormedUriString(normalizedAddress, UriKind.Absolute))
 				return false;
 
 			return TryParse(new Uri(normalizedAddress), out resultAddress);
@@ -236,7 +236,7 @@ namespace CommonComponents.Templates
 				.Replace("[current-host]", baseTemplateAddress.Host)
 				.Replace("[current-schema]", baseTemplateAddress.Scheme);
 
-			if (!Uri.IsWellFormedUriString(normalizedAddress, UriKind.RelativeOrAbsolute))
+			if (!Uri.IsWellFormedUriString(normalizedAddress, UriKind.Absolute))
 				return false;
 
 			if (!Parse(new Uri(normalizedAddress))) return false;
