@@ -62,9 +62,10 @@ namespace CommonComponents.Templates
 
 		protected virtual void SetParameterValue(Object value)
 		{
-			// Null is refused for value types so a missing source value surfaces as an
+			// Null is refused for non-nullable value types so a missing source value surfaces as an
 			// InvalidCastException, which TryConnect rewraps with both names and types.
-			if (Object.ReferenceEquals(value, null) && this.parameterContextItem.ItemType.IsValueType)
+			if (Object.ReferenceEquals(value, null) && this.parameterContextItem.ItemType.IsValueType
+				&& Nullable.GetUnderlyingType(this.parameterContextItem.ItemType) == null)
 				throw new InvalidCastException("Null could not be converted to type " + this.parameterContextItem.ItemType.FullName);
 			this.parameterContextItem.ItemValue = value;
 			this.isInitialized = true;
