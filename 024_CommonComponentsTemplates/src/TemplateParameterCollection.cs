@@ -385,8 +385,13 @@ namespace CommonComponents.Templates
             if (!result)
             {
                 // Disconnect returns at once because isConnectedToContext is still false here, so
-                // parameters connected earlier in this call stay connected when the exception is
-                // thrown.
+                // parameters connected earlier in this call are disconnected one by one first.
+                foreach (TemplateParameterBase parameter in parameters.Values)
+                {
+                    IDataContextConnected connector = (IDataContextConnected)parameter;
+                    if (connector.IsConnected)
+                        connector.Disconnect();
+                }
                 Disconnect();
                 throw new InvalidOperationException(String.Format("Couldn't connect to the context [{0}] the parameter with name=[{1}].", context.Name, errorParameter.Name));
             }
