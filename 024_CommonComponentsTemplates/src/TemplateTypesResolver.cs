@@ -293,7 +293,7 @@ namespace CommonComponents.Templates
 				templates.Add( templateType.name, tagDictionary );
 
 				if ( templateType.Tag == null )
-					return;
+					continue;
 
 				foreach ( var tag in templateType.Tag )
 				{
@@ -302,10 +302,8 @@ namespace CommonComponents.Templates
 					var tagDictionaries = new TagContainerInternal( templateType.name, tag.name, Parent );
 					tagDictionary.Add( tag.name, tagDictionaries );
 
-					if ( tag.Type == null )
-						return;
-
 					// Обработка коллекции параметров
+					if ( tag.Items != null )
 					tag.Items.ForEach( // На каждый элемент колекции
 						item => // вызывает код:
 							tagDictionaries.Parameters	// коллекция параметров
@@ -313,6 +311,7 @@ namespace CommonComponents.Templates
 											  new ParameterContainer( item, validationTransaction ) ) ); // Создать новый тип согласно параметрам
 
 					// Обработка коллекции типов
+					if ( tag.Type != null )
 					tag.Type.ForEach( // На каждый элемент колекции
 						item => // вызывает код:
 							tagDictionaries.Types
