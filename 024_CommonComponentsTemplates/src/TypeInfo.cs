@@ -170,9 +170,8 @@ namespace CommonComponents.Templates
             Group formatGroup = match.Groups["format"];
 
             // The type group always takes part in a successful match, but it can be empty. With
-            // ":fmt" the name is empty, and the pack constructor throws ArgumentException instead
-            // of this method returning false.
-            if (!typeGroup.Success)
+            // ":fmt" the name is empty, and this method returns false.
+            if (!typeGroup.Success || typeGroup.Value.Length == 0)
             {
                 return false;
             }
