@@ -34,13 +34,16 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Commands
 		{
 			get => this.command.Status == CommandStatus.Enabled;
 
-			// Only true is applied; assigning false leaves the command status unchanged, so this
-			// publisher can enable but not disable the command.
+			// Assigning true enables the command; assigning false disables it.
 			set
 			{
 				if (value)
 				{
 					this.command.Status = CommandStatus.Enabled;
+				}
+				else
+				{
+					this.command.Status = CommandStatus.Disabled;
 				}
 			}
 		}
