@@ -105,8 +105,8 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Contexts
       if(provider == null)
         throw new ArgumentNullException("provider");
 
-      // A new Guid is made per instance, so no two objects share PrivateId or hash code.
-      this.privateId = Guid.NewGuid();
+      // The caller's id is kept as PrivateId and also drives the hash code.
+      this.privateId = privateId;
       this.provider = provider;
     }
 
