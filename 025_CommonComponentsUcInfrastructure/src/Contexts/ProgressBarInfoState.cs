@@ -181,8 +181,8 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Contexts
         /// <returns>Обновленное состояние</returns>
         public ProgressBarInfoState ProgressNext()
         {
-            // Info is not carried over, so each step clears the status text.
-            return new ProgressBarInfoState(max, style).Next(value);
+            // Info is carried over, so each step keeps the status text.
+            return new ProgressBarInfoState(max, style) { info = info }.Next(value);
         }
         /// <summary>
         /// Удаляет встроенный прогресс-бар
