@@ -55,15 +55,15 @@ namespace CommonComponents.Uc.Infrastructure.Interface
         protected virtual TView ShowViewInWorkspace<TView>(string viewId, string workspaceName)
         {
             TView element = default(TView);
-            // An existing view is reused by id; a new one is created without that id, so a later
-            // call with the same id does not find it.
+            // An existing view is reused by id; a new one is created under that id, so a later
+            // call with the same id finds it.
             if (WorkItem.SmartParts.Contains(viewId))
             {
                 element= WorkItem.SmartParts.Get<TView>(viewId);
             }
             else
             {
-                element = WorkItem.SmartParts.AddNew<TView>();
+                element = WorkItem.SmartParts.AddNew<TView>(viewId);
             }
             // The workspace indexer is used with the given name to show the view.
             WorkItem.Workspaces[workspaceName].Show(element);
