@@ -210,7 +210,7 @@ namespace CommonComponents.Uc.Infrastructure.Layout
 
                 parentNodeCollection.Remove(favoriteNode);
 
-                NavigationTreeNode node = MakeFavoriteTreeNode(newNodeContext, instance, connectionContext);
+                NavigationTreeNode node = MakeNavigationTreeNode(newNodeContext, instance, connectionContext);
                 _presenter.DrawNode(instance, connectionContext, node);
 
                 node.AddToCollection(parentNodeCollection);
@@ -223,7 +223,11 @@ namespace CommonComponents.Uc.Infrastructure.Layout
             {
                 if (favoriteNode.Nodes.Count > 0)
                 {
-                    foreach (UltraTreeNode node in favoriteNode.Nodes)
+                    List<UltraTreeNode> children = new List<UltraTreeNode>();
+                    foreach (UltraTreeNode child in favoriteNode.Nodes)
+                        children.Add(child);
+
+                    foreach (UltraTreeNode node in children)
                     {
                         RedrawAllTaskNodes(node, newNodeContext, instance, connectionContext);
                     }
