@@ -246,6 +246,10 @@ namespace CommonComponents.Uc.Infrastructure.Layout
             // no case do nothing.
             switch (e.Tool.Key)
             {
+                case "btnOpen":
+                    if (helpTree.SelectedNodes.Count > 0)
+                        _presenter.TryLaunchScenario(((NavigationTreeNode)helpTree.SelectedNodes[0]).NodeContext);
+                    break;
                 case "btnRefresh" :
                     RefreshHelpList();
                     break;
