@@ -591,6 +591,8 @@ namespace CommonComponents.Uc.Infrastructure.Layout {
 			catch(Exception ex) {
 				if(ex is FormatException) {
 					this.messageService.ShowError(new MessageInfoContext("Ошибка ввода опции", "При вводе значения опции была допущена ошибка. Значение не изменено.") { DisplayMode = MessageDisplayMode.Dialog });
+				} else {
+					this.messageService.ShowError(new MessageInfoContext("Ошибка ввода опции", ex.Message) { DisplayMode = MessageDisplayMode.Dialog });
 				}
 			}
 			return;
