@@ -851,7 +851,9 @@ namespace CommonComponents.Uc.Infrastructure.Layout {
                     foreach (UcRibbonToolInstanceSettings item in popupContext.ToolList) {
                         if (toolList.Exists(item.Key)) {
                             subTool = CreateTool(popupTool.Tools, item);
-                            UpdateToolProperties(subTool, item);
+                            // The popup instances are recreated on every refresh, so their
+                            // settings are applied each time regardless of the changed mark.
+                            UpdateToolProperties(subTool, item, true);
                         }
                     }
                 }
@@ -971,11 +973,11 @@ namespace CommonComponents.Uc.Infrastructure.Layout {
             }
 
             /// <summary>
-            /// Settings are applied only while the item is marked changed, and the mark is reset
+            /// Settings are applied while the item is marked changed, or always when asked, and the mark is reset
             /// afterwards. Null Caption or ButtonGroup keep the current values.
             /// </summary>
-            private void UpdateToolProperties(ToolBase tool, UcRibbonToolInstanceSettings item) {
-                if (tool.InstanceProps != null && item.IsChanged) {
+            private void UpdateToolProperties(ToolBase tool, UcRibbonToolInstanceSettings item, bool always = false) {
+                if (tool.InstanceProps != null && (always || item.IsChanged)) {
                     if (item.Caption != null) {
                         tool.InstanceProps.Caption = item.Caption;
                     }
