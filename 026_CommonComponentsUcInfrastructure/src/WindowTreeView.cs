@@ -506,7 +506,8 @@ namespace CommonComponents.Uc.Infrastructure.Layout
                 if (htnm.WindowInfo.IsWindow)
                 {
                     IWindowInfo window = htnm.WindowInfo.Window;
-                    Clipboard.SetText(window.WindowTitle, TextDataFormat.UnicodeText);
+                    if (!string.IsNullOrEmpty(window.WindowTitle))
+                        Clipboard.SetText(window.WindowTitle, TextDataFormat.UnicodeText);
                 }
             }
         }
