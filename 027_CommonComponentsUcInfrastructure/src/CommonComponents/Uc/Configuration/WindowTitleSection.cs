@@ -167,5 +167,10 @@ namespace CommonComponents.Uc.Configuration
             _properties.Add(_propItem);
             _properties.Add(_propFormat);
         }
+
+        protected override ConfigurationPropertyCollection Properties
+        {
+            get { return _properties; }
+        }
     }
 }
