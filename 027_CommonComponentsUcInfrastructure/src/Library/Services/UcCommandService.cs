@@ -214,7 +214,7 @@ namespace CommonComponents.Uc.Infrastructure.Library.Services
                 throw new ArgumentNullException("publicators");
 
             ManagedObjectCollection<CommandNodeEventPublisherBase> compubList;
-            if (this.workItem.TryGetManagedObjectCollection<CommandNodeEventPublisherBase>(localSet.FullCommandName(commandName), out compubList))
+            if (workItem.TryGetManagedObjectCollection<CommandNodeEventPublisherBase>(localSet.FullCommandName(commandName), out compubList))
                 foreach (CommandNodeEventPublisherBase pub in publishers)
                     compubList.Remove(pub);
         }// End UcCommandService.UnregisterPublishers
