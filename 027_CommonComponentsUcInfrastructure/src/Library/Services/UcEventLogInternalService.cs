@@ -98,8 +98,8 @@ namespace CommonComponents.Uc.Infrastructure.Library.Services
 
         /// <summary>
         /// Runs the action against the user's domain store. Only IOException is retried: the body
-        /// runs once, and `count--` then allows 5 more runs, 6 in all. Any other exception stops
-        /// the loop and is swallowed, because `exception` only ever holds IOExceptions. The last
+        /// runs once, and `count--` then allows 5 more runs, 6 in all. Any other exception is
+        /// rethrown at once, so `exception` only ever holds IOExceptions. The last
         /// IOException is rethrown after all attempts fail.
         /// </summary>
         private void FileAccessAttempts(Action<IsolatedStorageFile> invoker)
@@ -126,7 +126,7 @@ namespace CommonComponents.Uc.Infrastructure.Library.Services
                 catch (Exception ex)
                 {
                     if (!(ex is IOException))
-                        break;
+                        throw;
 
                     exception = ex;
                 }
@@ -154,7 +154,17 @@ namespace CommonComponents.Uc.Infrastructure.Library.Services
         {
             if (length > this.MaxFileLenth)
             {
-                ThreadPool.QueueUserWorkItem(o => this.Truncate());
+                ThreadPool.QueueUserWorkItem(o =>
+                {
+                    try
+                    {
+                        this.Truncate();
+                    }
+                    catch (Exception)
+                    {
+                        // A failed truncation is tried again after a later append crosses the limit.
+                    }
+                });
             }
         }
 
