@@ -313,10 +313,11 @@ namespace CommonComponents.Uc.Infrastructure.Library.Services
                 
             if (isNewWindow)
             {
-                // Drops entries from the front until the previously activated window is first.
+                // Drops entries from the front until the previously activated window is first,
+                // or until topTen is empty when that window is not in it.
                 // Example: topTen [C, B, A] with B activated last gives [new, B, A] once the new
                 // id is added.
-                while (topTen.First.Value != lastActivatedId)
+                while (topTen.First != null && topTen.First.Value != lastActivatedId)
                     topTen.RemoveFirst();
             }
             else
