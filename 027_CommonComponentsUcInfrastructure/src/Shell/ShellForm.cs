@@ -279,6 +279,10 @@ namespace CommonComponents.Uc.Infrastructure.Shell {
 						}
 					}
 				}
+
+				if (e.Cancel) {
+					return;
+				}
 			}
 
 			// The maximized flag is written only here, at close. ResizeEnd records the position
