@@ -194,9 +194,9 @@ namespace GARVANEX.Common.Configuration {
 					throw new InvalidOperationException("Не выполняется условие Min <= Max");
 				}
 			}
-			// Default and SpecialValue skip the range check. With no SpecialValue set,
-			// default(TValue) is exempt too, e.g. 0 for int with Min = 1.
-			if (_comparer.Compare(value, Default) != 0 && _comparer.Compare(value, SpecialValue) != 0) {
+			// Default and SpecialValue skip the range check. SpecialValue is exempt only
+			// when it has been set.
+			if (_comparer.Compare(value, Default) != 0 && !(_special_specified && _comparer.Compare(value, SpecialValue) == 0)) {
 				if (_min_specified && _comparer.Compare(value, _min) < 0) {
 					throw new InvalidOperationException("Не выполняется условие Value >= " + _min.ToString());
 				}
