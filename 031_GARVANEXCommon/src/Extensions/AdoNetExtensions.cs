@@ -82,9 +82,14 @@ namespace GARVANEX.Common.Extensions
             EntityType structuralType = (EntityType)queryType.EdmType;
             EntityType conceptualSpaceType = (EntityType)query.Context.MetadataWorkspace.GetEdmSpaceType(structuralType);
             EntityContainer container = query.Context.MetadataWorkspace.GetEntityContainer(query.Context.DefaultContainerName, DataSpace.CSpace);
-            // Matches on the exact element type, so a query over a derived type finds no set and
-            // set stays null.
-            EntitySetBase set = container.BaseEntitySets.FirstOrDefault(es => es.ElementType == conceptualSpaceType);
+            // Matches on the element type, walking up the base types so a query over a derived
+            // type finds the set of its hierarchy.
+            EntitySetBase set = null;
+            for (EdmType type = conceptualSpaceType; set == null && type != null; type = type.BaseType)
+            {
+                EdmType current = type;
+                set = container.BaseEntitySets.FirstOrDefault(es => es.ElementType == current);
+            }
             // Gives a qualified name such as "Container.Orders", the form EntityKey expects.
             string entitySetName = query.Context.DefaultContainerName + "." + set.Name;
             return entitySetName;
