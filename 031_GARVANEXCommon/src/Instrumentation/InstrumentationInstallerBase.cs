@@ -291,7 +291,15 @@ namespace GARVANEX.Common.Instrumentation {
 			var performanceCounterInstallers = new List<PerformanceCounterInstaller>();
 
 			foreach (var attr in attrs) {
-				performanceCounterInstallers.Add(CreatePerformanceCounterInstaller(attr));
+				var installer = CreatePerformanceCounterInstaller(attr);
+				var existing = performanceCounterInstallers.FirstOrDefault(i => String.Compare(i.CategoryName, installer.CategoryName, true) == 0);
+				if (existing != null) {
+					foreach (CounterCreationData counter in installer.Counters) {
+						existing.Counters.Add(counter);
+					}
+					continue;
+				}
+				performanceCounterInstallers.Add(installer);
 			}
 
 			return performanceCounterInstallers;
