@@ -99,12 +99,17 @@ namespace GARVANEX.Common.Hosting
                     Logger.AddExceptionToEntry(logEntry, loadException, false);
                     Logger.Write(logEntry);
 
+                    if (hostEngineServices.Count > 0)
+                    {
+                        _childHostEngineServices = hostEngineServices;
+                    }
+
                     throw;
                 }
             }
 
-            // Set only when every host loaded; after a failure it stays null, so hosts already
-            // loaded are not tracked for unloading.
+            // Set when every host loaded; after a failure the hosts already loaded are tracked
+            // in the catch above so they can be unloaded.
             _childHostEngineServices = hostEngineServices;
         }
 
