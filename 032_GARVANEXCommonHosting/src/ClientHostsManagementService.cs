@@ -226,7 +226,7 @@ namespace GARVANEX.Common.Hosting
         private void Ask(HostsManagementOperation operation, out TimeSpan nextAskingTime)
         {
             // The dialog is owned by the process's main window when that handle belongs to a
-            // control in this process; otherwise the owner may be null.
+            // control created on this thread; otherwise the owner is null.
             IntPtr mainWindowHandle = Process.GetCurrentProcess().MainWindowHandle;
             Control currentWindow = Control.FromHandle(mainWindowHandle);
 
@@ -257,7 +257,7 @@ namespace GARVANEX.Common.Hosting
                     information,
                     operation.Type == HostsManagementOperationTypes.ShutDown))
             {
-                messageBox.ShowDialog(currentWindow);
+                messageBox.ShowDialog(currentWindow != null && !currentWindow.InvokeRequired ? currentWindow : null);
                 // WaitingPeriod is read as whole minutes; the next repeat uses whatever the user
                 // chose.
                 nextAskingTime = TimeSpan.FromMinutes(messageBox.WaitingPeriod);
