@@ -586,20 +586,34 @@ namespace GARVANEX.Configuration.Local
 					// сравниваем, действительно ли хеш роль-профиля обновился
 					// если да - следует загрузить его
 					var update = false;
-					if (!ProfileIsUpToDate(newStaticConfiguration.RoleProfile))
+					try
 					{
-						update = true;
-					}
-					else
-					{
-						foreach (var profile in newStaticConfiguration.StaticProfiles)
+						if (!ProfileIsUpToDate(newStaticConfiguration.RoleProfile))
 						{
-							if (!ProfileIsUpToDate(profile))
+							update = true;
+						}
+						else
+						{
+							foreach (var profile in newStaticConfiguration.StaticProfiles)
 							{
-								update = true;
-								break;
+								if (!ProfileIsUpToDate(profile))
+								{
+									update = true;
+									break;
+								}
 							}
 						}
+					}
+					catch (IOException ex)
+					{
+						// локальный файл профиля недоступен - пишем ошибку в журнал и повторяем позже
+						var logEntry = new LogEntry(ConfigurationLoggingEvents.LoadDynamicConfigurationError)
+						{
+							Message = ex.Message
+						};
+						Logger.AddExceptionToEntry(logEntry, ex, true);
+						Logger.Write(logEntry);
+						continue;
 					}
 
 					if (update)
