@@ -131,8 +131,9 @@ namespace GARVANEX.Configuration.Local
 
 			ProfileData data;
 			// The data provider reads the resolved file; for an unnamed profile that path is
-			// empty.
-			data = dataProvider.CreateProfileData(profileInfo, new FileInfo(profileProperties.FullFileName));
+			// empty, so the default configuration's file, the domain's own, is passed.
+			data = dataProvider.CreateProfileData(profileInfo, new FileInfo(String.IsNullOrEmpty(profileProperties.FullFileName)
+				? AppDomain.CurrentDomain.SetupInformation.ConfigurationFile : profileProperties.FullFileName));
 
 			profileInfo.AttachData(data);
 		}
