@@ -79,8 +79,8 @@ namespace GARVANEX.EventNotifications.NotificationsProfileValidation
         /// <returns>Код возврата: <c>false</c> - если была найдена повторяющаяся группа получателей, <c>true</c> - иначе.</returns>
 		internal static bool EmergencyIerarchyIsCorrect(RecipientReferenceElement recipientRef, List<string> previousRecipients, out string repeatedGroup)
 		{
-			// Recursive walk over the forwarding tree; the shared list makes the check detect any
-			// repeated group along the walk, not only on a single path.
+			// Recursive walk over the forwarding tree; the list holds only the groups on the current
+			// path, so a group is reported only when it repeats along a single path.
 			ArgumentsChecker.ThrowIfIsNull(recipientRef, "recipientRef");
 			ArgumentsChecker.ThrowIfIsNull(previousRecipients, "previousRecipients");
 
@@ -102,6 +102,7 @@ namespace GARVANEX.EventNotifications.NotificationsProfileValidation
 			if (recipientRef.EmergencyRules == null ||
 				recipientRef.EmergencyRules.Count == 0)
 			{
+				previousRecipients.RemoveAt(previousRecipients.Count - 1);
 				return true;
 			}
 
@@ -121,6 +122,7 @@ namespace GARVANEX.EventNotifications.NotificationsProfileValidation
 				}
 			}
 
+			previousRecipients.RemoveAt(previousRecipients.Count - 1);
 			return true;
 		}
 
