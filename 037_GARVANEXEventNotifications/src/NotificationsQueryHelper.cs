@@ -24,9 +24,8 @@ namespace GARVANEX.EventNotifications
         {
             ValidatePeriod(periodStart, periodEnd);            
             
-            // The exceptedUserProcessingStatus argument is not passed on; the query is always
-            // built for NotProcessed.
-            return new Query(NotificationUserProcessingStatus.NotProcessed, periodStart, periodEnd);
+            // The query is built for the requested exceptedUserProcessingStatus.
+            return new Query(exceptedUserProcessingStatus, periodStart, periodEnd);
         }
 
         private static void ValidatePeriod(DateTime periodStart, DateTime periodEnd)
