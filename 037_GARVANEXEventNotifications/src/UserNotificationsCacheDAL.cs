@@ -82,6 +82,7 @@ namespace GARVANEX.EventNotifications
                 transaction = SqlCeConnection.BeginTransaction();
                 using (SqlCeCommand insert_cmd = SqlCeConnection.CreateCommand())
                 {
+                    insert_cmd.Transaction = transaction;
                     insert_cmd.CommandText = "INSERT INTO Notifications (id, message, message_format, creation_datetime, user_processing_status, sender_name, sender_friendly_name, must_be_updated, type_name, type_friendly_name) VALUES (@id, @message, @message_format, @creation_datetime, @user_processing_status, @sender_name, @sender_friendly_name, @must_be_updated, @type_name, @type_friendly_name)";
                     insert_cmd.Parameters.Add(new SqlCeParameter("id", notification.Id));
                     insert_cmd.Parameters.Add(new SqlCeParameter("message", notification.Message));
@@ -117,9 +118,12 @@ namespace GARVANEX.EventNotifications
 
             catch (Exception ex)
             {
-                // transaction stays null if Open or BeginTransaction throws, so Rollback is called
-                // on null in that case.
-                transaction.Rollback();
+                // transaction stays null if Open or BeginTransaction throws, so Rollback is skipped
+                // in that case.
+                if (transaction != null)
+                {
+                    transaction.Rollback();
+                }
                 string message = string.Format(CultureInfo.CurrentCulture, Messages.ErrorWhileAddingNotifications, ex);
                 // Every failure is rethrown as NotificationsCacheExeption with the original
                 // exception formatted into the message.

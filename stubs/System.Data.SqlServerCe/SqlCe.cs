@@ -67,7 +67,7 @@ namespace System.Data.SqlServerCe
 		}
 	}
 
-	// SQLite transactions belong to the connection, so commands run inside it without being given the transaction.
+	// SQLite transactions belong to the connection, so commands run inside it whether or not they are given the transaction.
 	public sealed class SqlCeTransaction
 	{
 		readonly SqliteTransaction inner;
@@ -99,6 +99,8 @@ namespace System.Data.SqlServerCe
 		}
 
 		public string CommandText { get; set; }
+
+		public SqlCeTransaction Transaction { get; set; }
 
 		public SqlCeParameterCollection Parameters
 		{
