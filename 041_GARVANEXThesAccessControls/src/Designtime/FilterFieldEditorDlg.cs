@@ -120,11 +120,13 @@ namespace GARVANEX.ThesAccess.Controls.Designtime
 
         protected override DlgItem ConvertOuterToInner(IFilter outer)
         {
+            // An empty In list may have no type name yet (the properties are read later); the row keeps "".
+            string typeName = GetFilterValueTypeName(outer);
             return new DlgItem(
                 outer.PropertyName,
                 outer.Condition,
                 ConvertFilterValueToString(outer),
-                Utils.ConvertTypeNameToANSI(GetFilterValueTypeName(outer)));
+                typeName.Length > 0 ? Utils.ConvertTypeNameToANSI(typeName) : "");
         }
 
         protected override DlgItem NewRow()
@@ -216,7 +218,7 @@ namespace GARVANEX.ThesAccess.Controls.Designtime
                 }
                 else
                 {
-                    foreach (var property in _classifierProperties)
+                    foreach (var property in _classifierProperties ?? new ClassifierPropertyDesc[0])
                     {
                         if (String.Compare(property.PropertyName, filter.PropertyName, true) == 0)
                         {
