@@ -53,6 +53,9 @@ namespace GARVANEX.ThesAccess.Controls
             this.WindowSize = other.WindowSize;
             this.AcceptButtonText = other.AcceptButtonText;
             this.CancelButtonText = other.CancelButtonText;
+            this.MultiRowSelect = other.MultiRowSelect;
+            this.StartPosition = other.StartPosition;
+            this.Location = other.Location;
         }
         #endregion
 
