@@ -303,6 +303,10 @@ namespace GARVANEX.ThesAccess.Controls
         {
             // The enabled state is saved here and put back on completion, whether the load
             // succeeds or fails.
+            if (backgroundWorkerPopulate.IsBusy)
+            {
+                return;
+            }
             _oldEnableState = Enabled;
             Enabled = false;
 
@@ -315,6 +319,7 @@ namespace GARVANEX.ThesAccess.Controls
             _loading = true;
             StartAnimateImage();
 
+            base.DisplayMember = _thesAccessProperties.DisplayMember;
             backgroundWorkerPopulate.RunWorkerAsync();
             
         }
@@ -323,9 +328,7 @@ namespace GARVANEX.ThesAccess.Controls
         #region backgroundWorkerPopulate_DoWork
         private void backgroundWorkerPopulate_DoWork(object sender, DoWorkEventArgs e)
         {
-            // Runs on the worker thread, so LookUp and the DisplayMember assignment happen off the
-            // UI thread.
-            base.DisplayMember = _thesAccessProperties.DisplayMember;
+            // Runs on the worker thread, so LookUp happens off the UI thread.
             this._data = this._thesAccessProperties.LookUp();
             e.Result = new DataSource(_data);
         }
