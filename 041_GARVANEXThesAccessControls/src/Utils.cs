@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Collections;
+using System.Globalization;
 using CommonComponents.ThesAccess;
 using GARVANEX.ThesAccess.Config.Service;
 
@@ -346,9 +347,9 @@ namespace GARVANEX.ThesAccess.Controls {
 
         public static float ConvetStringToFloat(string strValue) {
             try {
-                // The decimal comma is tried first, and the point is tried on failure. This lets
+                // A decimal comma becomes a point and the invariant culture is tried first. This lets
                 // "1.5" and "1,5" both parse whatever the culture.
-                return Convert.ToSingle(strValue.Replace(".", ","));
+                return Convert.ToSingle(strValue.Replace(",", "."), CultureInfo.InvariantCulture);
             }
             catch (Exception) {
                 return Convert.ToSingle(strValue.Replace(",", "."));
@@ -357,9 +358,9 @@ namespace GARVANEX.ThesAccess.Controls {
 
         public static double ConvetStringToDouble(string strValue) {
             try {
-                // Same fallback as for floats. In a culture where the point separates decimals,
-                // "1,5" can parse with the comma as a group separator instead of failing.
-                return Convert.ToDouble(strValue.Replace(".", ","));
+                // Same fallback as for floats. The comma is read as a decimal separator, not as a
+                // group separator.
+                return Convert.ToDouble(strValue.Replace(",", "."), CultureInfo.InvariantCulture);
             }
             catch (Exception) {
                 return Convert.ToDouble(strValue.Replace(",", "."));
