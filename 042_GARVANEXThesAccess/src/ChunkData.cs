@@ -318,8 +318,9 @@ namespace GARVANEX.ThesAccess
             {
                 return query;
             }
-            // Each direction calls OrderBy again rather than ThenBy, so a later sort key replaces
-            // the earlier one instead of breaking ties.
+            // The first sort key uses OrderBy and each later key uses ThenBy, so later keys break
+            // ties of the earlier ones.
+            IOrderedQueryable<IDataItem> ordered = null;
             foreach (ISortOrder sort in _sorts)
             {
                 // Sorts with no property name are skipped rather than rejected.
@@ -338,14 +339,22 @@ namespace GARVANEX.ThesAccess
                         {
                             // The value type is looked up per record from that record's own
                             // property list.
-                            query = query.OrderBy(p => Utils.GetDataItemValue(p, sort.PropertyName,
+                            ordered = ordered == null
+                                ? query.OrderBy(p => Utils.GetDataItemValue(p, sort.PropertyName,
+                                    p.PropertyLists[sort.PropertyName].ValueType))
+                                : ordered.ThenBy(p => Utils.GetDataItemValue(p, sort.PropertyName,
                                     p.PropertyLists[sort.PropertyName].ValueType));
+                            query = ordered;
                             break;
                         }
                     case SortOrderDirection.Descending:
                         {
-                            query = query.OrderByDescending(p => Utils.GetDataItemValue(p, sort.PropertyName,
+                            ordered = ordered == null
+                                ? query.OrderByDescending(p => Utils.GetDataItemValue(p, sort.PropertyName,
+                                    p.PropertyLists[sort.PropertyName].ValueType))
+                                : ordered.ThenByDescending(p => Utils.GetDataItemValue(p, sort.PropertyName,
                                     p.PropertyLists[sort.PropertyName].ValueType));
+                            query = ordered;
                             break;
                         }
                     default:
