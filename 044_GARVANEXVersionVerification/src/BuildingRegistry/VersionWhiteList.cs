@@ -22,6 +22,14 @@ namespace GARVANEX.VersionVerification.BuildingRegistry
             // passes and gives an empty Versions collection.
             ArgumentsChecker.ThrowIfStringIsNullOrEmpty(whiteList, "whiteList");
             Versions = Parse(whiteList);
+            var allowedVersions = new List<Version>();
+            foreach (var versionStr in Versions)
+            {
+                Version version;
+                if (Version.TryParse(versionStr, out version))
+                    allowedVersions.Add(version);
+            }
+            AllowedVersions = allowedVersions.AsReadOnly();
         }
         #endregion //Constructors
 
