@@ -38,7 +38,7 @@ namespace GARVANEX.VersionVerification.VersionValidation
       {
         // The Regex constructor throws ArgumentException for an invalid pattern, and the catch
         // below turns it into a configuration error.
-        Regex versionConformityRegex = new Regex(controllerInitializer);
+        Regex versionConformityRegex = new Regex(@"\A(?:" + controllerInitializer + @")\z");
 
         string debuggedVersionString = versionToValidate.ToString();
 
