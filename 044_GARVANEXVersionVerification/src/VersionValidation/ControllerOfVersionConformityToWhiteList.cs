@@ -52,13 +52,14 @@ namespace GARVANEX.VersionVerification.VersionValidation
             }
             catch(VersionControllerConfigurationException exception)
             {
-                // The rethrown exception carries only the inner exception's message, and the
-                // caught exception itself is not kept.
+                // The rethrown exception carries only the inner exception's message (or the caught
+                // exception's own message when it has no inner one), and the caught exception
+                // itself is not kept.
                 throw new VersionControllerConfigurationException(
                     String.Format(
                         System.Globalization.CultureInfo.CurrentCulture, 
-                        Messages.VersionControllerConfigurationExceptionControllerValidationFailed, 
-                        exception.InnerException.Message));
+                        Messages.VersionControllerConfigurationExceptionControllerValidationFailed, validatorInitializationDataAsString,
+                        exception.InnerException != null ? exception.InnerException.Message : exception.Message));
             }
             return false;
         }
