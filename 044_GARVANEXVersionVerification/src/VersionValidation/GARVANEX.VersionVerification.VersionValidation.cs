@@ -52,7 +52,7 @@ namespace GARVANEX.VersionVerification.VersionValidation
             {
                 throw new VersionControllerConfigurationException(
                     string.Format(CultureInfo.CurrentCulture, 
-                        Messages.VersionControllerConfigurationExceptionControllerValidationFailed, exception.Message));
+                        Messages.VersionControllerConfigurationExceptionControllerValidationFailed, wildcardMask, exception.Message));
             }
 
             // Example: "1.[1,2].*.1" becomes "1.(1|2)..*.1". The dots are left unescaped, so each
