@@ -72,9 +72,9 @@ namespace GARVANEX.VersionVerification.VersionValidation
 
             string versionWildcardRegExpression = ConvertWildcardToReqularExpression(wildcardExpression);
             
-            var regEx = new Regex(versionWildcardRegExpression);
-            // The match must equal the whole text. Only the first match is compared, so a partial
-            // match counts as a failure.
+            var regEx = new Regex(@"\A(?:" + versionWildcardRegExpression + @")\z");
+            // The pattern is anchored and the match must equal the whole text, so a partial match
+            // counts as a failure, and of two alternatives the one that spans the text is taken.
             return (regEx.Match(text).Value.Equals(text, StringComparison.Ordinal));
         }
 
