@@ -384,9 +384,14 @@ namespace CommonComponents.Navigator
             // show it unchanged.
             if (frmSearch == null)
             {
-                // conditionList is indexed by the column's position, so it must line up with the
-                // columns of band 0.
-                frmSearch = new frmSearchInfo(currentColumn, conditionList[currentColumn.Index].Caption);
+                // The caption is taken from the conditionList entry whose name matches the column key.
+                string caption = currentColumn.Header.Caption;
+                foreach (DisplaySettings ds in conditionList)
+                {
+                    if (ds.Name == currentColumn.Key)
+                        caption = ds.Caption;
+                }
+                frmSearch = new frmSearchInfo(currentColumn, caption);
             }
             frmSearch.Show(this);
         }

@@ -79,8 +79,10 @@ namespace CommonComponents.Navigator
 
         private void excelExporter_HeaderCellExporting(object sender, HeaderCellExportingEventArgs e)
         {
-            // Headers are taken from the settings captions, not from the grid's own captions.
-            e.GridHeader.Caption = columnSettings[e.GridHeader.Column.Index].Caption;
+            // Headers are taken from the captions of the settings whose name matches the column key.
+            DisplaySettings settings = columnSettings.Find(s => s.Name == e.GridHeader.Column.Key);
+            if (settings != null)
+                e.GridHeader.Caption = settings.Caption;
         }
 
         /// <summary>
