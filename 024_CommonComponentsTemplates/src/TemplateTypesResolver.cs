@@ -739,6 +739,10 @@ namespace CommonComponents.Templates
 					{
 						validationTransaction.AddErrorMessage( e, "Ошибка приведения типа значения параметра с именем: [{0}].", p.name );
 					}
+					catch ( OverflowException e )
+					{
+						validationTransaction.AddErrorMessage( e, "Ошибка формата значения параметра с именем: [{0}].", p.name );
+					}
 
 					// Parameters given by value never run their Call list.
 					return;
