@@ -169,6 +169,7 @@ namespace CommonComponents.Templates
 
 			// Values set on the reference override those taken from the URI; a null attribute
 			// keeps the URI value.
+			if (!Uri.IsWellFormedUriString(reference.reference, UriKind.Absolute)) return false;
 			if (!Parse(new Uri(reference.reference))) return false;
 
 			var containerRef = reference as TemplateContainerRefType;
@@ -204,6 +205,7 @@ namespace CommonComponents.Templates
 				.Replace("[current-host]", baseTemplateAddress.Host)
 				.Replace("[current-schema]", baseTemplateAddress.Scheme);
 
+			if (!Uri.IsWellFormedUriString(normalizedAddress, UriKind.Absolute)) return false;
 			if (!Parse(new Uri(normalizedAddress))) return false;
 
 			var containerRef = reference as TemplateContainerRefType;
