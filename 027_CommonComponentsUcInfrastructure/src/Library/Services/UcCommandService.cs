@@ -194,8 +194,7 @@ namespace CommonComponents.Uc.Infrastructure.Library.Services
 
             ManagedObjectCollection<CommandNodeEventPublisherBase> compubList;
 
-            // The lookup uses the service's own work item, not the one passed in.
-            if (this.workItem.TryGetManagedObjectCollection<CommandNodeEventPublisherBase>(localSet.FullCommandName(commandName), out compubList))
+            if (workItem.TryGetManagedObjectCollection<CommandNodeEventPublisherBase>(localSet.FullCommandName(commandName), out compubList))
                 foreach (KeyValuePair<string, CommandNodeEventPublisherBase> pair in compubList)
                     publishers.Add(pair.Value);
 
