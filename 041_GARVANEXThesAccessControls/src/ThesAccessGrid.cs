@@ -380,6 +380,10 @@ namespace GARVANEX.ThesAccess.Controls
 		[SuppressMessage("Microsoft.Reliability", "CA2000:DisposeObjectsBeforeLosingScope", Justification = "Экземпляр класса BackgroundWorker уничтожается в методе Dispose.")]
 		public void Populate()
 		{
+			// A Populate while the previous one is still loading is ignored.
+			if (populateBackgroundWorker.IsBusy)
+				return;
+
 			_oldEnableState = this.Enabled;
 
 			this.Enabled = false;
@@ -387,9 +391,6 @@ namespace GARVANEX.ThesAccess.Controls
 			_loading = true;
 			StartAnimateImage();
 
-			// Runs only on an idle worker: BackgroundWorker.RunWorkerAsync throws
-			// InvalidOperationException if a previous Populate is still loading, so callers must
-			// wait for AfterPopulate before repopulating.
 			populateBackgroundWorker.RunWorkerAsync();
 		}
 
