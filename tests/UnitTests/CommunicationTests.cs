@@ -34,7 +34,7 @@ namespace UnitTests
 
 		public void Fail() { throw new InvalidOperationException("echo failed"); }
 
-		public void Refuse(string reason) { throw new CommunicationFaultException<EchoFault>(new EchoFault { Reason = reason }); }
+		public void Refuse(string reason) { throw new CommunicationFaultException<EchoFault>(new EchoFault { Reason = reason }, "refused: " + reason); }
 	}
 
 	/// <summary>The coordinator host and a client host, each in its domain, talking over remoting on 127.0.0.1.</summary>
@@ -139,6 +139,20 @@ namespace UnitTests
 		{
 			client.DoCallBack(RefuseThroughRemoteContext);
 			Assert.Equal("no", client.GetData("result"));
+		}
+
+		static void RefuseUncaught()
+		{
+			using (var agent = new CommunicationAgent<IEchoService>("Remote"))
+				agent.Proxy.Refuse("no");
+		}
+
+		/// <summary>The fault keeps the service's message, and its detail when it leaves the client's domain, serialized.</summary>
+		[Fact]
+		public void DeclaredFaultKeepsItsMessageAndDetailOutsideTheClientsDomain()
+		{
+			var fault = Assert.Throws<CommunicationFaultException<EchoFault>>(() => client.DoCallBack(RefuseUncaught));
+			Assert.Equal("refused: no|no", fault.Message + "|" + fault.Detail.Reason);
 		}
 
 		static void AskCoordinatorThroughLocalContext()

@@ -97,6 +97,22 @@ namespace UnitTests
 			AppDomain.CurrentDomain.SetData("result", string.Join("; ", Array.ConvertAll(table.Select(), row => string.Join("|", row.ItemArray))));
 		}
 
+		static void SelectTwoOrdersOfOneObjectInABatch()
+		{
+			Func<string, BaseDalCommand> byNumber = number =>
+			{
+				var sql = new SqlCommand("SELECT Id, Customer FROM [dbo].[Orders] WHERE Number = @number");
+				sql.Parameters.Add("@number", SqlDbType.NVarChar, 20).Value = number;
+				return new DalSqlCommandWrapper("Demo", "dbo", "Orders", sql);
+			};
+			DataSet set;
+			Host.Services.Resolve<IDalEngineDataSetService>().Execute(new List<BaseDalCommand> { byNumber("A-001"), byNumber("A-002") }, out set);
+			var tables = new List<string>();
+			foreach (DataTable table in set.Tables)
+				tables.Add(string.Join("|", table.Rows[0].ItemArray));
+			AppDomain.CurrentDomain.SetData("result", string.Join("; ", tables));
+		}
+
 		static void SelectFromMissingTable()
 		{
 			try
@@ -126,6 +142,12 @@ namespace UnitTests
 		public void ParameterisedTextCommandReturnsTheRowItSelects()
 		{
 			Assert.Equal("2|Contoso", Call(SelectOrderByNumber));
+		}
+
+		[Fact]
+		public void BatchReturnsATableForEachCommandAlsoOfTheSameObject()
+		{
+			Assert.Equal("1|Northwind; 2|Contoso", Call(SelectTwoOrdersOfOneObjectInABatch));
 		}
 
 		[Fact]

@@ -10,6 +10,7 @@ using CommonComponents.GenericHost;
 using CommonComponents.GenericHost.Strategies;
 using GARVANEX.Common.Communication;
 using GARVANEX.EventNotifications;
+using GARVANEX.EventNotifications.NotificationsProfileValidation;
 using Xunit;
 
 namespace UnitTests
@@ -121,6 +122,22 @@ namespace UnitTests
 		public void CacheCleanupRemovesProcessedNotificationsOnceTheServerHasTheirStatus()
 		{
 			Assert.Equal("True unread", RunMonitor(Clean));
+		}
+
+		/// <summary>The server's profile, with two forwarding rules of Admins that both fall back on the group Ops.</summary>
+		[Fact]
+		public void ProfileInWhichTwoForwardingRulesShareABackupGroupIsValid()
+		{
+			XDocument profile = XDocument.Load(Path.Combine(dir, "Data", "NotificationProfile.config"));
+			Func<string, XElement> rule = criterion => new XElement("emergencyRule", new XAttribute("criterion", criterion),
+				new XElement("recipient", new XAttribute("refRecipientName", "Ops"), new XAttribute("expirationTimeout", "1.00:00:00")));
+			profile.Descendants("recipient").Single().Add(new XElement("emergencyRules", rule("Any"), rule("Nobody")));
+			profile.Descendants("recipientsDefinition").Single().Add(new XElement("recipientDefinition", new XAttribute("name", "Ops"),
+				new XAttribute("friendlyName", "Дежурные"), new XAttribute("type", "sidGroup"), new XAttribute("role", "r:GARVANEX.NotificationsRecipients")));
+			string file = Path.Combine(Path.GetTempPath(), "NotificationProfile.config");
+			profile.Save(file);
+			string message;
+			Assert.True(NotificationProfileValidator.IsValid(file, out message), message);
 		}
 	}
 }

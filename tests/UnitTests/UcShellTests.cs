@@ -194,6 +194,18 @@ namespace UnitTests
 		}
 
 		[Fact]
+		public void PublishersUnregisteredFromAChildWorkItemNoLongerFire()
+		{
+			WorkItem child = Root.WorkItems.AddNew<WorkItem>();
+			SaveHandler handler = child.Items.AddNew<SaveHandler>();
+			IUcCommandService commands = Root.Services.Get<IUcCommandService>(true);
+			var publishers = new List<CommandNodeEventPublisherBase>(commands.RegisterPublishers(child, "UnitTests.Save", CommandNodeHandlerPublisherType.Publisher));
+			commands.UnregisterPublishers(child, "UnitTests.Save", publishers);
+			commands.ExecuteCommand(child, this, "UnitTests.Save", "onclick", new DataContext());
+			Assert.Empty(handler.Senders);
+		}
+
+		[Fact]
 		public void OptionsServiceSavesAnOptionSetAndReadsItBack()
 		{
 			var options = Root.Services.Get<IUcOptionsPrivateService>(true);

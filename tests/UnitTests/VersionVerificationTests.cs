@@ -6,6 +6,8 @@ using CommonComponents.GenericHost;
 using CommonComponents.Hosting;
 using GARVANEX.Common.Hosting;
 using GARVANEX.VersionVerification.BuildingRegistry;
+using GARVANEX.VersionVerification.Exceptions;
+using GARVANEX.VersionVerification.VersionValidation;
 using Xunit;
 
 namespace UnitTests
@@ -102,6 +104,13 @@ namespace UnitTests
 			messages.Clear();
 			Assert.False(Validate("", messages));
 			Assert.Contains(messages, m => m.MessageKind == ValidationMessageKind.Error && m.Text.StartsWith("Subsystem component requirements are missing"));
+		}
+
+		[Fact]
+		public void RequirementsMatchTheWholeVersionAndAMalformedListEntryIsAConfigurationError()
+		{
+			Assert.True(new ControllerOfVersionConformityToWildcardExpression().IsVersionValid(new Version(1, 0, 0, 12), "1.0.0.[1,12]"));
+			Assert.Throws<VersionControllerConfigurationException>(() => new ControllerOfVersionConformityToWhiteList().IsVersionValid(new Version(1, 0, 0, 0), "1.0.0"));
 		}
 	}
 }
