@@ -1,6 +1,6 @@
 namespace CommonComponents.Navigator.Properties
 {
-    // Imported by ClientNavigatorControl.4.cs; the module's resources are Properties/Resources.resx; a namespace is visible only through a type that it holds.
+    // Imported by ClientNavigatorControl.Commands.cs; the module's resources are Properties/Resources.resx; a namespace is visible only through a type that it holds.
     internal static class NamespaceDoc
     {
     }
@@ -24,7 +24,7 @@ namespace CommonComponents.Navigator.CommunicationContract
 
 namespace CommonComponents.Navigator.Services
 {
-    // Imported by ClientNavigatorControl.4.cs; a namespace is visible only through a type that it holds.
+    // Imported by ClientNavigatorControl.Commands.cs; a namespace is visible only through a type that it holds.
     internal static class NamespaceDoc
     {
     }
@@ -32,7 +32,7 @@ namespace CommonComponents.Navigator.Services
 
 namespace CommonComponents.Communication.Contract
 {
-    // Imported by ClientNavigatorControl.7.cs, DisplaySettings, SecondaryNavigatorInfo; a namespace is visible only through a type that it holds.
+    // Imported by ClientNavigatorControl.SettingsGrid.cs, DisplaySettings, SecondaryNavigatorInfo; a namespace is visible only through a type that it holds.
     internal static class NamespaceDoc
     {
     }
@@ -40,7 +40,7 @@ namespace CommonComponents.Communication.Contract
 
 namespace CommonComponents.Communication.Infrastructure
 {
-    // Imported by ClientNavigatorControl.5.cs; a namespace is visible only through a type that it holds.
+    // Imported by ClientNavigatorControl.ResultsGrid.cs; a namespace is visible only through a type that it holds.
     internal static class NamespaceDoc
     {
     }
@@ -48,7 +48,7 @@ namespace CommonComponents.Communication.Infrastructure
 
 namespace CommonComponents.Uc.Cab.Components
 {
-    // Imported by ClientNavigatorControl.6.cs; a namespace is visible only through a type that it holds.
+    // Imported by ClientNavigatorControl.Conditions.cs; a namespace is visible only through a type that it holds.
     internal static class NamespaceDoc
     {
     }
@@ -56,7 +56,7 @@ namespace CommonComponents.Uc.Cab.Components
 
 namespace CommonComponents.Uc.Cab.Infrastructure
 {
-    // Imported by ClientNavigatorControl.6.cs; a namespace is visible only through a type that it holds.
+    // Imported by ClientNavigatorControl.Conditions.cs; a namespace is visible only through a type that it holds.
     internal static class NamespaceDoc
     {
     }
@@ -64,7 +64,7 @@ namespace CommonComponents.Uc.Cab.Infrastructure
 
 namespace CommonComponents.Uc.Cab.Event
 {
-    // Imported by ClientNavigatorControl.6.cs; a namespace is visible only through a type that it holds.
+    // Imported by ClientNavigatorControl.Conditions.cs; a namespace is visible only through a type that it holds.
     internal static class NamespaceDoc
     {
     }
@@ -72,7 +72,7 @@ namespace CommonComponents.Uc.Cab.Event
 
 namespace CommonComponents.Templates.Commands
 {
-    // Imported by ClientNavigatorControl.6.cs; a namespace is visible only through a type that it holds.
+    // Imported by ClientNavigatorControl.Conditions.cs; a namespace is visible only through a type that it holds.
     internal static class NamespaceDoc
     {
     }
