@@ -1,6 +1,6 @@
-// Stand-in for the server side of the WCF transport (004 has only its contract): the service that takes each
+// Stand-in for the server side of the WCF transport (CommonComponents.Communication.Transport.Wcf has only its contract): the service that takes each
 // WcfTransportMessage and hands the transport message to the host's ITransportSink, as the remoting transport
-// service of 002 does.
+// service of CommonComponents.Communication does.
 namespace CommonComponents.Communication.Transport.WcfServer
 {
 	#region using

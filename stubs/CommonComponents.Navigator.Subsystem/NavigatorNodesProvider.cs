@@ -1,6 +1,6 @@
 // Stand-in for the task tree of the subsystem that hosts the navigator: a root node with one task, which opens
 // NavigatorForm, a top-level window, for the navigator template's address as ClientNavigatorControl opens a secondary
-// navigator. Its nodes are the subsystem-provider SDK's (as 033's), each with its favourite from the subsystem's
+// navigator. Its nodes are the subsystem-provider SDK's (as GARVANEX.Configuration.Admin's), each with its favourite from the subsystem's
 // FavoriteStorage, found again at every start by the node's id: the MD5 of its name.
 using System;
 using System.Security.Cryptography;

@@ -1,7 +1,7 @@
 // Stand-in for the subsystem that hosts the navigator in the unified client (listed in the shell's
 // subsystemProviders section): its provider factory and instance provider. The entry's extra attributes give the
 // navigator template's address ("address"), the task node's caption ("node") and the communication context of the
-// navigator server ("context"). The task's favourites are kept as 033's subsystems keep theirs: the subsystem-provider
+// navigator server ("context"). The task's favourites are kept as GARVANEX.Configuration.Admin's subsystems keep theirs: the subsystem-provider
 // SDK's FavoriteStorage (named after the subsystem) behind its FavoriteTreeProvider.
 using System;
 using System.Reflection;

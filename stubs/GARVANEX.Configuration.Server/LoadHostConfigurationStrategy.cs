@@ -1,4 +1,4 @@
-// Stand-in for the configuration server's LoadHostConfigurationStrategy, which 032 loads by name for the
+// Stand-in for the configuration server's LoadHostConfigurationStrategy, which GARVANEX.Common.Hosting loads by name for the
 // server host types: the server host takes its role profile (the role of its HostParametersSection) and the
 // profiles of its child hosts straight from ProfilesFolder.
 using System;

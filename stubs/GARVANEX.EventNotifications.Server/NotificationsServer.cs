@@ -1,7 +1,7 @@
 // Stand-in for the notifications server (not in this repository): INotificationsRegistrar and INotificationsProvider,
 // published through the Communication layer by the host that loads this assembly's types. Its files are in Data/ beside
 // the host: the notification profile NotificationProfile.config (section notificationsServerMetadata, loaded and
-// checked with 037's MetadataLoader and NotificationProfileValidator), the recipient groups RecipientGroups.xml, the store
+// checked with GARVANEX.EventNotifications's MetadataLoader and NotificationProfileValidator), the recipient groups RecipientGroups.xml, the store
 // Notifications.dat (one record per notification and recipient) and Notifications.seed.xml, registered when no store
 // exists yet. The Communication layer carries no caller, so the caller is the account running the server (one user on
 // 127.0.0.1).

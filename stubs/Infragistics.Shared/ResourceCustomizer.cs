@@ -1,5 +1,5 @@
 // Stand-in for Infragistics.Shared.ResourceCustomizer: the table of replaced resource strings that
-// each control assembly exposes through a static Customizer property (read by 026 Module.LocalizeAssembly).
+// each control assembly exposes through a static Customizer property (read by CommonComponents.Uc.Infrastructure.Layout Module.LocalizeAssembly).
 using System.Collections.Generic;
 
 namespace Infragistics.Shared

@@ -1,5 +1,5 @@
 // Stand-in for Infragistics.Win.UltraWinGrid.Resources: the grid assembly's resource customizer,
-// read through its static Customizer property (directly and by 026 Module.LocalizeAssembly).
+// read through its static Customizer property (directly and by CommonComponents.Uc.Infrastructure.Layout Module.LocalizeAssembly).
 using Infragistics.Shared;
 
 namespace Infragistics.Win.UltraWinGrid

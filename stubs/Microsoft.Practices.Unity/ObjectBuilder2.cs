@@ -1,5 +1,5 @@
 // Stand-in for Microsoft.Practices.ObjectBuilder2 (Unity 1.2): the build keys, policies, strategies and the
-// builder that runs a strategy chain, with only the members that 013 and this stand-in's container call.
+// builder that runs a strategy chain, with only the members that CommonComponents.GenericHost and this stand-in's container call.
 using System;
 using System.Collections.Generic;
 

@@ -1,5 +1,5 @@
 // Stand-in for Microsoft.Practices.Unity 1.2 (the Unity container) and its Microsoft.Practices.Unity.ObjectBuilder
-// stages, with only the members that 013 calls: constructor injection, container-controlled singletons, type
+// stages, with only the members that CommonComponents.GenericHost calls: constructor injection, container-controlled singletons, type
 // mappings, child containers and extensions, all run through the ObjectBuilder2 stand-in's strategy chain.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for SQL Server Compact (System.Data.SqlServerCe): the members the notification cache (037) calls, handing
+// Stand-in for SQL Server Compact (System.Data.SqlServerCe): the members the notification cache (GARVANEX.EventNotifications) calls, handing
 // the work on to SQLite through Mono.Data.Sqlite. A database file (.sdf) is a SQLite file; SQL CE's
 // INFORMATION_SCHEMA.TABLES is given as an attached in-memory table filled with the file's table names at each Open.
 using System;

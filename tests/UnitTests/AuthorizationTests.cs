@@ -10,7 +10,7 @@ using Xunit;
 namespace UnitTests
 {
 	/// <summary>
-	/// The shell's child host UcShell, as the client host loads it, asks its IAuthorizationService (028) about the user's
+	/// The shell's child host UcShell, as the client host loads it, asks its IAuthorizationService (GARVANEX.Authorization.Client) about the user's
 	/// permissions; the console host's child host AuthorizationService (the stand-in, 127.0.0.1:42220) answers.
 	/// </summary>
 	public partial class ConfigurationServerTests

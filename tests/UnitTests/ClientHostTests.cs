@@ -73,7 +73,7 @@ namespace UnitTests
 			}
 		}
 
-		/// <summary>Runs in the child host's domain, through the 035 services its profile registers.</summary>
+		/// <summary>Runs in the child host's domain, through the GARVANEX.Configuration.Local services its profile registers.</summary>
 		static void ReadProfiles()
 		{
 			var services = Host.Services.Get<IConfigurationService>().GetProfile("UcShell.config").GetSection<ServicesConfigurationSection>();

@@ -18,7 +18,7 @@ using Xunit;
 namespace UnitTests
 {
 	/// <summary>
-	/// 033 against the admin server of the configuration console host, over the host's Profiles folder; each test
+	/// GARVANEX.Configuration.Admin against the admin server of the configuration console host, over the host's Profiles folder; each test
 	/// starts with no changesets.
 	/// </summary>
 	public partial class ConfigurationServerTests
@@ -162,7 +162,7 @@ namespace UnitTests
 	}
 
 	/// <summary>
-	/// 033's task tree under the operations that the authorization service grants.
+	/// GARVANEX.Configuration.Admin's task tree under the operations that the authorization service grants.
 	/// </summary>
 	public class ConfigurationAdminTreeTests
 	{

@@ -16,7 +16,7 @@ using Xunit;
 namespace UnitTests
 {
 	/// <summary>
-	/// The notification monitor (037) in the shell's child host UcShell, as the client host loads it, polls the
+	/// The notification monitor (GARVANEX.EventNotifications) in the shell's child host UcShell, as the client host loads it, polls the
 	/// notifications host's child host NotificationsService (the stand-in, 127.0.0.1:42230, started here from its own
 	/// profile) every 5 s here; the user's cache is kept
 	/// under the XDG_DATA_HOME these tests set.

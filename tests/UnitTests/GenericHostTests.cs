@@ -20,7 +20,7 @@ namespace UnitTests
 		public void Add(string entry) { entries += entry + ";"; }
 	}
 
-	/// <summary>Implements only IServerModuleLauncher, as 032's and 037's modules do; the journal comes by constructor injection.</summary>
+	/// <summary>Implements only IServerModuleLauncher, as GARVANEX.Common.Hosting's and GARVANEX.EventNotifications's modules do; the journal comes by constructor injection.</summary>
 	public class JournalModule : IServerModuleLauncher
 	{
 		readonly IHostJournal journal;
@@ -35,7 +35,7 @@ namespace UnitTests
 	{
 		static readonly string TestsConfig = typeof(GenericHostTests).Assembly.Location + ".config";
 
-		/// <summary>The engine chains of a server host (as 032 sets them), in a new domain that reads the given config file.</summary>
+		/// <summary>The engine chains of a server host (as GARVANEX.Common.Hosting sets them), in a new domain that reads the given config file.</summary>
 		static HostEngineSetup Setup(string configFile)
 		{
 			var setup = new HostEngineSetup();

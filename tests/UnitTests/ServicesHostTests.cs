@@ -30,7 +30,7 @@ namespace UnitTests
 		public bool TryGetSection<TSection>(Predicate<TSection> predicate, out TSection section) where TSection : ConfigurationSection { return (section = GetSection(predicate)) != null; }
 	}
 
-	/// <summary>A server host with 040's logging strategy and the services and providers of ServicesHost/ServicesHost.config.</summary>
+	/// <summary>A server host with GARVANEX.Instrumentation.Service's logging strategy and the services and providers of ServicesHost/ServicesHost.config.</summary>
 	public sealed class ServicesHostFixture : IDisposable
 	{
 		public readonly HostEngineSetup Setup = new HostEngineSetup();

@@ -1,7 +1,0 @@
-namespace GARVANEX.Configuration.Server.Contract.Metadata
-{
-	// 035 imports this namespace; a namespace is visible only through a type that it holds.
-	internal static class NamespaceDoc
-	{
-	}
-}

@@ -1,7 +1,0 @@
-namespace GARVANEX.Configuration.Sections.ClientSide
-{
-	// 035 imports this namespace; a namespace reaches other assemblies only through a type that it holds.
-	internal static class NamespaceDoc
-	{
-	}
-}
