@@ -299,6 +299,16 @@ namespace CommonComponents.Navigator
         }
 
         /// <summary>
+        /// The caption of the conditionList entry whose name matches the column key; the column's own caption when none
+        /// does. conditionList need not follow the band's column order.
+        /// </summary>
+        private string GetColumnCaption(UltraGridColumn column)
+        {
+            DisplaySettings settings = conditionList.Find(ds => ds.Name == column.Key);
+            return settings != null ? settings.Caption : column.Header.Caption;
+        }
+
+        /// <summary>
         /// Получение значения ячейки
         /// </summary>
         public Object GetActiveValue(String key)
@@ -384,14 +394,7 @@ namespace CommonComponents.Navigator
             // show it unchanged.
             if (frmSearch == null)
             {
-                // The caption is taken from the conditionList entry whose name matches the column key.
-                string caption = currentColumn.Header.Caption;
-                foreach (DisplaySettings ds in conditionList)
-                {
-                    if (ds.Name == currentColumn.Key)
-                        caption = ds.Caption;
-                }
-                frmSearch = new frmSearchInfo(currentColumn, caption);
+                frmSearch = new frmSearchInfo(currentColumn, GetColumnCaption(currentColumn));
             }
             frmSearch.Show(this);
         }

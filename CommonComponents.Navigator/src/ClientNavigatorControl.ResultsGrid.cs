@@ -439,13 +439,7 @@ namespace CommonComponents.Navigator
 
             mnuColSummary.Enabled = currentRequestPresentation.DisplayLayout.AllowSummaries;
 
-            // The caption is taken from the conditionList entry whose name matches the column key.
-            mnuColName.Text = currentColumn.Header.Caption;
-            foreach (DisplaySettings ds in conditionList)
-            {
-                if (ds.Name == currentColumn.Key)
-                    mnuColName.Text = ds.Caption;
-            }
+            mnuColName.Text = GetColumnCaption(currentColumn);
             mnuColName.Font = new Font(mnuColName.Font, FontStyle.Bold);
 
             // Summary keys take the form "<column key>_<SummaryType>", for example "Amount_Sum".
