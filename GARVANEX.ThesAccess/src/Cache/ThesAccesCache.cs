@@ -123,20 +123,15 @@ namespace GARVANEX.ThesAccess.Cache
     /// <returns>Менеджер кэширования</returns>
     private CacheManager GetCacheManager(string cacheManagerName)
     {
-      if (_cacheManagers.ContainsKey(cacheManagerName))
-      {
-        return _cacheManagers[cacheManagerName];
-      }
-
       lock (_lockObj)
       {
         if (!_cacheManagers.ContainsKey(cacheManagerName))
         {
           _cacheManagers.Add(cacheManagerName, CacheFactory.GetCacheManager(cacheManagerName));
         }
-      }
 
-      return _cacheManagers[cacheManagerName];
+        return _cacheManagers[cacheManagerName];
+      }
     }
 
     /// <summary>
