@@ -231,6 +231,27 @@ namespace UnitTests
 		}
 
 		[Fact]
+		public void AValueThatAnOptionRefusesLeavesTheOptionAtItsDefault()
+		{
+			var set = new OptionsDataContextBase("UnitTests.Refused", "Тесты", "Настройки тестов");
+			set.AddDefault(new DefaultOptionItem<int>("Count", new PolicyContainer(), "Число", "Число тестов", 1,
+				text => new TypedDataContextItem<int>("Count", int.Parse(text)), item => item.ItemValue.ToString(),
+				delegate(IDefaultOptionItem item, string text, out string message) { message = ""; return true; },
+				delegate(IDefaultOptionItem item, int value, out string message) { message = "меньше нуля"; return value >= 0; }));
+			string refused;
+
+			Assert.Throws<FormatException>(() => set.SetOptionValue("Count", (object)-1));
+			Assert.Throws<FormatException>(() => set.SetOptionValue("Count", -1));
+			Assert.False(set.TrySetOptionValue("Count", (object)-1, out refused));
+			Assert.False(set.TrySetOptionValue("Count", -1, out refused));
+			set.Changing += delegate { throw new InvalidOperationException("отказ"); };
+			Assert.Throws<InvalidOperationException>(() => set.SetOptionValue("Count", 5));
+
+			Assert.Equal(1, set.GetOptionValue<int>("Count"));
+			Assert.Equal(0, set.Count);
+		}
+
+		[Fact]
 		public void MessageServiceShowsAMessageThroughTheProvidersThatAcceptItLowestPriorityFirstAndTheJournalKeepsIt()
 		{
 			var shown = new List<string>();

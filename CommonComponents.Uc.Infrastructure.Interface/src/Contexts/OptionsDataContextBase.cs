@@ -180,7 +180,7 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Contexts
       return this.defaultContext.Contains(name);
     }
 
-    public bool ContainsDefault(IDataContext item)
+    public bool ContainsDefault(IDataContextItem item)
     {
       return this.defaultContext.Contains((IDataContextItem)(IDefaultOptionItem)item, true);
     }
@@ -196,9 +196,6 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Contexts
       }
 
       IDefaultOptionItem defaultOptionItem = (IDefaultOptionItem)defaultItem;
-      // Acquire runs before validation, so a value that fails validation can still leave an item
-      // in context.
-      IDataContextItem item = this.context.Acquire(name, true, defaultItem.ItemType);
 
       string message = null;
 
@@ -210,12 +207,14 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Contexts
       }
 
       // Order: Changing, then the assignment, then Changed. A handler that throws in Changing
-      // stops the assignment.
+      // stops the assignment. The item is acquired only then, so a rejected value leaves none in
+      // context.
       if (this.changing != null)
       {
         this.changing(this, new OptionsDataContextEventArgs(this, name));
       }
 
+      IDataContextItem item = this.context.Acquire(name, true, defaultItem.ItemType);
       item.ItemValue = value;
 
       if (this.changed != null)
@@ -235,7 +234,6 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Contexts
       }
 
       IDefaultOptionItem defaultOptionItem = (IDefaultOptionItem)defaultTypedItem;
-      ITypedDataContextItem<T> typedItem = this.context.Acquire<T>(name, true);
 
       string message = null;
 
@@ -249,6 +247,7 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Contexts
         this.changing(this, new OptionsDataContextEventArgs(this, name));
       }
 
+      ITypedDataContextItem<T> typedItem = this.context.Acquire<T>(name, true);
       typedItem.ContextItemValue = value;
 
       if (this.changed != null)
@@ -270,7 +269,6 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Contexts
       }
 
       IDefaultOptionItem defaultOptionItem = (IDefaultOptionItem)defaultItem;
-      IDataContextItem item = this.context.Acquire(name, true, defaultItem.ItemType);
 
       // Same steps as SetOptionValue, but failures return false with a message instead of
       // throwing; exceptions from handlers are still raised.
@@ -285,6 +283,7 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Contexts
         this.changing(this, new OptionsDataContextEventArgs(this, name));
       }
 
+      IDataContextItem item = this.context.Acquire(name, true, defaultItem.ItemType);
       item.ItemValue = value;
 
       if (this.changed != null)
@@ -311,7 +310,6 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Contexts
       }
 
       IDefaultOptionItem defaultOptionItem = (IDefaultOptionItem)defaultTypedItem;
-      ITypedDataContextItem<T> typedItem = this.context.Acquire<T>(name, true);
 
       if (!defaultOptionItem.Validate(value, out message))
       {
@@ -324,6 +322,7 @@ namespace CommonComponents.Uc.Infrastructure.Interface.Contexts
         this.changing(this, new OptionsDataContextEventArgs(this, name));
       }
 
+      ITypedDataContextItem<T> typedItem = this.context.Acquire<T>(name, true);
       typedItem.ContextItemValue = value;
 
       if (this.changed != null)
