@@ -351,9 +351,8 @@ namespace CommonComponents.Uc.Infrastructure.Layout
                 // active. The order matters because activation may use the pane link.
                 windowInfo.CheckPane(pane.Key, pane);
                 windowsTreeService.SetActiveWindow(windowInfo);
+                ((IUcVisualStateService)visualStateService).DoRefreshVisualEnvironment(windowInfo.Id);
             }
-
-            ((IUcVisualStateService)visualStateService).DoRefreshVisualEnvironment(windowInfo.Id);
         }
 
         /// <summary>
