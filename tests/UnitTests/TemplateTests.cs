@@ -72,6 +72,32 @@ namespace UnitTests
 		}
 
 		/// <summary>
+		/// Runs the query Orders under the condition template OrdersInQuery, whose preset condition takes a query; the
+		/// result is what was traced while it ran.
+		/// </summary>
+		static void RunPresetConditionWithAQuery()
+		{
+			var queries = new QueryEngineService(Host.Services.Resolve<IDalEngineQueryTmptService>(), CreateEngine(), Host.Services.Resolve<ILoggerService>());
+			const string query = "npublicator://navigator/QueryTemplateContainerType/Orders/1/Orders";
+			var settings = new RacSettings(new Uri(query));
+			settings.ConditionContext.QueryConditionDiscriptionList = (QueryConditionDescriptionListType)new XmlSerializer(typeof(QueryConditionDescriptionListType)).Deserialize(new StringReader(
+				"<QueryConditionDescriptionList xmlns='http://CommonComponents/Templates/QueryTemplate.xsd'><ConditionDescription queryTemplateAddress='" + query +
+				"' conditionTemplateAddress='npublicator://navigator/QueryConditionTemplateContainerType/OrdersInQuery/1'><SelectReference name='OrdersList' /></ConditionDescription></QueryConditionDescriptionList>"));
+			var trace = new StringWriter();
+			var listener = new TextWriterTraceListener(trace);
+			Trace.Listeners.Add(listener);
+			try
+			{
+				queries.ExecuteTemplate(settings, new PolicyContainer());
+			}
+			catch (TemplateEngineException)
+			{
+			}
+			Trace.Listeners.Remove(listener);
+			AppDomain.CurrentDomain.SetData("result", trace.ToString());
+		}
+
+		/// <summary>
 		/// Runs an operation template of container Log; the result is what was traced while it ran and the error it ended in.
 		/// </summary>
 		static void RunOperation()
@@ -126,6 +152,13 @@ namespace UnitTests
 			Assert.Equal(string.Join(Environment.NewLine, "", "SELECT ", " TOP 300 ", "[a].[Id] AS [Id], [a].[Customer] AS [Customer], [a].[Amount] AS [Amount]",
 				"FROM [dbo].[Orders] AS [a]", "", " ", "WHERE", "(1=1) AND ([a].[Amount] > 100) AND ([a].[Customer] <> 'Contoso')", " ", "ORDER BY", "([a].[Id]) ASC", "")
 				+ "=>1|Northwind|120.50; 3|Fabrikam|310.25", (string)domain.GetData("result"));
+		}
+
+		[Fact]
+		public void APresetConditionThatTakesAQueryIsAValidationError()
+		{
+			domain.DoCallBack(RunPresetConditionWithAQuery);
+			Assert.Contains("Операция: [in] в качестве операнда использован запрос. Запрос можно использовать только в условиях, заданных по шаблону.", (string)domain.GetData("result"));
 		}
 	}
 }

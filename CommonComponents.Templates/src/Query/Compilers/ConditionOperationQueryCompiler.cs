@@ -35,8 +35,14 @@ namespace CommonComponents.Templates.Query.Compilers
 				return false;
 			}
 
-			// The child execution context is named after the pattern, so Pattern must not be null
-			// here.
+			// The child execution context is named after the pattern, and the pattern names the column
+			// to bind, so a condition without a pattern (one of the template itself) takes no query.
+			if (arguments.Pattern == null)
+			{
+				arguments.WhereValidationTransaction.AddErrorMessage("Операция: [{0}] в качестве операнда использован запрос. Запрос можно использовать только в условиях, заданных по шаблону.", arguments.OperationCompiler.Name);
+				return false;
+			}
+
 			RacSettings settings = new RacSettings(address.MakeUri(), arguments.ExecutingState.InternalExecutionContext.CreateChildContext(arguments.Pattern.name));
 
 			QueryConditionDescriptionListType discriptionList = new QueryConditionDescriptionListType();
