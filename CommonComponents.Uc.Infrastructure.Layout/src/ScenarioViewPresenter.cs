@@ -472,8 +472,6 @@ namespace CommonComponents.Uc.Infrastructure.Layout
             if (parent == null)
                 throw new ArgumentException("fromParent должен иметь тип NavigationNodeContext");
 
-            // Children are cleared before the published nodes are collected below, so the new
-            // published list does not contain this subtree's nodes until the next full refresh.
             parent.Nodes = new List<NavigationNodeContext>();
             NavigationNodeContext rootParent = parent.GetRootParent();
 
@@ -499,10 +497,12 @@ namespace CommonComponents.Uc.Infrastructure.Layout
                 try
                 {
 
+                    LoadTaskTree(connectionContext, instanceProvider, parent);
+                    // Collected after LoadTaskTree, as in the full load, so the reloaded subtree
+                    // is in the list.
                     List<NavigationNodeContext> published = new List<NavigationNodeContext>();
                     LoadPublishedNodes(rootParent, published);
                     _subsystemManagerService.GetInfo(instanceProvider).PublishedNodes = published.AsReadOnly();
-                    LoadTaskTree(connectionContext, instanceProvider, parent);
                     // Unlike the full load, this passes every node in the subtree to the
                     // favourites view, which handles the update through UpdateFavorites.
                     UpdateFavoritesTree(connectionContext, instanceProvider, parent);

@@ -112,10 +112,11 @@ namespace UnitTests
 			}
 		}
 
-		/// <summary>A subsystem entry of the shell host's profile: a root task node with the nodes of <see cref="Tasks"/>.</summary>
+		/// <summary>A subsystem entry of the shell host's profile: a root task node with the nodes of <see cref="Tasks"/>, each published under its name.</summary>
 		public sealed class TestSubsystem : SubsystemProviderFactoryBase, ISubsystemInstanceProvider, ISubsystemNavigationNodesProvider
 		{
 			public static readonly List<string> Tasks = new List<string> { "Задача 1" };
+			public static TestSubsystem Current;
 
 			sealed class Node : NavigationNodeContext
 			{
@@ -124,10 +125,12 @@ namespace UnitTests
 					Name = UfName = name;
 					IsVisible = true;
 					CanExpand = folder;
+					if (!folder)
+						PublishInfo = new NavigationNodePublishInfo(name);
 				}
 			}
 
-			public TestSubsystem(SubsystemInstanceInfoContext instanceInfo) : base(instanceInfo) { }
+			public TestSubsystem(SubsystemInstanceInfoContext instanceInfo) : base(instanceInfo) { Current = this; }
 			public override ISubsystemInstanceProvider CreateProvider() { return this; }
 			public Type RootWorkItemType { get { return null; } }
 			public void Initialize(WorkItem subsystemWorkItem) { }
@@ -492,8 +495,9 @@ namespace UnitTests
 			provider.UnRegister();
 			while (!worker.Join(50))
 				Application.DoEvents();
+			var published = root.Services.Get<ISubsystemManagerService>(true).GetInfo(TestSubsystem.Current).PublishedNodes;
 			shellApp.Shell.Close();
-			AppDomain.CurrentDomain.SetData("result", new[] { first, refreshed });
+			AppDomain.CurrentDomain.SetData("result", new[] { first, refreshed, string.Join(",", published.Select(n => n.Name)) });
 		}
 
 		/// <summary>Runs in the domain of a host over the shell host's profile with <see cref="TestSubsystem"/> in it.</summary>
@@ -541,6 +545,7 @@ namespace UnitTests
 			string[] result = RunInShellHost(SubsystemProfile(), FillTheTasksPane);
 			Assert.Equal("Тестовая подсистема,Задача 1", result[0]);
 			Assert.Equal("Тестовая подсистема,Задача 1,Задача 2", result[1]);
+			Assert.Equal("Задача 1,Задача 2", result[2]);
 		}
 
 		/// <summary>Shows the shell in its host and waits until the navigator's task is in Задачи and Избранное is loaded.</summary>
