@@ -43,6 +43,26 @@ namespace CommonComponents.Templates.Converters
             return base.ConvertFullValue(typeName, text);
         }
 
+        /// <summary>
+        /// Конвертирует значение конфигурции <paramref name="text"/> в тип <paramref name="typeName"/>,
+        /// если невозможно выполнить конвертирование, метод возвращает <see langword="false"/>.
+        /// </summary>
+        /// <param name="typeName">Тип представительства.</param>
+        /// <param name="text">Обрабатываемое значение.</param>
+        /// <param name="result">Представительство.</param>
+        /// <returns><see langword="true"/> - если конвертирование завершилось успешно иначе <see langword="false"/>.</returns>
+        public override bool TryConvertFullValue(TypeInfo typeName, IList<String> text, out Object result)
+        {
+            // As in ConvertFullValue, a String target keeps its line breaks.
+            if (typeName.Type == typeof(String))
+            {
+                result = ConvertFullValue(typeName, text);
+                return true;
+            }
+
+            return base.TryConvertFullValue(typeName, text, out result);
+        }
+
         #endregion
     }
 }
