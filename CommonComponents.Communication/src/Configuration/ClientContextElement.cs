@@ -18,8 +18,9 @@ namespace CommonComponents.Communication.Configuration
         /// </summary>
         static ClientContextElement()
         {
-            // Both collections are marked as default collections, so each can appear without a
-            // wrapping element.
+            // Both collections are marked as default collections. Both name their items "add", so
+            // items listed without a wrapping element all go to the first, "local"; remote contexts
+            // are listed inside <remote>.
             _propLocalContexts = new ConfigurationProperty(
                 "local",
                     typeof(LocalContextElementCollection),
