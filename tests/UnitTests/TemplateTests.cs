@@ -30,10 +30,17 @@ namespace UnitTests
 
 		const string ConditionsXml =
 			"<QueryConditionDescriptionList xmlns='http://CommonComponents/Templates/QueryTemplate.xsd'>" +
-			"<ConditionDescription queryTemplateAddress='{0}' conditionTemplateAddress='{1}'><SelectReference name='OrdersList'><Condition><Where>" +
-			"<Condition pattern='pAmount'><Operation name='gt'><Value type='decimal'>100</Value></Operation></Condition>" +
-			"<Condition pattern='pCustomer'><Operation name='ne'><Value>Contoso</Value></Operation></Condition>" +
+			"<ConditionDescription queryTemplateAddress='{0}' conditionTemplateAddress='{1}'><SelectReference name='OrdersList'><Condition><Where>{2}" +
 			"</Where></Condition></SelectReference></ConditionDescription></QueryConditionDescriptionList>";
+
+		const string AmountAndCustomerConditions =
+			"<Condition pattern='pAmount'><Operation name='gt'><Value type='decimal'>100</Value></Operation></Condition>" +
+			"<Condition pattern='pCustomer'><Operation name='ne'><Value>Contoso</Value></Operation></Condition>";
+
+		/// <summary>The orders whose Id the query OrdersRange returns: amounts from @amount (100) up to @amountTo (300).</summary>
+		const string IdInQueryCondition =
+			"<Condition pattern='pId'><Operation name='in'><Query><ConditionDescription queryTemplateAddress='npublicator://navigator/QueryTemplateContainerType/OrdersRange/1/OrdersRange' " +
+			"conditionTemplateAddress='npublicator://navigator/QueryConditionTemplateContainerType/OrdersCond/1'><SelectReference name='OrdersList' /></ConditionDescription></Query></Operation></Condition>";
 
 		static TemplateEngineBase CreateEngine()
 		{
@@ -57,7 +64,7 @@ namespace UnitTests
 
 			var settings = new RacSettings(queryAddress.MakeUri());
 			settings.ConditionContext.QueryConditionDiscriptionList = (QueryConditionDescriptionListType)new XmlSerializer(typeof(QueryConditionDescriptionListType))
-				.Deserialize(new StringReader(string.Format(ConditionsXml, queryAddress, conditionAddress)));
+				.Deserialize(new StringReader(string.Format(ConditionsXml, queryAddress, conditionAddress, AppDomain.CurrentDomain.GetData("conditions"))));
 			string dump = Path.Combine(Path.GetTempPath(), "templates-dump-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dump);
 			var policies = new PolicyContainer();
@@ -148,10 +155,20 @@ namespace UnitTests
 		[Fact]
 		public void NavigatorRequestWithConditionsCompilesToTSqlAndReadsRowsFromStandIn()
 		{
+			domain.SetData("conditions", AmountAndCustomerConditions);
 			domain.DoCallBack(RunNavigatorRequestWithConditions);
 			Assert.Equal(string.Join(Environment.NewLine, "", "SELECT ", " TOP 300 ", "[a].[Id] AS [Id], [a].[Customer] AS [Customer], [a].[Amount] AS [Amount]",
 				"FROM [dbo].[Orders] AS [a]", "", " ", "WHERE", "(1=1) AND ([a].[Amount] > 100) AND ([a].[Customer] <> 'Contoso')", " ", "ORDER BY", "([a].[Id]) ASC", "")
 				+ "=>1|Northwind|120.50; 3|Fabrikam|310.25", (string)domain.GetData("result"));
+		}
+
+		/// <summary>The user's condition takes a query whose parameter names begin alike; each is passed on under its own name.</summary>
+		[Fact]
+		public void ConditionWithAQueryPassesOnTheQuerysParameters()
+		{
+			domain.SetData("conditions", IdInQueryCondition);
+			domain.DoCallBack(RunNavigatorRequestWithConditions);
+			Assert.EndsWith("=>1|Northwind|120.50", (string)domain.GetData("result"));
 		}
 
 		[Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 using CommonComponents.Templates.Types;
 
@@ -136,18 +137,19 @@ namespace CommonComponents.Templates.Query.Compilers
 					
 					foreach (var param in compilationData.DynamicSqlParameters)
 					{
-						string oldName = param.name;
-						if (sqlCommand.Contains('@' + oldName))
+						// The name is matched whole, declared with or without its "@", so "@id" is not
+						// found inside "@idx".
+						string oldName = param.name.TrimStart('@');
+						Regex usage = new Regex("@" + Regex.Escape(oldName) + @"(?![\w@#$])");
+						if (usage.IsMatch(sqlCommand))
 						{
 							// The prefix and state id keep names unique across nested queries; for
 							// example, "id" in state 7 becomes "Dq_007_id". Only parameters used
 							// in the SQL are renamed and moved.
-							param.name = string.Format("Dq_{1:000}_{0}", param.name, innerState.StateId);
+							param.name = string.Format("Dq_{1:000}_{0}", oldName, innerState.StateId);
 							moveableParameter.Add(param);
 
-							// A plain text replace also changes longer names that start with the
-							// same text, such as "@id" inside "@idx".
-							sqlCommand = sqlCommand.Replace('@' + oldName, '@' + param.name);
+							sqlCommand = usage.Replace(sqlCommand, '@' + param.name);
 						}
 					}
 					
